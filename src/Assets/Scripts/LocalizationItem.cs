@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class LocalizationItem {
+	public string key;
+	public string value;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Text))]
+public class LocalizationUIText : MonoBehaviour {
+	public string key;
+
+    void Start()
+    {
+		GetComponent<Text>().text = LocalizationManager.instance.GetText(key);
+    }
+}
