@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SimpleJSON;
 using UnityEngine;
 
 public partial class HeroData
@@ -165,6 +164,13 @@ public partial class HeroData
     public const int CLASS_DARK_DRAGON = 505;
     public const int CLASS_LIGHT_DRAGON = 506;
     public const int CLASS_BARBED_DRAKE = 507;
+    public const int CLASS_DRAGON_RED = CLASS_RED_DRAGON;
+    public const int CLASS_DRAGON_GREEN = CLASS_GREEN_DRAGON;
+    public const int CLASS_DRAGON_ETHEREAL = CLASS_GHOST_DRAGON;
+    public const int CLASS_DRAGON_METAL = CLASS_METAL_DRAGON;
+    public const int CLASS_DRAGON_DARK = CLASS_DARK_DRAGON;
+    public const int CLASS_DRAGON_LIGHT = CLASS_LIGHT_DRAGON;
+    public const int CLASS_DRAGON_BARBED = CLASS_BARBED_DRAKE;
     public const int CLASS_JACKOLANTERN = 2000;
     public const int CLASS_PUMPKINHEAD = 2001;
     public const int CLASS_TEDDY = 2002;

@@ -509,7 +509,7 @@ public class IdleTime
 	static System.DateTime GetNistTime()
 	{
 		try{
-			System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create ("http://www.microsoft.com");
+			System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create (System.Environment.GetEnvironmentVariable("IDLE_TIME_URL") ?? "http://www.microsoft.com");
 			request.Timeout = 3333;
 
 			System.Net.WebResponse response = request.GetResponse ();

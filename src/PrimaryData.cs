@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Tapjoy;
 
 public class PrimaryData : MonoBehaviour {
     public static PrimaryData instance;

@@ -184,7 +184,7 @@ public class TextScript : MonoBehaviour
         Destroy(temp, time);
     }
 
-    public static void ShowExclamText(string text, Color color, Transform parent, HeroScript hero, EnemyScript enemy)
+    public static void ShowExclamText(string text, Color color, Transform parent, HeroScript hero, EnemyScript enemy=null)
     {
         if (hero != null)
             hero.ShowExclamText(text, color);

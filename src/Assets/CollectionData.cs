@@ -8,6 +8,7 @@ public class CollectionData
 	public const int PREFIX_FOUND = 3;
 	public const int SUFFIX_FOUND = 4;
 	public const int ITEM_FOUND = 5;
+	public const int CollectionItemPurchase = ITEM_FOUND;
 
 	public const int NO_RANK = 0;
 	public const int RANK_D = 1;

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public class InventoryScript : MonoBehaviour
 {
   public static int maxInventorySize = 15;
+  public const int LOCATION_INVENTORY = Item.INVENTORY;
 
   public static List<Item> inventory;
   private bool clicked;

@@ -17,6 +17,10 @@ public class Battle{
    public const int BATTLE_OVER = 6;
    public const int HEROES_DEAD = 7;
    public const int RUN_COMPLETE = 8;
+   public const int WAITINGFORNEXTTURN = WAITING_FOR_NEXT_TURN;
+   public const int ANIMATING_ATTACK = HERO_ACTING;
+   public const int SELECTING_ITEM_HERO_TARGET = WAITING_FOR_CONSUMABLE_TARGET;
+   public const int WAITING_FOR_ITEM_USE = WAITING_FOR_CONSUMABLE_CHOICE;
 
    public static bool fightIsOver = true;
    public static bool usingSkill = false;

@@ -24,6 +24,17 @@ public class Item
 	public const int TABLET=601;
 	public const int MISC=8;
 	public const int BOOTS=9;
+	public const int WeaponType=WEAPON;
+	public const int ArmorType=ARMOUR;
+	public const int HelmType=HELMET;
+	public const int GloveType=SHIELD;
+	public const int BootType=BOOTS;
+	public const int AccessoryType=ACCESSORY;
+	public const int PotionType=CONSUMABLE;
+	public const int MaterialType=TABLET;
+	public const int ARTIFACT=TABLET;
+	public const int GOLD=700;
+	public const int DAMAGED=701;
 	
 	public const int ANIMATION_SLASH=0;
 	public const int ANIMATION_BLUDGEON=1;
@@ -55,6 +66,10 @@ public class Item
 	public const int HEAVY_SHIELD=41;
 	public const int SKILL_GEM=1000;
 	public const int GEMSTONE=1001;
+	public const int AbilityType=SKILL_GEM;
+	public const int ACTIVE_SKILL_GEM=SKILL_GEM;
+	public const int GemType=GEMSTONE;
+	public const int GEM_STONE=GEMSTONE;
 	private Sprite image;
 	private Sprite battleImage;
 	public string _name;
@@ -88,6 +103,9 @@ public class Item
 	public int bonusLevel;
 	public const int INVENTORY=1;
 	public const int STORAGE=2;
+	public const int InventoryLocation=INVENTORY;
+	public const int StorageLocation=STORAGE;
+	public const int PERM_CHAR_EQUIP=STORAGE;
 	public int location;
 	public bool Imbued;
 	public int numSockets;
@@ -95,7 +113,7 @@ public class Item
 	public Gemstone gemstone;
 	public double quality=1f;
 	
-	public Item (string nm, string prefix, string suffix,Color c,int _type,int _bonus, double _quality)
+	public Item (string nm, string prefix, string suffix,Color c,int _type,int _bonus, double _quality=1)
 	{
 		location=Item.INVENTORY;
 		textColor = Color.white;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.SceneManagement;
-using Xtensions;
 using UnityEngine.Purchasing.Extension;
 
 public class DimensionalGateScript : MonoBehaviour {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public partial class HeroData 
 {
-	public void SetClass(int classNum, bool keepAI){
+	public void SetClass(int classNum, bool keepAI=false){
 		if (!keepAI) {
 			ai = new HeroAI ();
 		}

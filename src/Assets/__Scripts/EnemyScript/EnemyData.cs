@@ -2308,7 +2308,7 @@ public class EnemyData
                     e.maxAttack = new IdleNumber(6.5 * level + level);
                     e.SetElement(3);
                     e.gold = new IdleNumber(3 * level + PrimaryData.Rand.Next(10 * level / 7 + 3));
-                    e.Agility = eAgility(e.enemyLevel, 3.5f);
+                    e.Agility = eAgility(level, 3.5f);
                     e.xpReward = 4 + level * 15;
                     e.SetESize(Vector2.zero);
                     e.maxHealth = new IdleNumber(45 * level);
@@ -2331,7 +2331,7 @@ public class EnemyData
                     e.maxAttack = new IdleNumber(9.5 * level + level);
                     e.SetElement(3);
                     e.gold = new IdleNumber(3.5 * level + PrimaryData.Rand.Next(10 * level / 7 + 3));
-                    e.Agility = eAgility(e.enemyLevel, 10f);
+                    e.Agility = eAgility(level, 10f);
                     e.xpReward = 4 + level * 15;
                     e.SetESize(Vector2.zero);
                     e.maxHealth = new IdleNumber(60 * level);

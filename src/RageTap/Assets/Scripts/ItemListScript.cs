@@ -34,8 +34,9 @@ public class ItemListScript : MonoBehaviour {
     }
     private List<Item> inventory;
     private int Location;
+    public static int LocationComparing = ListItemScript.POST_RUN_SCREEN;
     private Item _equippedItem;
-    public void SetInventory(List<Item> items, int location, HeroPanelScript eqTarget)
+    public void SetInventory(List<Item> items, int location, HeroPanelScript eqTarget=null)
     {
         Location = location;
         inventory= items;

@@ -1,0 +1,82 @@
+// Stand-in for Unity's UI package (UnityEngine.UI): widgets are plain state that the game sets and
+// the stand-in's renderer (the `show` command) prints; `set` is the player's input into a widget.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public RectTransform rectTransform => (RectTransform)transform;
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
+    }
+
+    public class Shadow : Behaviour
+    {
+        public Color effectColor { get; set; }
+    }
+
+    public class Selectable : Behaviour
+    {
+        public bool interactable { get; set; } = true;
+        internal virtual void SetValue(string value) { throw new Exception("nothing to set on " + name); }
+    }
+
+    public class Button : Selectable { }
+
+    public class Toggle : Selectable
+    {
+        bool on;
+        public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
+        public bool isOn
+        {
+            get => on;
+            set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
+        }
+        internal override void SetValue(string value) { isOn = bool.Parse(value); }
+    }
+
+    public class InputField : Selectable
+    {
+        public string text { get; set; } = "";
+        internal override void SetValue(string value) { text = value; }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public class OptionData
+        {
+            public string text;
+            public OptionData(string text) { this.text = text; }
+        }
+        int v;
+        public List<OptionData> options { get; set; } = new List<OptionData>();
+        public UnityEvent<int> onValueChanged { get; } = new UnityEvent<int>();
+        public int value
+        {
+            get => v;
+            set { if (v == value) return; v = value; onValueChanged.Invoke(value); }
+        }
+        public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
+        public void ClearOptions() { options.Clear(); }
+        // the player picks an option by its number or its text
+        internal override void SetValue(string s) { value = int.TryParse(s, out int i) ? i : options.FindIndex(o => o.text == s); }
+    }
+
+    public class ScrollRect : Behaviour
+    {
+        public UnityEvent<Vector2> onValueChanged { get; } = new UnityEvent<Vector2>();
+    }
+}
