@@ -1,6 +1,7 @@
 // The game's start: what scenes 0 (title), 1 (town) and 2 (battle) hold, then the engine's frame
 // loop (the Unity stand-in in stubs/) on standard input.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class Program
@@ -20,6 +21,7 @@ public static class Program
             GameObject canvas = new GameObject("Canvas");
             canvas.AddComponent<TitleScript>();
             canvas.AddComponent<SceneScript>();
+            canvas.transform.Find("Image/LanguageDropdown").GetComponent<UnityEngine.UI.Dropdown>().AddOptions(new List<string> { "English", "Spanish" });
         });
         Engine.AddScene(1, () =>
         {
