@@ -1,5 +1,6 @@
-// Stand-in for the Tapjoy SDK (TapjoyUnity): connects at once; a placement's content is ready when
-// requested and is completed when shown; the offerwall's currency balance is 0.
+// Stand-in for the Tapjoy SDK (TapjoyUnity): connects at once; a placement's content is ready in the frame
+// after it is requested (the SDK answers asynchronously) and is completed when shown (printed, like the
+// engine's other screens); the offerwall's currency balance is 0.
 using System;
 
 namespace TapjoyUnity
@@ -30,9 +31,9 @@ namespace TapjoyUnity
         public static event Action<TJPlacement, TJActionRequest, string, int> OnRewardRequest;
 
         public static TJPlacement CreatePlacement(string name) { return new TJPlacement { name = name }; }
-        public void RequestContent() { ready = true; OnContentReady?.Invoke(this); }
+        public void RequestContent() { UnityEngine.Engine.later.Add(() => { ready = true; OnContentReady?.Invoke(this); }); }
         public bool IsContentReady() { return ready; }
-        public void ShowContent() { ready = false; OnVideoComplete?.Invoke(this); }
+        public void ShowContent() { ready = false; UnityEngine.Engine.output.WriteLine("[Tapjoy: " + name + "]"); OnVideoComplete?.Invoke(this); }
     }
 
     public abstract class TapjoyRuntimeCallbacks
