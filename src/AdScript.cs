@@ -22,7 +22,7 @@ public class AdScript : MonoBehaviour
     }
 
     // watch-ad button of a popup whose sourceName and sourceObject were set by its opener
-    public void ClickAd()
+    public void ClickWatchAd()
     {
         ShowAd(sourceName, sourceObject);
         Destroy(gameObject);
@@ -149,32 +149,13 @@ public class AdScript : MonoBehaviour
         new SaveData().Save();
     }
 
-    // the building's refresh timer runs out now: SetData brings the new visitors, as RecruitmentBuildingScript.TryGem does without the gems
+    // as RecruitmentBuildingScript.TryGem, without the gems
     void NewVisitors(RecruitmentBuildingScript building)
     {
         TextScript.ShowTempLabel("Thank you!  New Heroes have arrived.", 2);
-        switch (building.recruitType)
-        {
-            case RecruitmentBuildingScript.TYPE_TAVERN:
-                RecruitmentBuildingScript.secondsToNewTavernHeroes = 0;
-                break;
-            case RecruitmentBuildingScript.TYPE_FOREST:
-                RecruitmentBuildingScript.secondsToNewForestHeroes = 0;
-                break;
-            case RecruitmentBuildingScript.TYPE_GRAvEYARD:
-                RecruitmentBuildingScript.secondsToNewGraveyardHeroes = 0;
-                break;
-            case RecruitmentBuildingScript.TYPE_FACTORY:
-                RecruitmentBuildingScript.secondsToNewFactoryHeroes = 0;
-                break;
-            case RecruitmentBuildingScript.TYPE_NEST:
-                RecruitmentBuildingScript.secondsToNewNestHeroes = 0;
-                break;
-            case RecruitmentBuildingScript.TYPE_MAGIC:
-                RecruitmentBuildingScript.secondsToNewMagicHeroes = 0;
-                break;
-        }
-        building.SetData(building.recruitType);
+        RecruitmentBuildingScript.SetNewHeroes(building.recruitType);
+        building.SetOldHeroes();
+        building.SetBeds();
         new SaveData().Save();
     }
 }
