@@ -82,16 +82,24 @@ public static class Game
 public static class Clock
 {
     static HttpListener listener;
-    public const string Url = "http://127.0.0.1:18765/";
+    public static string Url { get; private set; }
 
+    // on a free port of this machine
     public static void Serve()
     {
-        lock (Url)
+        lock (typeof(Clock))
         {
             if (listener != null) return;
-            listener = new HttpListener();
-            listener.Prefixes.Add(Url);
-            listener.Start();
+            for (int port = new System.Random().Next(20000, 40000); listener == null; port++)
+            {
+                try
+                {
+                    listener = new HttpListener();
+                    listener.Prefixes.Add(Url = "http://127.0.0.1:" + port + "/");
+                    listener.Start();
+                }
+                catch (HttpListenerException) { listener = null; }
+            }
         }
         new Thread(() =>
         {
