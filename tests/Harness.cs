@@ -98,11 +98,14 @@ public static class Clock
             while (true)
             {
                 HttpListenerContext c = listener.GetContext();
-                c.Response.Headers["Date"] = DateTime.UtcNow.ToString("r");
+                c.Response.Headers["Date"] = (DateTime.TryParse(c.Request.QueryString["at"], out DateTime at) ? at : DateTime.UtcNow).ToString("r");
                 c.Response.Close();
             }
         }) { IsBackground = true }.Start();
     }
+
+    // the clock says this date (UTC) for the step
+    public static void At(DateTime date) { Environment.SetEnvironmentVariable("IDLE_TIME_URL", Url + "?at=" + date.ToString("s")); }
 
     // no clock: the address answers nothing
     public static void Unreachable() { Environment.SetEnvironmentVariable("IDLE_TIME_URL", "http://127.0.0.1:9/"); }
