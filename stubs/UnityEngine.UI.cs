@@ -51,7 +51,8 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text { get; set; } = "";
-        internal override void SetValue(string value) { text = value; }
+        // typing shows the text in the field's label, its textComponent (the child "Text")
+        internal override void SetValue(string value) { text = value; transform.Find("Text").GetComponent<Text>().text = value; }
     }
 
     public class Dropdown : Selectable
