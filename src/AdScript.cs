@@ -22,7 +22,7 @@ public class AdScript : MonoBehaviour
     }
 
     // watch-ad button of a popup whose sourceName and sourceObject were set by its opener
-    public void ClickAd()
+    public void ClickWatchAd()
     {
         ShowAd(sourceName, sourceObject);
         Destroy(gameObject);
@@ -149,7 +149,7 @@ public class AdScript : MonoBehaviour
         new SaveData().Save();
     }
 
-    // the building's refresh timer runs out now: SetData brings the new visitors, as RecruitmentBuildingScript.TryGem does without the gems
+    // new visitors now, as RecruitmentBuildingScript.TryGem does without the gems
     void NewVisitors(RecruitmentBuildingScript building)
     {
         TextScript.ShowTempLabel("Thank you!  New Heroes have arrived.", 2);
@@ -174,7 +174,9 @@ public class AdScript : MonoBehaviour
                 RecruitmentBuildingScript.secondsToNewMagicHeroes = 0;
                 break;
         }
+        RecruitmentBuildingScript.SetNewHeroes(building.recruitType);
         building.SetData(building.recruitType);
+        building.SetOldHeroes();
         new SaveData().Save();
     }
 }
