@@ -48,6 +48,7 @@ public class TrainingScript : MonoBehaviour {
 		if (h.percentToTP >= 100f) {
 			h.TP += (int)(h.percentToTP / 100f);
 			h.percentToTP %= 100f;
+			h.CalculateStats();
 		}
 	}
 
