@@ -1,0 +1,69 @@
+using UnityEngine;
+using Xunit;
+
+public class J11_TrainingTests
+{
+    const string T = "Canvas/TavernPrefab(Clone)", P = "Canvas/CharacterPanelPrefab(Clone)";
+
+    // two heroes recruited in the tavern, the Training Grounds built
+    static void TwoHeroes()
+    {
+        Game.Do("send Canvas ClickPlay");
+        StoryScript.SetFirstTutorialsTrue();
+        TownScript.clickBlocked = false;
+        PrimaryData._gold = new IdleNumber(10000);
+        BuilderScript.TrainingLevel = 1;
+        Game.Do("send Canvas ClickBuilding TavernPrefab", "send " + T + " ClickVisitingHero 1", "send " + P + " ClickRecruit", "wait 2",
+            "send " + T + " ClickVisitingHero 2", "send " + P + " ClickRecruit", "wait 2", "send " + T + " Close", "wait 2");
+    }
+
+    // both slots filled: TP grows with away time and town time, stats rise, the grounds show both
+    [Fact]
+    public void TwoHeroesTrainWithAwayAndTownTime()
+    {
+        Game.Run(new System.Action[] { () =>
+        {
+            TwoHeroes();
+            HeroData a = PrimaryData.hero1, b = PrimaryData.hero2;
+            Game.Do("send Canvas ClickHero 1", "send " + P + " ClickTrain", "wait 2");
+            PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddHours(-5.5); // the save is 5.5 hours old
+            Assert.Contains(b.characterName + " has been sent to train!", Game.Do("send Canvas ClickHero 2", "send " + P + " ClickTrain", "show"));
+            Assert.True(TrainingScript.hero1 == a && TrainingScript.hero2 == b && a.training && b.training);
+            Assert.Empty(PrimaryData.HeroList());
+        }, () =>
+        {
+            Game.Do("send Canvas ClickPlay");
+            HeroData a = TrainingScript.hero1, b = TrainingScript.hero2;
+            Assert.Equal(5, a.TP);
+            Assert.Equal(5, b.TP);
+            double strength = a.Strength().toDouble() + a.Spirit().toDouble();
+            Time.timeScale = 360000; // 100 hours of town frames a second
+            Game.Do("wait 1");
+            Time.timeScale = 1;
+            string grounds = Game.Do("send Canvas ClickBuilding TrainingGroundsPrefab", "show");
+            Assert.True(a.TP > 100 && b.TP == a.TP);
+            Assert.True(a.Strength().toDouble() + a.Spirit().toDouble() > strength * 1.5);
+            Assert.Contains("TrainingGroundsPrefab(Clone)/Frame/Hero1/TextName: " + a.characterName, grounds);
+            Assert.Contains("TrainingGroundsPrefab(Clone)/Frame/Hero2/TextTP: TP: " + b.TP, grounds);
+        } });
+    }
+
+    // one hero alone waits for a partner and gains nothing; Finish Training takes the hero out again
+    [Fact]
+    public void OneHeroAloneGainsNothingAndLeavesTraining()
+    {
+        Game.Run(() =>
+        {
+            TwoHeroes();
+            HeroData a = PrimaryData.hero1;
+            Assert.Contains("Make sure to add a second character, in order to start training!", Game.Do("send Canvas ClickHero 1", "send " + P + " ClickTrain", "show"));
+            Time.timeScale = 36000;
+            Game.Do("wait 1");
+            Time.timeScale = 1;
+            Assert.True(a.TP == 0 && a.percentToTP == 0 && TrainingScript.hero1 == a);
+            Assert.Contains(P + "/Frame/TrainButton/Text: Finish Training", Game.Do("wait 2", "send Canvas ClickBuilding TavernPrefab", "send " + T + "/Frame/OwnedHeroPanel/Grid/TavernBedPrefab(Clone) Click", "show"));
+            Game.Do("send " + P + " ClickTrain", "wait 2");
+            Assert.True(TrainingScript.hero1 == null && !a.training);
+        });
+    }
+}
