@@ -192,11 +192,11 @@ public class TownScript : MonoBehaviour {
             return;
         }
 
-        objectClicked = true;
+        objectClicked = toLoad != "Storage";
 
         if (toLoad == "Storage")
         {            
-            ClickInventory(true);
+            ClickInventory(true); return;
 
         }
 
