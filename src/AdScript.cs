@@ -22,7 +22,7 @@ public class AdScript : MonoBehaviour
     }
 
     // watch-ad button of a popup whose sourceName and sourceObject were set by its opener
-    public void ClickAd()
+    public void ClickWatchAd()
     {
         ShowAd(sourceName, sourceObject);
         Destroy(gameObject);
