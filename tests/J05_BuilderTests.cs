@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class J05_BuilderTests
+{
+    const string Builder = "Canvas/BuilderPrefab(Clone)", MapButton = "Canvas/ScrollRect/Background/WeaponShopButton";
+
+    // J5: the weapon shop costs 250 GP; the skip hurries the 14 s build x3, then setTownMap shows the shop on the map
+    [Fact]
+    public void BuilderBuildsTheWeaponShopOnTheMap()
+    {
+        Game.Run(() =>
+        {
+            Game.Do("send Canvas ClickPlay");
+            TownScript.clickBlocked = false; // past the tutorial
+            Game.Do("send Canvas ClickBuilding BuilderPrefab", "send " + Builder + " ClickBuild WeaponShop");
+            Assert.Equal(250, PrimaryData._gold.toDouble());
+            Assert.Equal(1, BuilderScript.WeaponShopLevel);
+            Game.Do("send Canvas/BuildingAnimationPrefab(Clone) Click", "wait 4");
+            Assert.Throws<Exception>(() => Engine.At(MapButton));
+            Game.Do("wait 1");
+            Assert.True(Engine.At(MapButton).activeSelf);
+        });
+    }
+
+    // too little gold builds nothing; Build All builds what the gold affords; the right arrow shows tier 2
+    [Fact]
+    public void TooLittleGoldIsRefusedAndBuildAllBuildsWhatItAffords()
+    {
+        Game.Run(() =>
+        {
+            Game.Do("send Canvas ClickPlay");
+            TownScript.clickBlocked = false;
+            PrimaryData._gold = new IdleNumber(100);
+            Game.Do("send Canvas ClickBuilding BuilderPrefab", "send " + Builder + " ClickBuild WeaponShop");
+            Assert.Equal(100, PrimaryData._gold.toDouble());
+            Assert.Equal(0, BuilderScript.WeaponShopLevel);
+            Assert.Throws<Exception>(() => Engine.At("Canvas/BuildingAnimationPrefab(Clone)"));
+
+            PrimaryData._gold = new IdleNumber(750);
+            Game.Do("send " + Builder + " ClickBuildAll", "send " + Builder + " ClickRight");
+            Assert.Equal(50, PrimaryData._gold.toDouble());
+            Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { BuilderScript.WeaponShopLevel, BuilderScript.ArmorShopLevel, BuilderScript.PotionShopLevel, BuilderScript.AccessoryShopLevel });
+            Assert.True(Engine.At(Builder + "/SubFrame2").activeSelf);
+            Assert.False(Engine.At(Builder + "/SubFrame").activeSelf);
+        });
+    }
+}
