@@ -75,8 +75,10 @@ namespace UnityEngine.UI
         internal override void SetValue(string s) { value = int.TryParse(s, out int i) ? i : options.FindIndex(o => o.text == s); }
     }
 
-    public class ScrollRect : Behaviour
+    // the player's drag: `set` scrolls to a horizontal position, 0 (left) to 1 (right)
+    public class ScrollRect : Selectable
     {
         public UnityEvent<Vector2> onValueChanged { get; } = new UnityEvent<Vector2>();
+        internal override void SetValue(string s) { onValueChanged.Invoke(new Vector2(float.Parse(s, System.Globalization.CultureInfo.InvariantCulture), 0)); }
     }
 }
