@@ -523,19 +523,19 @@ public class SaveData {
 			}
 		
 		PlayGamesPlatform.Instance.ReportScore(AccoladesScript.AchievementsEarned(),
-		                                       "LEADERBOARD_ACCOLADES_ID",
+		                                       "LEADERBOARD_ID_MONSTERS",
 		                                       (bool success) => {});
 
 		PlayGamesPlatform.Instance.ReportScore((long)PrimaryData.highestDimension,
-		                                       "LEADERBOARD_MAX_DIMENSION_ID",
+		                                       "LEADERBOARD_ID_DIMENSIONS",
 		                                       (bool success) => {});
 
 		PlayGamesPlatform.Instance.ReportScore((long)totalGPEarned,
-		                                       "LEADERBOARD_TOTAL_GOLD_EARNED_ID",
+		                                       "LEADERBOARD_ID_GOLD",
 		                                       (bool success) => {});
 
 		PlayGamesPlatform.Instance.ReportScore(EndlessDungeonScript.AllTimeHighLevel,
-		                                       "LEADERBOARD_DAILY_DUNGEONS_ID",
+		                                       "LEADERBOARD_ID_IDD",
 		                                       (bool success) => {});
 		}
 
