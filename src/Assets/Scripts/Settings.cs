@@ -86,7 +86,6 @@ public class Settings : MonoBehaviour {
 		SetOption("AutoSell", AutoSell);
 		SetOption("AutoSellRare", AutoSellRare);
 		SetOption("AutoSellLegendary", AutoSellLegendary);
-		SetOption("KeepSocketed", KeepSocketed);
 		SetOption("LootToStorage", LootToStorage);
 		SetOption("PagedStorage", PagedStorage);
 		SetOption("TruncateItems", TruncateItems);
@@ -124,9 +123,6 @@ public class Settings : MonoBehaviour {
 			break;
 		case "AutoSellLegendary":
 			AutoSellLegendary = !AutoSellLegendary;
-			break;
-		case "KeepSocketed":
-			KeepSocketed = !KeepSocketed;
 			break;
 		case "LootToStorage":
 			LootToStorage = !LootToStorage;
