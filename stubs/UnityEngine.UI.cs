@@ -28,10 +28,10 @@ namespace UnityEngine.UI
         public Color effectColor { get; set; }
     }
 
-    public class Selectable : Behaviour
+    public class Selectable : Behaviour, ISettable
     {
         public bool interactable { get; set; } = true;
-        internal virtual void SetValue(string value) { throw new Exception("nothing to set on " + name); }
+        public virtual void SetValue(string value) { throw new Exception("nothing to set on " + name); }
     }
 
     public class Button : Selectable { }
@@ -45,14 +45,14 @@ namespace UnityEngine.UI
             get => on;
             set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
         }
-        internal override void SetValue(string value) { isOn = bool.Parse(value); }
+        public override void SetValue(string value) { isOn = bool.Parse(value); }
     }
 
     public class InputField : Selectable
     {
         public string text { get; set; } = "";
         // typing shows the text in the field's label, its textComponent (the child "Text")
-        internal override void SetValue(string value) { text = value; transform.Find("Text").GetComponent<Text>().text = value; }
+        public override void SetValue(string value) { text = value; transform.Find("Text").GetComponent<Text>().text = value; }
     }
 
     public class Dropdown : Selectable
@@ -73,13 +73,13 @@ namespace UnityEngine.UI
         public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
         public void ClearOptions() { options.Clear(); }
         // the player picks an option by its number or its text
-        internal override void SetValue(string s) { value = int.TryParse(s, out int i) ? i : options.FindIndex(o => o.text == s); }
+        public override void SetValue(string s) { value = int.TryParse(s, out int i) ? i : options.FindIndex(o => o.text == s); }
     }
 
     // the player's drag: `set` scrolls to a horizontal position, 0 (left) to 1 (right)
-    public class ScrollRect : Selectable
+    public class ScrollRect : Behaviour, ISettable
     {
         public UnityEvent<Vector2> onValueChanged { get; } = new UnityEvent<Vector2>();
-        internal override void SetValue(string s) { onValueChanged.Invoke(new Vector2(float.Parse(s, System.Globalization.CultureInfo.InvariantCulture), 0)); }
+        public void SetValue(string s) { onValueChanged.Invoke(new Vector2(float.Parse(s, System.Globalization.CultureInfo.InvariantCulture), 0)); }
     }
 }
