@@ -50,9 +50,9 @@ public class ConsumableItemScript : MonoBehaviour
 			Battle.CurrentState = BattleStates.TARGET_CONSUMABLE;
 
 			//Reset portrait
-			hero.gameObject.transform.Find("ItemButton").transform.Find("Image").transform.GetComponent<Image>().sprite = item.Image();
-			hero.gameObject.transform.Find("ItemButton").transform.GetComponent<Image>().color = Color.white;
-			hero.transform.Find("ItemFrame").gameObject.SetActive(false);
+			PrimaryData.instance.ItemButton.transform.Find("Image").transform.GetComponent<Image>().sprite = item.Image();
+			PrimaryData.instance.ItemButton.transform.GetComponent<Image>().color = Color.white;
+			PrimaryData.instance.ItemFrame.SetActive(false);
 
 		}
 		else
