@@ -30,7 +30,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour, ISettable
     {
-        public bool interactable { get; set; } = true;
         public virtual void SetValue(string value) { throw new Exception("nothing to set on " + name); }
     }
 
@@ -38,13 +37,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        bool on;
-        public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
-        public bool isOn
-        {
-            get => on;
-            set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
-        }
+        public bool isOn { get; set; }
         public override void SetValue(string value) { isOn = bool.Parse(value); }
     }
 
@@ -62,14 +55,8 @@ namespace UnityEngine.UI
             public string text;
             public OptionData(string text) { this.text = text; }
         }
-        int v;
         public List<OptionData> options { get; set; } = new List<OptionData>();
-        public UnityEvent<int> onValueChanged { get; } = new UnityEvent<int>();
-        public int value
-        {
-            get => v;
-            set { if (v == value) return; v = value; onValueChanged.Invoke(value); }
-        }
+        public int value { get; set; }
         public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
         public void ClearOptions() { options.Clear(); }
         // the player picks an option by its number or its text

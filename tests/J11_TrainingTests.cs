@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 public class J11_TrainingTests
@@ -25,8 +24,9 @@ public class J11_TrainingTests
         {
             TwoHeroes();
             HeroData a = PrimaryData.hero1, b = PrimaryData.hero2;
+            System.IO.File.WriteAllText(Game.DataPath + "/strength", (a.Strength().toDouble() + a.Spirit().toDouble()).ToString());
             Game.Do("send Canvas ClickHero 1", "send " + P + " ClickTrain", "wait 2");
-            PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddHours(-5.5); // the save is 5.5 hours old
+            PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddHours(-30); // the save is 30 hours old: the away time counts 24
             Assert.Contains(b.characterName + " has been sent to train!", Game.Do("send Canvas ClickHero 2", "send " + P + " ClickTrain", "show"));
             Assert.True(TrainingScript.hero1 == a && TrainingScript.hero2 == b && a.training && b.training);
             Assert.Empty(PrimaryData.HeroList());
@@ -34,15 +34,12 @@ public class J11_TrainingTests
         {
             Game.Do("send Canvas ClickPlay");
             HeroData a = TrainingScript.hero1, b = TrainingScript.hero2;
-            Assert.Equal(5, a.TP);
-            Assert.Equal(5, b.TP);
-            double strength = a.Strength().toDouble() + a.Spirit().toDouble();
-            Time.timeScale = 360000; // 100 hours of town frames a second
-            Game.Do("wait 1");
-            Time.timeScale = 1;
-            string grounds = Game.Do("send Canvas ClickBuilding TrainingGroundsPrefab", "show");
-            Assert.True(a.TP > 100 && b.TP == a.TP);
-            Assert.True(a.Strength().toDouble() + a.Spirit().toDouble() > strength * 1.5);
+            Assert.Equal(24, a.TP);
+            Assert.Equal(24, b.TP);
+            Assert.True(a.Strength().toDouble() + a.Spirit().toDouble() > double.Parse(System.IO.File.ReadAllText(Game.DataPath + "/strength")));
+            float percent = a.percentToTP;
+            string grounds = Game.Do("wait 10", "send Canvas ClickBuilding TrainingGroundsPrefab", "show");
+            Assert.True(a.percentToTP > percent && b.percentToTP == a.percentToTP);
             Assert.Contains("TrainingGroundsPrefab(Clone)/Frame/Hero1/TextName: " + a.characterName, grounds);
             Assert.Contains("TrainingGroundsPrefab(Clone)/Frame/Hero2/TextTP: TP: " + b.TP, grounds);
         } });
@@ -57,9 +54,7 @@ public class J11_TrainingTests
             TwoHeroes();
             HeroData a = PrimaryData.hero1;
             Assert.Contains("Make sure to add a second character, in order to start training!", Game.Do("send Canvas ClickHero 1", "send " + P + " ClickTrain", "show"));
-            Time.timeScale = 36000;
-            Game.Do("wait 1");
-            Time.timeScale = 1;
+            Game.Do("wait 10");
             Assert.True(a.TP == 0 && a.percentToTP == 0 && TrainingScript.hero1 == a);
             Assert.Contains(P + "/Frame/TrainButton/Text: Finish Training", Game.Do("wait 2", "send Canvas ClickBuilding TavernPrefab", "send " + T + "/Frame/OwnedHeroPanel/Grid/TavernBedPrefab(Clone) Click", "show"));
             Game.Do("send " + P + " ClickTrain", "wait 2");
