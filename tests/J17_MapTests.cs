@@ -9,7 +9,7 @@ public class J17_MapTests
         "send Canvas/TavernPrefab(Clone) Close", "wait 2" };
 
     // the battle tests' start: that hero (chance seeded after the town's own seeding) at the Forest, the tutorial tapped through
-    public static void ToForest(int seed)
+    internal static void ToForest(int seed)
     {
         Game.Do("send Canvas ClickPlay");
         PrimaryData.Rand = new System.Random(seed);
