@@ -44,6 +44,7 @@ public static class Game
             child.WaitForExit();
             Assert.True(child.ExitCode == 0, "step " + i + " failed:\n" + output + "\n--- log (tail) ---\n" + Tail(err.Result));
         }
+        if (Directory.Exists(data)) Directory.Delete(data, true);
     }
 
     public static void Run(Action body, [CallerMemberName] string test = null) { Run(new[] { body }, test); }

@@ -85,7 +85,7 @@ public class J01_04_StartTests
         });
     }
 
-    // J4: a save 3 hours old: no clock gives the "Unable to connect" screen and nothing; the clock gives idle progress
+    // J4: a save three and a half hours old: no clock gives the "Unable to connect" screen and nothing; the clock gives idle progress
     [Fact]
     public void AwayProgressWithAndWithoutTheClock()
     {
@@ -94,7 +94,7 @@ public class J01_04_StartTests
             () =>
             {
                 Game.Do("send Canvas ClickPlay");
-                PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddHours(-3);
+                PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddHours(-3.5);
                 HireFirstVisitor();
             },
             () =>

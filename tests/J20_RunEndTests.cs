@@ -80,4 +80,17 @@ public class J20_RunEndTests
             Assert.Empty(InventoryScript.inventory.FindAll(i => i.type != Item.CONSUMABLE));
         });
     }
+
+    // a rare accessory whose affix names its only candidate (a "Ring of Vigor" of Vigor) is rolled again, not a crash of the loot
+    [Fact]
+    public void RareAccessoryLootAlwaysRolls()
+    {
+        Game.Run(() =>
+        {
+            Game.Do("send Canvas ClickPlay");
+            PrimaryData.Rand = new System.Random(7);
+            for (int i = 0; i < 3000; i++)
+                Assert.Equal(Item.ACCESSORY, Item.RandomAccessory(20, Item.RARE).type);
+        });
+    }
 }

@@ -3512,6 +3512,8 @@ public class Item
 				i--;
 			}
 		}
+		if(itemNames.Count == 0)
+			return RandomAccessory(MaxLevel, rar);
 		string aItem = itemNames[PrimaryData.Rand.Next (itemNames.Count)];
 		return new Item (aItem,prefix,suffix, Color.white,ACCESSORY,enchantLevel, RandomItemQuality(aItem)){rarity = rar,numSockets=numSockets};
 	}
