@@ -24,7 +24,7 @@ public class J11_TrainingTests
         {
             TwoHeroes();
             HeroData a = PrimaryData.hero1, b = PrimaryData.hero2;
-            System.IO.File.WriteAllText(Game.DataPath + "/strength", (a.Strength().toDouble() + a.Spirit().toDouble()).ToString());
+            System.IO.File.WriteAllText(Game.DataPath + "/strength", (a.Strength().toDouble() + a.Agility().toDouble()).ToString());
             Game.Do("send Canvas ClickHero 1", "send " + P + " ClickTrain", "wait 2");
             PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddHours(-30); // the save is 30 hours old: the away time counts 24
             Assert.Contains(b.characterName + " has been sent to train!", Game.Do("send Canvas ClickHero 2", "send " + P + " ClickTrain", "show"));
@@ -36,7 +36,7 @@ public class J11_TrainingTests
             HeroData a = TrainingScript.hero1, b = TrainingScript.hero2;
             Assert.Equal(24, a.TP);
             Assert.Equal(24, b.TP);
-            Assert.True(a.Strength().toDouble() + a.Spirit().toDouble() > double.Parse(System.IO.File.ReadAllText(Game.DataPath + "/strength")));
+            Assert.True(a.Strength().toDouble() + a.Agility().toDouble() > double.Parse(System.IO.File.ReadAllText(Game.DataPath + "/strength")));
             float percent = a.percentToTP;
             string grounds = Game.Do("wait 10", "send Canvas ClickBuilding TrainingGroundsPrefab", "show");
             Assert.True(a.percentToTP > percent && b.percentToTP == a.percentToTP);
