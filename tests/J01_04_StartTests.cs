@@ -23,7 +23,8 @@ public class J01_04_StartTests
         });
     }
 
-    // J2: a new game: 500 gold, the intro story, the tavern tutorial, the GDPR terms; What's New once on a later start
+    // J2: a new game: 500 gold, the intro story, the tavern tutorial, the GDPR terms (refused unticked, asked again at the next
+    // start, ticked then agreed); What's New once on a later start
     [Fact]
     public void NewGameStoryTutorialTermsAndWhatsNew()
     {
@@ -40,9 +41,6 @@ public class J01_04_StartTests
                 Assert.DoesNotContain("NewStoryPrefab", Game.Do("wait 2", "show"));
                 Assert.Contains("Please check 'I Agree!'", Game.Do("send Canvas/GDPR(Clone) AgreeToTerms", "show"));
                 Assert.False(PrimaryData.TermsAgreed);
-                Game.Do("set Canvas/GDPR(Clone)/Toggle true", "send Canvas/GDPR(Clone) AgreeToTerms");
-                Assert.True(PrimaryData.TermsAgreed);
-                Assert.Null(GameObject.Find("Canvas/GDPR(Clone)"));
                 HireFirstVisitor();
                 Assert.NotNull(PrimaryData.hero1);
             },
@@ -51,10 +49,16 @@ public class J01_04_StartTests
                 string town = Game.Do("send Canvas ClickPlay", "show");
                 Assert.Contains("StaticTextPrefab(Clone)/Frame/TextTitle: What's New in " + PrimaryData.BalanceVersion, town);
                 Assert.DoesNotContain("Elthara", town);
+                Game.Do("set Canvas/GDPR(Clone)/Toggle true", "send Canvas/GDPR(Clone) AgreeToTerms");
+                Assert.True(PrimaryData.TermsAgreed);
                 Assert.Null(GameObject.Find("Canvas/GDPR(Clone)"));
                 Game.Do("send Canvas/StaticTextPrefab(Clone) ClickClose", "wait 2", "send Canvas ClickSettings", "send Canvas/SettingsPrefab(Clone) ClickClose");
             },
-            () => Assert.DoesNotContain("What's New", Game.Do("send Canvas ClickPlay", "show")),
+            () =>
+            {
+                Assert.DoesNotContain("What's New", Game.Do("send Canvas ClickPlay", "show"));
+                Assert.Null(GameObject.Find("Canvas/GDPR(Clone)"));
+            },
         });
     }
 

@@ -34,7 +34,8 @@ public class J07_InventoryTests
             Assert.DoesNotContain(old, InventoryScript.inventory);
             Assert.Equal(500 + old.Value().toDouble() / 2, PrimaryData._gold.toDouble(), 1d); // whole GP
 
-            Game.Do(Armor + " ClickItem", "send " + Popup + " ClickGem", "send " + Popup + "/GemSelectPanel/ItemListPrefab/List/Grid/ListItemPrefab(Clone) ClickItem", "wait 1");
+            Assert.DoesNotContain(Popup + "/GemSelectPanel", Game.Do(Armor + " ClickItem", "show"));
+            Game.Do("send " + Popup + " ClickGem", "send " + Popup + "/GemSelectPanel/ItemListPrefab/List/Grid/ListItemPrefab(Clone) ClickItem", "wait 1");
             Assert.Equal(gem.gemstone.Family, armor.gemstone.Family);
             Assert.DoesNotContain(gem, InventoryScript.inventory);
             Game.Do(Armor + " ClickItem", "send " + Popup + " ClickGem", "send " + Popup + " ClickRemoveGem", "wait 1");

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class J10_HeroPanelTests
@@ -35,6 +36,11 @@ public class J10_HeroPanelTests
 
             Game.Do("send " + P + " ClickAI", "send Canvas/AIPrefab(Clone) TogglePotion");
             Assert.Equal(AIScript.POTION_FREQ_50, h.ai.potionFrequency);
+            Game.Do("send Canvas/AIPrefab(Clone) ClickClose", "wait 2");
+            Assert.Null(GameObject.Find("Canvas/AIPrefab(Clone)"));
+            Game.Do("send " + P + " ClickAI");
+            Assert.NotNull(GameObject.Find("Canvas/AIPrefab(Clone)"));
+            Game.Do("send Canvas/AIPrefab(Clone) ClickClose", "wait 2");
             Assert.Contains(P + "/Frame/txtCharacterName: " + PrimaryData.hero2.characterName, Game.Do("send " + P + " ClickRight", "wait 2", "show"));
             Game.Do("send " + P + " ClickReturnRelease", "wait 2");
             Assert.Null(PrimaryData.hero2);

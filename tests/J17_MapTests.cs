@@ -28,6 +28,8 @@ public class J17_MapTests
             Game.Do(Recruit);
             string map = Game.Do("send Canvas ClickLeaveTown", "show");
             Assert.Contains("Canvas/MapPrefab(Clone)/ForestButton/\"Text (1)\": 1/10 REACHED", map);
+            foreach (string locked in new[] { "Factory", "Mushroom", "Volcano", "Lake", "Dragon", "Space" })
+                Assert.DoesNotContain(locked + "Button", map);
 
             string travel = Game.Do("send Canvas/MapPrefab(Clone) ClickArea Forest", "show");
             Assert.Contains("Canvas/travelingPrefab(Clone)/Text: Traveling to the Forests", travel);
@@ -39,7 +41,8 @@ public class J17_MapTests
         });
     }
 
-    // the stables start a run further on for gold (the custom level once the Forest boss is beaten); refused with too little gold
+    // the Forest boss beaten, the map opens the Factory and the Mushroom Forest; the stables start a run further on for gold
+    // (the custom level once the Forest boss is beaten); refused with too little gold
     [Fact]
     public void StablesPayGoldToStartAtAChosenLevel()
     {
@@ -47,8 +50,12 @@ public class J17_MapTests
         {
             Game.Do("send Canvas ClickPlay");
             Game.Do(Recruit);
-            Game.Do("send Canvas ClickLeaveTown", "send Canvas/MapPrefab(Clone) clickClose", "wait 1.1");
             PrimaryData.highestForestLevel = 12;
+            string map = Game.Do("send Canvas ClickLeaveTown", "show");
+            Assert.Contains("Canvas/MapPrefab(Clone)/FactoryButton/\"Text (1)\": 1/15 REACHED", map);
+            Assert.Contains("Canvas/MapPrefab(Clone)/MushroomButton/", map);
+            Assert.DoesNotContain("VolcanoButton", map);
+            Game.Do("send Canvas/MapPrefab(Clone) clickClose", "wait 1.1");
             string poor = Game.Do("send Canvas ClickBuilding StablePrefab", "send Canvas/StablePrefab(Clone) Click4_1", "show");
             Assert.Contains("Not enough gold to travel there!", poor);
 

@@ -29,7 +29,7 @@ public class J19_BattleExtrasTests
             Game.Do("send Canvas AutoButtonClick");
             for (int i = 0; i < 7 && GameObject.Find("AdConfirmPrefab(Clone)") == null; i++)
             {
-                for (int t = 0; t < 300 && GameObject.Find("DWPrefab(Clone)") == null; t++) Game.Do("wait 0.5");
+                for (int t = 0; t < 4500 && GameObject.Find("DWPrefab(Clone)") == null; t++) Game.Do("wait 0.01"); // a frame
                 Game.Do("send Canvas/DWPrefab(Clone) Tap", "wait 2");
             }
             double gems = PrimaryData._currentRunGems.toDouble();

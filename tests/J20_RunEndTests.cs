@@ -22,6 +22,7 @@ public class J20_RunEndTests
 
                 string chests = Game.Do("send Canvas/CompleteRunPrefab(Clone) CompleteRun", "show");
                 Assert.Contains("ChestCommon/Text: x" + PrimaryData.currentRunCommon.Count, chests);
+                Assert.Null(GameObject.Find("Canvas/CompleteRunPrefab(Clone)/NextAreaButton"));
                 Assert.Contains("ChestCommon/ItemListPrefab/List/Grid/ListItemPrefab(Clone)/Text: " + loot.Name(), chests);
                 gold += PrimaryData._currentRunGold.toDouble();
                 Game.Do("send Canvas/CompleteRunPrefab(Clone) ClickAd");
@@ -41,7 +42,7 @@ public class J20_RunEndTests
         });
     }
 
-    // a beaten boss completes the area and offers the next one, where the party travels on
+    // a beaten boss completes the area and, from the second dimension, offers the next one, where the party travels on
     [Fact]
     public void BossBeatenTravelsOnToTheNextArea()
     {
@@ -51,6 +52,7 @@ public class J20_RunEndTests
             Game.Do(J17_MapTests.Recruit);
             PrimaryData.CHEAT_INVUL = true;
             PrimaryData.highestForestLevel = 4;
+            PrimaryData.highestDimension = 2;
             Game.Do("send Canvas ClickLeaveTown", "send Canvas/MapPrefab(Clone) ClickArea Forest", "send Canvas/MapPrefab(Clone) ClickAreaGem", "wait 6.1",
                 "send Canvas TapTutorial", "send Canvas TapTutorial", "send Canvas TapTutorial", "send Canvas TapTutorial", "send Canvas TapTutorial",
                 "send Canvas TapTutorial", "send Canvas AutoButtonClick");
@@ -59,6 +61,8 @@ public class J20_RunEndTests
             Assert.Contains("Canvas/CompleteRunPrefab(Clone)/TextResult: Area completed!!", Game.Screen);
             Assert.True(PrimaryData.forestSubBossBeaten);
 
+            Game.Do("send Canvas/CompleteRunPrefab(Clone) CompleteRun");
+            Assert.NotNull(GameObject.Find("Canvas/CompleteRunPrefab(Clone)/NextAreaButton"));
             Assert.Contains("Traveling to Figaro Forest", Game.Do("send Canvas/CompleteRunPrefab(Clone) ClickNextArea", "show"));
             Game.Do("wait 6.1");
             Assert.Equal(1, Level.level);
