@@ -3708,7 +3708,12 @@ public class Item
 	{
 		Item g = new Item(_name, _prefix, _suffix, color, type, bonusLevel, quality);
 		g.tier = this.tier;
+		if(g.tier > 1 && (g.isEquipment()||g.type==ACCESSORY))
+			g.SetEquipmentValues();
 		g.numSockets=numSockets;
+		g.AttachedSkillGem=AttachedSkillGem;
+		if(gemstone!=null)
+			g.gemstone = new Gemstone(gemstone.Family,gemstone.Quality);
 		g.location=location;
 		g.MarkedToKeep=MarkedToKeep;
 		g.Imbued=Imbued;
