@@ -37,6 +37,8 @@ public class J05_BuilderTests
             Assert.Equal(100, PrimaryData._gold.toDouble());
             Assert.Equal(0, BuilderScript.WeaponShopLevel);
             Assert.Throws<Exception>(() => Engine.At("Canvas/BuildingAnimationPrefab(Clone)"));
+            Game.Do("send " + Builder + " ClickBuildAll"); // builds nothing and leaves Build All working
+            Assert.Equal(100, PrimaryData._gold.toDouble());
 
             PrimaryData._gold = new IdleNumber(750);
             Game.Do("send " + Builder + " ClickBuildAll", "send " + Builder + " ClickRight");
@@ -44,6 +46,22 @@ public class J05_BuilderTests
             Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { BuilderScript.WeaponShopLevel, BuilderScript.ArmorShopLevel, BuilderScript.PotionShopLevel, BuilderScript.AccessoryShopLevel });
             Assert.True(Engine.At(Builder + "/SubFrame2").activeSelf);
             Assert.False(Engine.At(Builder + "/SubFrame").activeSelf);
+        });
+    }
+
+    // Build All's label shows all it charges, the Training Grounds too
+    [Fact]
+    public void BuildAllShowsWhatItCharges()
+    {
+        Game.Run(() =>
+        {
+            Game.Do("send Canvas ClickPlay");
+            TownScript.clickBlocked = false;
+            PrimaryData._gold = new IdleNumber(28700d); // tier 1 to the Blacksmith, and the Training Grounds
+            Assert.Contains(Builder + "/SubFrame/BuildAllButton/Text: 28.7k GP", Game.Do("send Canvas ClickBuilding BuilderPrefab", "show"));
+            Game.Do("send " + Builder + " ClickBuildAll");
+            Assert.Equal(0, PrimaryData._gold.toDouble());
+            Assert.Equal(1, BuilderScript.TrainingLevel);
         });
     }
 }

@@ -503,6 +503,7 @@ public class BuilderScript : MonoBehaviour
 			}
 		}		
 
+		if (!doneWithAnimation) clicked = false;
 		TownScript.SetResourceTextGlobal();
 		SetGoldText();
 		SoundEffectScript.PlayMusic("Builder");
@@ -542,6 +543,11 @@ public class BuilderScript : MonoBehaviour
 			total.AddNumber(BuildCost("Blacksmith"));
 		}
 
+		if (TrainingLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("Training").toDouble())))
+		{
+			total.AddNumber(BuildCost("Training"));
+		}
+
 		if (EnchanterLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("EnchanterShop").toDouble())))
 		{
 			total.AddNumber(BuildCost("EnchanterShop"));
@@ -550,6 +556,11 @@ public class BuilderScript : MonoBehaviour
 		if (JewelerLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("JewelerShop").toDouble())))
 		{
 			total.AddNumber(BuildCost("JewelerShop"));
+		}
+
+		if (ManasmithLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("Manasmith").toDouble())))
+		{
+			total.AddNumber(BuildCost("Manasmith"));
 		}
 
 		return total;
