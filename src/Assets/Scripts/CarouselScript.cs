@@ -708,7 +708,7 @@ public class CarouselScript : MonoBehaviour {
 	        }
 	    }
 	    else if (currentType == TYPE_EQUIPMENT) {
-            var elementName2 = Elements[currentIndex].name.Substring(4).Split('#')[0];
+            var elementName2 = Elements[currentIndex].name.Substring(4).Split('#')[1];
             MasteryBonusesText.text = "Mastery Bonuses:";
 	        for (int i = 0; i < 9; i++) {
 	           WeaponImages[i].enabled = false;
