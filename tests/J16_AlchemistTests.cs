@@ -62,4 +62,21 @@ public class J16_AlchemistTests
             Assert.Equal(0, PrimaryData._gems.toDouble());
         });
     }
+
+    // x5 takes no locked ore of the same name
+    [Fact]
+    public void OreBatchLeavesALockedOre()
+    {
+        Game.Run(() =>
+        {
+            Town(3);
+            Item kept = new Item("Iron Ore", "", "", Color.white, Item.CONSUMABLE, 0) { MarkedToKeep = true };
+            InventoryScript.inventory.Add(kept);
+            for (int i = 0; i < 15; i++) InventoryScript.inventory.Add(new Item("Iron Ore", "", "", Color.white, Item.CONSUMABLE, 0));
+            Fill(Row);
+            Game.Do("set " + A + "/Dropdown 1", "send " + A + " SetMultiplier", "send " + A + " ClickMix");
+            Assert.Equal(new[] { "Iron Ore" }.Concat(Enumerable.Repeat("Iron Ingot", 5)), InventoryScript.inventory.Select(i => i.Name()));
+            Assert.Contains(kept, InventoryScript.inventory);
+        });
+    }
 }

@@ -104,7 +104,7 @@ public class AlchemistScript : MonoBehaviour {
 				bool found2 = false;
 				bool found3 = false;
 				foreach (Item x in InventoryScript.inventory) {
-					if (x.Name () == i1.Name ()) {
+					if (x.Name () == i1.Name () && !x.MarkedToKeep) {
 						found1 = true;
 						InventoryScript.inventory.Remove (x);
 						break;
@@ -112,7 +112,7 @@ public class AlchemistScript : MonoBehaviour {
 				}
 				if (!found1) {
 					foreach (Item x in StorageScript.inventory) {
-						if (x.Name () == i1.Name ()) {
+						if (x.Name () == i1.Name () && !x.MarkedToKeep) {
 							found1 = true;
 							StorageScript.inventory.Remove (x);
 							break;
@@ -121,7 +121,7 @@ public class AlchemistScript : MonoBehaviour {
 				}
 
 				foreach (Item x in InventoryScript.inventory) {
-					if (x.Name () == i2.Name ()) {
+					if (x.Name () == i2.Name () && !x.MarkedToKeep) {
 						found2 = true;
 						InventoryScript.inventory.Remove (x);
 						break;
@@ -129,7 +129,7 @@ public class AlchemistScript : MonoBehaviour {
 				}
 				if (!found2) {
 					foreach (Item x in StorageScript.inventory) {
-						if (x.Name () == i2.Name ()) {
+						if (x.Name () == i2.Name () && !x.MarkedToKeep) {
 							found2 = true;
 							StorageScript.inventory.Remove (x);
 							break;
@@ -138,7 +138,7 @@ public class AlchemistScript : MonoBehaviour {
 				}
 
 				foreach (Item x in InventoryScript.inventory) {
-					if (x.Name () == i3.Name ()) {
+					if (x.Name () == i3.Name () && !x.MarkedToKeep) {
 						found3 = true;
 						InventoryScript.inventory.Remove (x);
 						break;
@@ -146,7 +146,7 @@ public class AlchemistScript : MonoBehaviour {
 				}
 				if (!found3) {
 					foreach (Item x in StorageScript.inventory) {
-						if (x.Name () == i3.Name ()) {
+						if (x.Name () == i3.Name () && !x.MarkedToKeep) {
 							found3 = true;
 							StorageScript.inventory.Remove (x);
 							break;
@@ -454,7 +454,7 @@ public class AlchemistScript : MonoBehaviour {
 			break;
 		}
 
-		int numItemsAvailable = (InventoryScript.inventory.Where (x => x.Name () == i1.Name ()).Count () + StorageScript.inventory.Where(x=>x.Name () == i1.Name ()).Count()) / 3;
+		int numItemsAvailable = (InventoryScript.inventory.Where (x => x.Name () == i1.Name () && !x.MarkedToKeep).Count () + StorageScript.inventory.Where(x=>x.Name () == i1.Name () && !x.MarkedToKeep).Count()) / 3;
 
 		if (numItemsAvailable < nummixes) {
 			multiEnabled = false;
