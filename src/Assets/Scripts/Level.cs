@@ -39,7 +39,8 @@ public class Level : MonoBehaviour {
 		  level == GRAVEYARD_SUBBOSS || level == GRAVEYARD_SUBBOSS_2 ||
 		  level == MUSHROOM_SUBBOSS || level == MUSHROOM_SUBBOSS_2 ||
 		  level == FACTORY_SUBBOSS || level == FACTORY_SUBBOSS_2 ||
-		  level == VOLCANO_SUBBOSS || level == VOLCANO_SUBBOSS_2;
+		  level == VOLCANO_SUBBOSS || level == VOLCANO_SUBBOSS_2 ||
+		  level == LAKE_SUBBOSS || level == LAKE_SUBBOSS_2;
 	}
 	private static int DimensionAddition()
 	{
