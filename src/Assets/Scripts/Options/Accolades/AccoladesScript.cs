@@ -321,6 +321,7 @@ public class AccoladesScript : MonoBehaviour
             AddJewels(1);
 
             ClaimedAchievements.Add(achievementNumber);
+            NotifiedAchievements?.Remove((achievementNumber - 1) / 10 * 10);
 
             TextScript.ShowTempLabel("Achievement Claimed!  +1 Jewel awarded.", 2f);
 
