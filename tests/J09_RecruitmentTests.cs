@@ -79,4 +79,19 @@ public class J09_RecruitmentTests
             Assert.Contains("Canvas/IAPStorePrefab(Clone)", Game.Screen);
         });
     }
+
+    // back from a run with no guest and no rested hero, the tavern shows a new guest
+    [Fact]
+    public void AfterARunAnEmptyTavernGetsAGuest()
+    {
+        Game.Run(() =>
+        {
+            Town(0, 0);
+            Game.Do("send Canvas ClickBuilding TavernPrefab", "send " + T + " Close", "wait 2");
+            System.Array.Clear(RecruitmentBuildingScript.visitingTavernHeroes);
+            RecruitmentBuildingScript.CompletedRun = true;
+            Assert.Contains(T + "/Frame/VisitingHeroPanel/Slot1/textClass: ", Game.Do("send Canvas ClickBuilding TavernPrefab", "show"));
+            Assert.NotNull(RecruitmentBuildingScript.visitingTavernHeroes[0]);
+        });
+    }
 }

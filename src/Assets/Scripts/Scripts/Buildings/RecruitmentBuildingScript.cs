@@ -568,6 +568,9 @@ public class RecruitmentBuildingScript : MonoBehaviour {
 			break;			
 		}
 		
+		if(stoolLevel > 7){
+			stoolLevel = 7;
+		}
 		for(int i = 0; i < stoolLevel; i++){
 			switch(type){
 			case 1:
@@ -1000,6 +1003,7 @@ public class RecruitmentBuildingScript : MonoBehaviour {
 			}
 			if(empty == false && recruitType == TYPE_TAVERN){
 				visitingHeroes[0] = HeroData.RandomHero(TavernLevel(), true);
+				visitingTavernHeroes[0] = visitingHeroes[0];
 				SetOldHeroes();
 			}			
 		}		
