@@ -101,6 +101,7 @@ public class StatusEffect
             {
                 return 1;
             }
+            return 0;
         }
         if (effectNumber == HOLIDAY_CHEER)
         {
@@ -108,6 +109,7 @@ public class StatusEffect
             {
                 return 1;
             }
+            return 0;
         }
         if (effectNumber == SONG_OF_HEROES)
         {
@@ -115,6 +117,7 @@ public class StatusEffect
             {
                 return 1;
             }
+            return 0;
         }
         if (effectNumber == DEF_UP)
         {
@@ -129,6 +132,7 @@ public class StatusEffect
             {
                 return 1;
             }
+            return 0;
         }
 
 
