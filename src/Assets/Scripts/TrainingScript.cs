@@ -10,6 +10,9 @@ public class TrainingScript : MonoBehaviour {
 	static float percentPerSecond;
 
 	public static void SetHero(HeroData h, int slot) {
+		HeroData old = slot == 1 ? hero1 : hero2;
+		if (old != null)
+			old.training = false;
 		if (slot == 1)
 			hero1 = h;
 		else
