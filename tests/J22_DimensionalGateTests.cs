@@ -53,6 +53,7 @@ public class J22_DimensionalGateTests
             Assert.Equal(1, PrimaryData.DimensionOrbs);
             Game.Do("send Canvas ClickBuilding DimensionPrefab", "send " + Gate + " ClickLeft", "send " + Gate + " ClickLeft", "send " + Gate + " ClickRespecAT", "wait 1.1");
             Assert.Equal((9, 0, 0, 8), (PrimaryData.DimensionOrbs, PrimaryData.StatueLevelSkip, PrimaryData.StatueLevelHeroKeeper, PrimaryData._ascensionTokens));
+            Assert.Equal(1, PrimaryData.TimesRespeced); // the next respec costs 200 AT
 
             string town = Game.Do("send Canvas ClickBuilding DimensionPrefab", "send " + Gate + " ClickYes", "send Canvas/DimensionConfirmPrefab(Clone) ClickYesYes", "show");
             Assert.Equal(1, Engine.Scene);

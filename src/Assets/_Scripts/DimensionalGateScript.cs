@@ -66,6 +66,7 @@ public class DimensionalGateScript : MonoBehaviour {
             return;
         }
         PrimaryData._ascensionTokens -= (1 + PrimaryData.TimesRespeced) * 100;
+        PrimaryData.TimesRespeced++;
         ResetOrbs();
     }
 
