@@ -2036,6 +2036,7 @@ public class EnemyData
         e.timeMana = new IdleNumber(0);
         e.gems = new IdleNumber(0);
         e.ascensionTokens = new IdleNumber(0);
+        e.name = enemyName;
 
         if (e.gameObject != null)
         {
