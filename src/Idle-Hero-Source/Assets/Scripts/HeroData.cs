@@ -804,15 +804,15 @@ public partial class HeroData
         {
             retAtk+=bonusAttack*this.Spirit().toDouble()/100d;
         }
-        if(weapon!=null && (weapon.equipmentFamily==4))//wands
+        else if(weapon!=null && (weapon.equipmentFamily==4))//wands
         {
             retAtk+=bonusAttack*this.Intelligence().toDouble()/200d+bonusAttack*this.Spirit().toDouble()/200d;
         }
-        if(weapon!=null && (weapon.equipmentFamily==8))//shurikens
+        else if(weapon!=null && (weapon.equipmentFamily==8))//shurikens
         {
             retAtk+=bonusAttack*this.Strength().toDouble()/200d+bonusAttack*this.Agility().toDouble()/200d;
         }
-        if(weapon!=null && (weapon.equipmentFamily==7))//daggers
+        else if(weapon!=null && (weapon.equipmentFamily==7))//daggers
         {
             retAtk+=bonusAttack*Strength().toDouble()/200d+bonusAttack*Agility().toDouble()/200d;
         }
@@ -1067,21 +1067,21 @@ public partial class HeroData
             divisor=9.0f;
         }
 
-        if(PrimaryData.Rand.NextDouble() < divisor/10.0d)
+        if(PrimaryData.Rand.NextDouble() >= divisor/10.0d)
         {
             if(HasPassive("Artful Dodger") || HasPassive("Skeletal Dodging"))
             {
                 //roll again
                 if(PrimaryData.Rand.NextDouble() < divisor/10.0d)
                 {
-                    return false;
+                    return true;
                 }
             }
 
-            return true;
+            return false;
         }
 
-        return false;
+        return true;
     }
 
     public bool ImmuneTo(int statusEffectNumber)
