@@ -362,7 +362,7 @@ public class IdleNumber
 	}
 	public void setFromDouble(double d)
 	{
-		if (d == 0)
+		if (d <= 0)
 			threeDigitValues = new List<int> () { 0 };
 		else
 		{
