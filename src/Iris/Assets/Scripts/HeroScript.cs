@@ -646,7 +646,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
 
             amountDouble = amountDouble * heroData.DefensePercentage(flatDefense) * ((amountDouble) / ((amountDouble) + flatDefense * Math.Pow(heroData.Level, .8)));
 
-            if (PrimaryData.Dimension() > 1 && amountDouble < heroData.MaxHealth().toDouble()) {
+            if (PrimaryData.Dimension() > 1 && amountDouble < heroData.MaxHealth().toDouble() / 20) {
                 amountDouble = heroData.MaxHealth().toDouble() / 20;
             }
             if (amountDouble < 1) {
