@@ -1263,6 +1263,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         + InventoryScript.inventory.Where(i => i.type == 1001).Count();
                     if (gems < 1) {
                         lootItem = Item.RandomGem(1);
+                        return;
                     }
                 }
                 
@@ -1353,6 +1354,10 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
     public void GetLoot()
     {
         setLoot(true);
+        if (lootItem == null)
+        {
+            return;
+        }
         GameObject chestPrefab = (GameObject)Instantiate(Resources.Load("ChestLootPrefab"));
         if (lootItem.rarity == 1)
         {
@@ -1391,7 +1396,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         double modifiedAgility = (ourAgility / (attackingModifier));
         if (HasStatusEffect(1))
         {
-            modifiedAgility *= 4;
+            modifiedAgility /= 4;
         }
         if (HiDodge) {
             modifiedAgility /= 4;
