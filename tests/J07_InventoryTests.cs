@@ -38,6 +38,8 @@ public class J07_InventoryTests
             Game.Do("send " + Popup + " ClickGem", "send " + Popup + "/GemSelectPanel/ItemListPrefab/List/Grid/ListItemPrefab(Clone) ClickItem", "wait 1");
             Assert.Equal(gem.gemstone.Family, armor.gemstone.Family);
             Assert.DoesNotContain(gem, InventoryScript.inventory);
+            Assert.DoesNotContain(Popup + "/SellButton", Game.Do(Armor + " ClickItem", "send " + Popup + " ClickLock", "send " + Popup + " ClickLock", "show")); // the gem is not sold with it
+            Game.Do("send " + Popup + " ClickClose", "wait 1");
             Game.Do(Armor + " ClickItem", "send " + Popup + " ClickGem", "send " + Popup + " ClickRemoveGem", "wait 1");
             Assert.Null(armor.gemstone);
             Assert.Contains(InventoryScript.inventory, i => i.type == Item.GemType);

@@ -45,7 +45,7 @@ public class InventoryPopupScript : MonoBehaviour
 
         if (inInventory || inStorage)
         {
-            if (item.MarkedToKeep || item.AttachedSkillGem != string.Empty)
+            if (item.MarkedToKeep || item.AttachedSkillGem != string.Empty || item.gemstone != null)
             {
                 transform.Find("SellButton").gameObject.SetActive(false);
             }
