@@ -337,7 +337,7 @@ public class PrimaryData : MonoBehaviour {
 
                 int targetLevel = 1;
                 int targetSublevel = 1;
-                if (loadedInBattle) {
+                if (inBattle) {
                     PrimaryData primaryDataScript = parentobj.transform.GetComponent<PrimaryData>();
                     targetLevel = Level.level;
                     targetSublevel = Math.Max(1, PrimaryData.currentLevel - 2);
