@@ -33,6 +33,7 @@ public class J10_HeroPanelTests
             Game.Do("send " + P + "/CharEquipPanel/ItemListPrefab/List/Grid/ListItemPrefab(Clone) ClickItem", "send " + P + " AutoEquip 4");
             Assert.Same(weapon, h.weapon);
             Assert.NotNull(h.armor);
+            Assert.DoesNotContain("error:", Game.Do("send " + P + " ClickEquipAccessories", "send " + P + "/CharEquipPanel/ItemListPrefab ClickLeft")); // an empty list pages
 
             Game.Do("send " + P + " ClickAI", "send Canvas/AIPrefab(Clone) TogglePotion");
             Assert.Equal(AIScript.POTION_FREQ_50, h.ai.potionFrequency);

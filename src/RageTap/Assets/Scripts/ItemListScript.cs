@@ -191,7 +191,7 @@ public class ItemListScript : MonoBehaviour {
         }
         else
         {
-            currentIndex = pageCount;
+            currentIndex = Mathf.Max(1, pageCount);
         }
         SetPanel();
     }
