@@ -92,12 +92,12 @@ public class JewelerScript : MonoBehaviour {
     }
     public static double maxUpgradeNumber(Item item)
     {
-        if (!PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(item.ValueAtBonus(item.bonusLevel + 1))))
+        if (!PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(item.ValueAtBonus(item.bonusLevel))))
         {
             return 0;
         }
         double retVal = 0;
-        for (double i = 0; (item.bonusLevel + retVal) < MaxUpgradeLevel() && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(i)); i+=item.ValueAtBonus(item.bonusLevel + retVal - 1), retVal++)
+        for (double i = item.ValueAtBonus(item.bonusLevel); (item.bonusLevel + retVal) < MaxUpgradeLevel() && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(i)); retVal++, i+=item.ValueAtBonus(item.bonusLevel + retVal))
         {
         }
         return retVal;
@@ -154,6 +154,10 @@ public class JewelerScript : MonoBehaviour {
             {
                 if (eq.type == 500 && eq.bonusLevel + 1 <= MaxUpgradeLevel())
                 {
+                    if (eq.bonusLevel + interval > MaxUpgradeLevel())
+                    {
+                        continue;
+                    }
                     hasItems = true;
                     l++;
                     GameObject lvlPanel = Instantiate(ItemListScript.ListItemObject());
