@@ -60,4 +60,19 @@ public class J12_BlacksmithTests
             Assert.Contains("Not enough gold!", screen);
         });
     }
+
+    // Max with one level left and the gold for just that level raises it
+    [Fact]
+    public void MaxIntervalRaisesTheLastLevelItCharges()
+    {
+        Game.Run(() =>
+        {
+            Item sword = Town();
+            sword.bonusLevel = 6;
+            PrimaryData._gold = BlacksmithScript.intervalCost(sword, 0);
+            Game.Do("send Canvas ClickBuilding BlacksmithPrefab", "send " + B + " ClickInterval 0", "send " + Row + " ClickItem");
+            Assert.Equal(7, sword.bonusLevel);
+            Assert.Equal(0, PrimaryData._gold.toDouble());
+        });
+    }
 }

@@ -107,15 +107,15 @@ public class BlacksmithScript : MonoBehaviour {
       (ListItemPrefab.GetComponent<ListItemScript>()).SetItem(i, 3);
    }
    public static double maxUpgradeNumber(Item item) {
-      if(!PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(item.ValueAtBonus(item.bonusLevel + 1)))) {
+      if(!PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(item.ValueAtBonus(item.bonusLevel)))) {
          return 0;
       }
       double count = 0;
       for(double n = 0; item.bonusLevel + count < MaxUpgradeLevel(); count++) {
+         n += item.ValueAtBonus(item.bonusLevel + count);
          if(!PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(n))) {
             break;
          }
-         n += item.ValueAtBonus(item.bonusLevel + count - 1);
       }
       return count;
    }
