@@ -112,7 +112,9 @@ public class StoryScript : MonoBehaviour {
 		else
 			AlternateTimeline.nextTimelineB3 = -1;
 		
-		IncompatibleTLCheck(ref AlternateTimeline.nextTimelineA3, ref AlternateTimeline.nextTimelineB3, ref atla, ref atlb);
+		AlternateTimeline nextAtlA3 = null, nextAtlB3 = null;
+		IncompatibleTLCheck(ref AlternateTimeline.nextTimelineA3, ref AlternateTimeline.nextTimelineB3, ref nextAtlA3, ref nextAtlB3);
+		IncompatibleTLCheck(ref AlternateTimeline.currentTimelineA, ref AlternateTimeline.currentTimelineB, ref atla, ref atlb);
 		
 		string str = "Alternate Timeline\n\n";
 		str += "* " + atla.TimelineDescription() + "\n";
