@@ -20,20 +20,20 @@ public partial class HeroData
         }
         float multiplier = 1 + (float)(extraValueByEquipment/100);
 
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+1;
+            multiplier*=statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+1;
         }
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_TREASURE_HUNTER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.SONG_OF_HEROES).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+0.5);
+            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+0.5);
         }
 
         multiplier*=TPBonusMultiplier();
 
-        if(HighLevel() >= CLASS_LEGIONNAIRE && Rank1Stat == "Charm")
+        if(HighLevel() >= 10 && Rank1Stat == "Charm")
         {multiplier *= 1+Rank1Bonus;}
         if(HighLevel() >= 25 && Rank2Stat == "Charm")
         {multiplier *= 1+Rank2Bonus;}
@@ -130,15 +130,15 @@ public partial class HeroData
         }
         float multiplier = 1 + (float)(extraValueByEquipment/100);
 
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+1;
+            multiplier*=statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+1;
         }
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_TREASURE_HUNTER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.SONG_OF_HEROES).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+0.5);
+            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+0.5);
         }
 
         multiplier*=TPBonusMultiplier();
@@ -146,7 +146,7 @@ public partial class HeroData
         if(classNum==CLASS_BUTTERFLY && accessory != null && accessory._name=="Butterfly Wings")
         {multiplier *= 5;}
 
-        if(HighLevel() >= CLASS_LEGIONNAIRE && Rank1Stat == "Vitality")
+        if(HighLevel() >= 10 && Rank1Stat == "Vitality")
         {multiplier *= 1+Rank1Bonus;}
         if(HighLevel() >= 25 && Rank2Stat == "Vitality")
         {multiplier *= 1+Rank2Bonus;}
@@ -259,15 +259,15 @@ public partial class HeroData
         }
         float multiplier = 1 + (float)(extraValueByEquipment/100);
 
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+1;
+            multiplier*=statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+1;
         }
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_TREASURE_HUNTER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.SONG_OF_HEROES).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+0.5);
+            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+0.5);
         }
 
         multiplier*=TPBonusMultiplier();
@@ -310,7 +310,7 @@ public partial class HeroData
         }
 
 
-        if(HighLevel() >= CLASS_LEGIONNAIRE && Rank1Stat == "Luck")
+        if(HighLevel() >= 10 && Rank1Stat == "Luck")
         {multiplier *= 1+Rank1Bonus;}
         if(HighLevel() >= 25 && Rank2Stat == "Luck")
         {multiplier *= 1+Rank2Bonus;}
@@ -364,15 +364,15 @@ public partial class HeroData
         }
         float multiplier = 1 + (float)(extraValueByEquipment/100);
 
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+1;
+            multiplier*=statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+1;
         }
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_TREASURE_HUNTER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.SONG_OF_HEROES).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+0.5);
+            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+0.5);
         }
 
         multiplier*=TPBonusMultiplier();
@@ -435,7 +435,7 @@ public partial class HeroData
     }
 
 
-        if(HighLevel() >= CLASS_LEGIONNAIRE && Rank1Stat == "Spirit")
+        if(HighLevel() >= 10 && Rank1Stat == "Spirit")
         {multiplier *= 1+Rank1Bonus;}
         if(HighLevel() >= 25 && Rank2Stat == "Spirit")
         {multiplier *= 1+Rank2Bonus;}
@@ -502,15 +502,15 @@ public partial class HeroData
         }
         float multiplier = 1 + (float)(extraValueByEquipment/100);
 
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+1;
+            multiplier*=statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+1;
         }
-        if((statusEffects.Where(x=>x.effectNumber == CLASS_TREASURE_HUNTER).Count())>0)
+        if((statusEffects.Where(x=>x.effectNumber == StatusEffect.SONG_OF_HEROES).Count())>0)
         {//------------------------------------------
         //StatusEffects
-            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == CLASS_BERSERKER).Count()+0.5);
+            multiplier*=1+(float)(statusEffects.Where(x=>x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count()+0.5);
         }
 
         multiplier*=TPBonusMultiplier();
@@ -559,7 +559,7 @@ public partial class HeroData
         }
     }
 
-        if(HighLevel() >= CLASS_LEGIONNAIRE && Rank1Stat == "Intelligence")
+        if(HighLevel() >= 10 && Rank1Stat == "Intelligence")
         {multiplier *= 1+Rank1Bonus;}
         if(HighLevel() >= 25 && Rank2Stat == "Intelligence")
         {multiplier *= 1+Rank2Bonus;}

@@ -201,7 +201,7 @@ public partial class HeroData
 
     public bool HasPassive(String skill)
     {
-        if (AlternateTimeline.HasTimeline(HeroData.CLASS_BLOOD_KNIGHT))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
             return false;
 
         if (weapon != null && weapon.AttachedSkillGem != string.Empty && weapon.AttachedSkillGem == skill)

@@ -104,7 +104,7 @@ public class Battle{
          }
 
          //Add some temporary status effect on each battle based on equipment effects
-         if(hero.heroData.IsAlive() && hero.heroData.classNum == Battle.WAITING_FOR_CONSUMABLE_CHOICE){
+         if(hero.heroData.IsAlive() && hero.heroData.classNum == HeroData.CLASS_JESTER){
             foreach(Item it in hero.heroData.AllEquipment()){
                if(it._prefix == "Jester's"){
                   switch (PrimaryData.Rand.Next(4)){

@@ -575,7 +575,7 @@ public class StoryScript : MonoBehaviour {
 						PrimaryData.hero4 = h;
 						break;
 				}
-				if (AlternateTimeline.HasTimeline(RANDOM_REBIRTH)) {
+				if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE)) {
 					i = 5;
 					PrimaryData.hero2 = null;
 					PrimaryData.hero3 = null;
@@ -584,7 +584,7 @@ public class StoryScript : MonoBehaviour {
 			}
 			new SaveData().Save();
 		}
-		else if (AlternateTimeline.HasTimeline(RANDOM_REBIRTH)) {
+		else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE)) {
 			if (PrimaryData.hero2 != null)
 				foreach (Item item in PrimaryData.hero2.AllEquipment())
 					EquipPopupScript.RemoveEquipment(PrimaryData.hero2, item.type, true);

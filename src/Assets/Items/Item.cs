@@ -399,7 +399,7 @@ public class Item
 		modifiers.AddRange(HeroData.beastsAtOrBelowTier(5));
 		modifiers.AddRange(HeroData.machinesAtOrBelowTier(5));
 		modifiers.AddRange(HeroData.undeadAtOrBelowTier(5));
-		modifiers.AddRange(HeroData.dragonsAtOrBelow(LIGHT_ARMOUR));
+		modifiers.AddRange(HeroData.dragonsAtOrBelow(10));
 		modifiers.AddRange(HeroData.magicAtOrBelow(5));
 		modifiers.Add(2003);
 		modifiers.Add(2002);
@@ -1253,17 +1253,17 @@ public class Item
 		if(_name == "Boots of Avarice")
 			temp = bonusLevel+(tier-1)*((double)bonusLevel/3d)+Math.Pow(PrimaryData._gold.toDouble(),0.1)*5;
 		if(_name == "Zoltan's Vengeance")
-			temp = LIGHT_SHIELD+bonusLevel*2+(tier-1)*bonusLevel/2;
+			temp = 40+bonusLevel*2+(tier-1)*bonusLevel/2;
 		if(_name == "Ring of Twilight")
 			temp = 15 + bonusLevel+(tier-1)*bonusLevel/3;
 		if(_name == "Ice Talons")
-			temp = LIGHT_ARMOUR+bonusLevel+(tier-1)*bonusLevel/3;
+			temp = 10+bonusLevel+(tier-1)*bonusLevel/3;
 		if(_name == "Soul Slicer")
 			temp = 15+bonusLevel*2+(tier-1)*bonusLevel/2;
 		if(_name == "Staff of Divinity")
 			temp = 25 + bonusLevel*2+(tier-1)*bonusLevel/2;
 		if(_name == "The Spark")
-			temp = LIGHT_SHIELD + bonusLevel*2+(tier-1)*bonusLevel/2;
+			temp = 40 + bonusLevel*2+(tier-1)*bonusLevel/2;
 		if(_name == "Ghostly Curtain")
 			temp = 15 + bonusLevel*2+(tier-1)*bonusLevel/2;
 		
@@ -1491,7 +1491,7 @@ public class Item
 	{
 		double temp = 0;
 		if(_name == "Ring of Retribution")
-			temp = LIGHT_ARMOUR+bonusLevel*2+(tier-1)*bonusLevel/3;
+			temp = 10+bonusLevel*2+(tier-1)*bonusLevel/3;
 		switch(_prefix)
 		{
 		case "Spiked":
@@ -1547,7 +1547,7 @@ public class Item
 	public IdleNumber PrefixFlatGoldBonus()
 	{
 		if(_name == "Midas' Spear")
-			return new IdleNumber(LIGHT_ARMOUR+bonusLevel+(tier-1)*bonusLevel/2);
+			return new IdleNumber(10+bonusLevel+(tier-1)*bonusLevel/2);
 		switch(_prefix)
 		{
 		case "Shiny":
@@ -1899,7 +1899,7 @@ public class Item
 			w.Add("Modified");
 			w.Add("Natural");
 		}
-		if(MaxLevel>=LIGHT_ARMOUR)
+		if(MaxLevel>=10)
 		{
 			w.Add("Scholar's");
 			w.Add("Fortuitous");
@@ -1931,7 +1931,7 @@ public class Item
 			w.Add("the Soul");
 			w.Add("Venom");
 		}
-		if(MaxLevel>=LIGHT_ARMOUR)
+		if(MaxLevel>=10)
 		{
 			w.Add("Light");
 			w.Add("Darkness");
@@ -1963,7 +1963,7 @@ public class Item
 			w.Add("Light");
 			w.Add("Shiny");
 		}
-		if(MaxLevel>=LIGHT_ARMOUR)
+		if(MaxLevel>=10)
 		{
 			w.Add("Scholar's");
 			w.Add("Jester's");
@@ -1999,7 +1999,7 @@ public class Item
 			w.Add("Aid");
 			w.Add("Plumage");
 		}
-		if(MaxLevel>=LIGHT_ARMOUR)
+		if(MaxLevel>=10)
 		{
 			w.Add("Greed");
 			w.Add("the Colossus");
@@ -2042,7 +2042,7 @@ public class Item
 		{
 			if(MaxLevel >= 500 && PrimaryData.Rand.NextDouble()<0.003)
 			{
-				ML = ACCESSORY;
+				ML = 500;
 				return "Dimensional";
 			}
 		
@@ -2082,15 +2082,15 @@ public class Item
 			temp="Natural";
 			break;
 		case 6:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Scholar's";
 			break;
 		case 7:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Fortuitous";
 			break;
 		case 8:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Precise";
 			break;
 		case 9:
@@ -2112,15 +2112,15 @@ public class Item
 			temp="Lucrative";
 			break;
 		case 12:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Vicious";
 			break;
 		case 13:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Charmed";
 			break;
 		case 14:
-			ML=LIGHT_HELMET;
+			ML=30;
 			temp="Stalwart";
 			break;
 		case 15:
@@ -2171,15 +2171,15 @@ public class Item
 			temp="Venom";
 			break;
 		case 3:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Light";
 			break;
 		case 4:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Darkness";
 			break;
 		case 5:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="the Nether";
 			break;
 		case 6:
@@ -2266,19 +2266,19 @@ public class Item
 			temp="Shiny";
 			break;
 		case 4:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Scholar's";
 			break;
 		case 5:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Jester's";
 			break;
 		case 6:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Looter's";
 			break;
 		case 7:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Spiked";
 			break;
 		case 8:
@@ -2299,15 +2299,15 @@ public class Item
 			else
 				return RandomArmorPrefix(MaxLevel+1);
 		case 11:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Lucrative";
 			break;
 		case 13:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Stalwart";
 			break;
 		case 14:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Healthy";
 			break;
 		case 15:
@@ -2348,7 +2348,7 @@ public class Item
 			temp="Greed";
 			break;
 		case 2:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="the Colossus";
 			break;
 		case 3:
@@ -2358,7 +2358,7 @@ public class Item
 		case 4:
 			if(PrimaryData.Rand.NextDouble()<0.2)
 			{
-				ML=LIGHT_BOOTS;
+				ML=20;
 				temp="Replenishing";
 				break;
 			}
@@ -2439,19 +2439,19 @@ public class Item
 			temp="Shiny";
 			break;
 		case 4:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Scholar's";
 			break;
 		case 5:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Jester's";
 			break;
 		case 6:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Looter's";
 			break;
 		case 7:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Spiked";
 			break;
 		case 8:
@@ -2472,11 +2472,11 @@ public class Item
 			else
 				return RandomArmorPrefix(MaxLevel+1);
 		case 1:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="Lucrative";
 			break;
 		case 0:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Healthy";
 			break;
 		}
@@ -2512,17 +2512,17 @@ public class Item
 			temp="Greed";
 			break;
 		case 2:
-			ML=LIGHT_ARMOUR;
+			ML=10;
 			temp="the Colossus";
 			break;
 		case 3:
-			ML=LIGHT_BOOTS;
+			ML=20;
 			temp="Defiance";
 			break;
 		case 4:
 			if(PrimaryData.Rand.NextDouble()<0.2)
 			{
-				ML=LIGHT_BOOTS;
+				ML=20;
 				temp="Replenishing";
 				break;
 			}
@@ -2949,7 +2949,7 @@ public class Item
 			foreach(EnemyScript i in Battle.livingEnemies())
 			{
 		       	GraphicFunctions.ShowDamageAnimation4(i.transform, Color.yellow, new Vector2(300,300));
-				i.DamageEnemy(new IdleNumber(LIGHT_BOOTS), new ElementalTrait(4),null);
+				i.DamageEnemy(new IdleNumber(20), new ElementalTrait(4),null);
 				float chance = 0.75f;
 				if(i.isMiniBoss)
 					chance*=0.5f;
@@ -3061,7 +3061,7 @@ public class Item
 		switch(_name)
 		{
 		case "Small Health Potion":
-			return new IdleNumber(LIGHT_BOOTS);
+			return new IdleNumber(20);
 		case "Health Potion":
 			return new IdleNumber(60);
 		case "Large Health Potion":
@@ -3069,7 +3069,7 @@ public class Item
 		case "Greater Health Potion":
 			return new IdleNumber(500);
 		case "Small Mana Potion":
-			return new IdleNumber(LIGHT_ARMOUR);
+			return new IdleNumber(10);
 		case "Mana Potion":
 			return new IdleNumber(60);
 		case "Large Mana Potion":
@@ -3101,7 +3101,7 @@ public class Item
 		}
 		else if(_name == "Small Health Potion")
 		{
-			h.HealHero(new IdleNumber(LIGHT_BOOTS),false);
+			h.HealHero(new IdleNumber(20),false);
 		}
 		else if(_name == "Health Potion")
 		{
@@ -3200,9 +3200,9 @@ public class Item
 		}
 		else if(_name == "Experience Potion")
 		{
-			if(!h.hasStatusEffect(LIGHT_ARMOUR))
+			if(!h.hasStatusEffect(StatusEffect.XP_UP))
 			{
-				h.AddStatusEffect(new StatusEffect(LIGHT_ARMOUR));
+				h.AddStatusEffect(new StatusEffect(StatusEffect.XP_UP));
 			}
 			else
 				TextScript.ShowTempLabel("Already has XP Up!",1.5f);
@@ -3211,7 +3211,7 @@ public class Item
 		{
 			if(!h.hasStatusEffect(11))
 			{
-				h.AddStatusEffect(new StatusEffect(MEDIUM_ARMOUR));
+				h.AddStatusEffect(new StatusEffect(StatusEffect.GOLD_UP));
 			}
 			else
 				TextScript.ShowTempLabel("Already has Gold Up!", 1.5f);
@@ -3237,7 +3237,7 @@ public class Item
 	{
 		if(_name == "Small Health Potion")
 		{
-			e.HealEnemy(new IdleNumber(LIGHT_BOOTS));
+			e.HealEnemy(new IdleNumber(20));
 		}
 		else if(_name == "Health Potion")
 		{
@@ -3689,9 +3689,9 @@ public class Item
 		if(_suffix.Contains("Holy War"))
 			multiplier.AddNumber(5);
 		if(_prefix.StartsWith("Eternal"))
-			multiplier.AddNumber(LIGHT_ARMOUR);
+			multiplier.AddNumber(10);
 		if(_suffix.EndsWith("Time"))
-			multiplier.AddNumber(LIGHT_ARMOUR);
+			multiplier.AddNumber(10);
 		
 		IdleNumber i = new IdleNumber(50 + 10*itemLevel*bonus/2);
 		i.AddNumber(newValue);
@@ -3761,9 +3761,9 @@ public class Item
 		if(_suffix.Contains("Holy War"))
 			multiplier.AddNumber(5);
 		if(_prefix.StartsWith("Eternal"))
-			multiplier.AddNumber(LIGHT_ARMOUR);
+			multiplier.AddNumber(10);
 		if(_suffix.EndsWith("Time"))
-			multiplier.AddNumber(LIGHT_ARMOUR);
+			multiplier.AddNumber(10);
 		
 		IdleNumber i = new IdleNumber(50 + 10*itemLevel*bonusLevel/2);
 		i.AddNumber(newValue);
@@ -4417,7 +4417,7 @@ public class Item
 			break;
 		case "Poignard":
 			itemLevel = 21;
-			_Offense = new IdleNumber(HEAVY_ARMOUR);
+			_Offense = new IdleNumber(12);
 			_Agility = new IdleNumber(9);
 			equipmentFamily = SHORTSWORDS;
 			animationType = ANIMATION_SLASH;
@@ -4425,7 +4425,7 @@ public class Item
 		case "Dragon Tooth":
 			itemLevel = 10;
 			_Offense = new IdleNumber(13);
-			_Agility = new IdleNumber(LIGHT_ARMOUR);
+			_Agility = new IdleNumber(10);
 			rarity = LEGENDARY;
 			equipmentFamily = SHORTSWORDS;
 			animationType = ANIMATION_SLASH;
@@ -4496,7 +4496,7 @@ public class Item
 			itemLevel = 30;
 			_Offense = new IdleNumber(25);
 			_Spirit = new IdleNumber(25);
-			_Agility = new IdleNumber(LIGHT_BOOTS);
+			_Agility = new IdleNumber(20);
 			animationType = ANIMATION_BLUDGEON;
 			equipmentFamily = STAVES;
 			break;
@@ -4553,7 +4553,7 @@ public class Item
 		case "Acolyte's Wand":
 			itemLevel = 24;
 			_Offense = new IdleNumber(7);
-			_Spirit = new IdleNumber(LIGHT_ARMOUR);
+			_Spirit = new IdleNumber(10);
 			_Intelligence = new IdleNumber(13);
 			animationType = ANIMATION_EXPLOSION;
 			equipmentFamily = WANDS;
@@ -4609,7 +4609,7 @@ public class Item
 		case "Bardiche":
 			itemLevel = 40;
 			_Offense = new IdleNumber(60);
-			_Strength = new IdleNumber(LIGHT_BOOTS);
+			_Strength = new IdleNumber(20);
 			equipmentFamily = SPEARS;
 			animationType = ANIMATION_SLASH;
 			break;
@@ -4634,8 +4634,8 @@ public class Item
 		
 		case "Bone Crusher":
 			itemLevel = 12;
-			_Offense = new IdleNumber(LIGHT_BOOTS);
-			_Strength = new IdleNumber(HEAVY_ARMOUR);
+			_Offense = new IdleNumber(20);
+			_Strength = new IdleNumber(12);
 			_Vitality = new IdleNumber(8);
 			equipmentFamily = MACES;
 			rarity = LEGENDARY;
@@ -4669,7 +4669,7 @@ public class Item
 			break;
 		case "Cerberus' Collar":
 			_Defense = new IdleNumber(19);
-			_Vitality = new IdleNumber(HEAVY_ARMOUR);
+			_Vitality = new IdleNumber(12);
 			equipmentFamily = LIGHT_HELMET;
 			rarity = LEGENDARY;
 			break;
@@ -4767,24 +4767,24 @@ public class Item
 			break;
 		case "Golden Breastplate":
 			itemLevel = 25;
-			_Defense = new IdleNumber(LIGHT_ARMOUR);
+			_Defense = new IdleNumber(10);
 			equipmentFamily = MEDIUM_ARMOUR;
 			break;
 		case "King's Mantle":
 			itemLevel = 20;
-			_Defense = new IdleNumber(MEDIUM_ARMOUR);
+			_Defense = new IdleNumber(11);
 			equipmentFamily = LIGHT_ARMOUR;
 			rarity = LEGENDARY;
-			_Charm = new IdleNumber(HEAVY_ARMOUR);
+			_Charm = new IdleNumber(12);
 			_Intelligence = new IdleNumber(9);
 			_Luck = new IdleNumber(7);
 			break;
 		case "Knight's Wall":
 			itemLevel = 21;
-			_Defense = new IdleNumber(LIGHT_BOOTS);
+			_Defense = new IdleNumber(20);
 			equipmentFamily = HEAVY_ARMOUR;
 			rarity = LEGENDARY;
-			_Vitality = new IdleNumber(HEAVY_ARMOUR);
+			_Vitality = new IdleNumber(12);
 			_Spirit = new IdleNumber(6);
 			break;
 		case "Vivirax's Cloak":
@@ -4793,7 +4793,7 @@ public class Item
 			equipmentFamily = LIGHT_ARMOUR;
 			rarity = LEGENDARY;
 			_Spirit = new IdleNumber(16);
-			_Intelligence = new IdleNumber(LIGHT_ARMOUR);
+			_Intelligence = new IdleNumber(10);
 			break;
 		case "Ghostly Curtain":
 			itemLevel = 35;
@@ -4834,12 +4834,12 @@ public class Item
 		case "Targe":
 			itemLevel = 30;
 			_Defense = new IdleNumber(15);
-			_Agility = new IdleNumber(LIGHT_ARMOUR);
+			_Agility = new IdleNumber(10);
 			equipmentFamily = LIGHT_SHIELD;
 			break;
 		case "Pumpkin Shield":
 			itemLevel = 35;
-			_Defense = new IdleNumber(LIGHT_BOOTS);
+			_Defense = new IdleNumber(20);
 			_Charm = new IdleNumber(15);
 			rarity = LEGENDARY;
 			equipmentFamily = HEAVY_SHIELD;
@@ -4879,7 +4879,7 @@ public class Item
 			break;
 		case "Victor's Target":
 			itemLevel = 20;
-			_Defense = new IdleNumber(HEAVY_ARMOUR);
+			_Defense = new IdleNumber(12);
 			equipmentFamily = LIGHT_SHIELD;
 			rarity = LEGENDARY;
 			_Agility = new IdleNumber(7);
@@ -4905,14 +4905,14 @@ public class Item
 		case "Boots of Avarice":
 			itemLevel = 40;
 			_Defense = new IdleNumber(15);
-			_Luck = new IdleNumber(LIGHT_BOOTS);
+			_Luck = new IdleNumber(20);
 			equipmentFamily = HEAVY_BOOTS;
 			rarity=LEGENDARY;
 			break;
 		case "Pumpkin Boots":
 			itemLevel = 35;
-			_Defense = new IdleNumber(LIGHT_BOOTS);
-			_Agility = new IdleNumber(LIGHT_BOOTS);
+			_Defense = new IdleNumber(20);
+			_Agility = new IdleNumber(20);
 			equipmentFamily = HEAVY_BOOTS;
 			rarity = LEGENDARY;
 			break;
@@ -5009,13 +5009,13 @@ public class Item
 			break;
 		case "Charon's Coin":
 			_Spirit = new IdleNumber(4);
-			_Luck = new IdleNumber(LIGHT_ARMOUR);
+			_Luck = new IdleNumber(10);
 			equipmentFamily = ACCESSORY;
 			rarity=LEGENDARY;
 			itemLevel = 12;
 			break;
 		case "Charon's Green Coin":
-			_Spirit = new IdleNumber(HEAVY_ARMOUR);
+			_Spirit = new IdleNumber(12);
 			_Luck = new IdleNumber(25);
 			equipmentFamily = ACCESSORY;
 			rarity=LEGENDARY;
@@ -5270,7 +5270,7 @@ public class Item
 		if(AlternateTimeline.HasTimeline(8) && type==WEAPON)
 			return false;
 		
-		if(type == SKILL_GEM && hero.classNum != SKILL_GEM)
+		if(type == SKILL_GEM && hero.classNum != HeroData.CLASS_CHICKEN)
 			return true;
 		if(hero.classNum==106 && _name != "Butterfly Wings")
 			return false;
@@ -5292,7 +5292,7 @@ public class Item
 			return false;
 		}
 		
-		if(_suffix=="Plumage" && hero.classNum==SKILL_GEM)
+		if(_suffix=="Plumage" && hero.classNum==HeroData.CLASS_CHICKEN)
 			return true;
 		switch(equipmentFamily)
 		{

@@ -85,13 +85,13 @@ public partial class HeroData {
 				if (PrimaryData.unlockedHeroLevels[a] < h.Level){
 					PrimaryData.unlockedHeroLevels[a] = (int)h.Level;
 					
-					if ((int)h.Level == HeroData.CLASS_LEGIONNAIRE ||
+					if ((int)h.Level == 10 ||
                         (int)h.Level == 25 ||
                         (int)h.Level == 50){
 						TextScript.ShowTempLabel("New Hero Rank Unlocked!!", 3);
 						TownScript.showAchievementExclam = true;
 					}
-                    else if ((int)h.Level == HeroData.CLASS_NATURE_WOLF){
+                    else if ((int)h.Level == 100){
 						TextScript.ShowTempLabel("New Achievement Unlocked!!", 3);
 						TownScript.showAchievementExclam = true;
 					}

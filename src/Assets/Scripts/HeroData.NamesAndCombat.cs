@@ -881,7 +881,7 @@ public partial class HeroData
             multiplier+=0.5d;
         }
 
-        if(heroScript!=null && heroScript.hasStatusEffect(CLASS_JESTER))
+        if(heroScript!=null && heroScript.hasStatusEffect(StatusEffect.GOLD_UP))
         {
             multiplier+=0.2d;
         }
@@ -980,7 +980,7 @@ public partial class HeroData
 
         if(heroScript!=null)
         {
-            if(heroScript.hasStatusEffect(CLASS_BLOOD_KNIGHT) || heroScript.hasStatusEffect(CLASS_MONK))
+            if(heroScript.hasStatusEffect(StatusEffect.DEF_UP) || heroScript.hasStatusEffect(StatusEffect.WALL))
             {
                 totDefense*=2d;
             }
@@ -1057,7 +1057,7 @@ public partial class HeroData
             divisor*=1.5;
         }
 
-        if( (statusEffects.Where(x => x.effectNumber == CLASS_WIND_MAGE).Count()>0) )
+        if( (statusEffects.Where(x => x.effectNumber == StatusEffect.PHANTOM_IMAGE).Count()>0) )
         {
             divisor*=1.5;
         }
@@ -1111,7 +1111,7 @@ public partial class HeroData
             }
         }
 
-        if(statusEffectNumber==CLASS_DRUIDESS)
+        if(statusEffectNumber==StatusEffect.BLINDNESS)
         {
             foreach(HeroScript eachHero in Battle.livingHeroes())
             {
@@ -1155,7 +1155,7 @@ public partial class HeroData
     {
         spriteSheetName = ss;
         Sprite[] spriteSheet = Resources.LoadAll<Sprite>("Characters/PrimarySheets/"+spriteSheetName);
-        for(int i=0;i<CLASS_DRUIDESS;i++)
+        for(int i=0;i<12;i++)
         {
             sprites[i]=spriteSheet[i];
         }

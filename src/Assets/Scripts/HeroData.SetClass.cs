@@ -24,7 +24,7 @@ public partial class HeroData
 			baseStrength = new IdleNumber (2);
 			baseVitality = new IdleNumber (5);
 			baseAgility = new IdleNumber (5);
-			baseIntelligence = new IdleNumber (CLASS_JESTER);
+			baseIntelligence = new IdleNumber (11);
 			baseCharm = new IdleNumber (7);
 			baseSpirit = new IdleNumber (7);
 			baseLuck = new IdleNumber (5);
@@ -738,7 +738,7 @@ public partial class HeroData
 			baseAgility = new IdleNumber (4);
 			baseCharm = new IdleNumber (4);
 			baseSpirit = new IdleNumber (4);
-			baseLuck = new IdleNumber (CLASS_LEGIONNAIRE);
+			baseLuck = new IdleNumber (10);
 
 			strRate = 2.25f;
 			vitRate = 2.25f;
@@ -1069,7 +1069,7 @@ public partial class HeroData
 			SetActiveSkill ("Tusks");
 			SetPassiveSkill ("Intimidating");
 
-			baseStrength = new IdleNumber (CLASS_JESTER);
+			baseStrength = new IdleNumber (11);
 			baseVitality = new IdleNumber (9);
 			baseAgility = new IdleNumber (5);
 			baseIntelligence = new IdleNumber (3);
@@ -1135,7 +1135,7 @@ public partial class HeroData
 
 			baseStrength = new IdleNumber (5);
 			baseVitality = new IdleNumber (8);
-			baseAgility = new IdleNumber (CLASS_LEGIONNAIRE);
+			baseAgility = new IdleNumber (10);
 			baseIntelligence = new IdleNumber (2);
 			baseCharm = new IdleNumber (2);
 			baseSpirit = new IdleNumber (4);
@@ -1195,8 +1195,8 @@ public partial class HeroData
 			SetActiveSkill ("Maul");
 			SetPassiveSkill ("Insulation");
 
-			baseStrength = new IdleNumber (CLASS_LEGIONNAIRE);
-			baseVitality = new IdleNumber (CLASS_LEGIONNAIRE);
+			baseStrength = new IdleNumber (10);
+			baseVitality = new IdleNumber (10);
 			baseAgility = new IdleNumber (5);
 			baseIntelligence = new IdleNumber (4);
 			baseCharm = new IdleNumber (5);
@@ -1324,7 +1324,7 @@ public partial class HeroData
 			baseIntelligence = new IdleNumber (5);
 			baseCharm = new IdleNumber (4);
 			baseSpirit = new IdleNumber (7);
-			baseLuck = new IdleNumber (CLASS_LEGIONNAIRE);
+			baseLuck = new IdleNumber (10);
 
 			heroTier = 2;
 
@@ -1383,10 +1383,10 @@ public partial class HeroData
 
 			baseStrength = new IdleNumber (1);
 			baseVitality = new IdleNumber (1);
-			baseAgility = new IdleNumber (CLASS_BERSERKER);
+			baseAgility = new IdleNumber (15);
 			baseIntelligence = new IdleNumber (7);
 			baseCharm = new IdleNumber (5);
-			baseSpirit = new IdleNumber (CLASS_LEGIONNAIRE);
+			baseSpirit = new IdleNumber (10);
 			baseLuck = new IdleNumber (5);
 
 			heroTier = 1;
@@ -1450,7 +1450,7 @@ public partial class HeroData
 			SetPassiveSkill ("Natural Growth");
 
 			baseStrength = new IdleNumber (5);
-			baseVitality = new IdleNumber (CLASS_JESTER);
+			baseVitality = new IdleNumber (11);
 			baseAgility = new IdleNumber (5);
 			baseIntelligence = new IdleNumber (4);
 			baseCharm = new IdleNumber (7);
@@ -1632,7 +1632,7 @@ public partial class HeroData
 			baseAgility = new IdleNumber (7);
 			baseIntelligence = new IdleNumber (8);
 			baseCharm = new IdleNumber (6);
-			baseSpirit = new IdleNumber (CLASS_LEGIONNAIRE);
+			baseSpirit = new IdleNumber (10);
 			baseLuck = new IdleNumber (8);
 
 
@@ -2608,14 +2608,14 @@ public partial class HeroData
 			SetActiveSkill ("Incinerate");
 			SetPassiveSkill ("Unnatural Haste");
 
-			baseStrength = new IdleNumber (CLASS_WIND_MAGE);
-			baseVitality = new IdleNumber (CLASS_TREASURE_HUNTER);
-			baseAgility = new IdleNumber (CLASS_BODYBUILDER);
-			baseIntelligence = new IdleNumber (CLASS_MONK);
-			baseCharm = new IdleNumber (CLASS_LEGIONNAIRE);
-			baseSpirit = new IdleNumber (CLASS_WIND_MAGE);
-			baseLuck = new IdleNumber (CLASS_LEGIONNAIRE);
-			heroTier = CLASS_BERSERKER;
+			baseStrength = new IdleNumber (17);
+			baseVitality = new IdleNumber (16);
+			baseAgility = new IdleNumber (19);
+			baseIntelligence = new IdleNumber (14);
+			baseCharm = new IdleNumber (10);
+			baseSpirit = new IdleNumber (17);
+			baseLuck = new IdleNumber (10);
+			heroTier = 15;
 			strRate = 7f;
 			vitRate = 6.3f;
 			intRate = 5.3f;
@@ -2665,14 +2665,14 @@ public partial class HeroData
 			SetPassiveSkill ("Poison Immunity");
 
 
-			baseStrength = new IdleNumber (CLASS_BODYBUILDER);
-			baseVitality = new IdleNumber (CLASS_TREASURE_HUNTER);
-			baseAgility = new IdleNumber (CLASS_WIND_MAGE);
-			baseIntelligence = new IdleNumber (CLASS_MONK);
-			baseCharm = new IdleNumber (CLASS_LEGIONNAIRE);
-			baseSpirit = new IdleNumber (CLASS_WIND_MAGE);
-			baseLuck = new IdleNumber (CLASS_LEGIONNAIRE);
-			heroTier = CLASS_BERSERKER;
+			baseStrength = new IdleNumber (19);
+			baseVitality = new IdleNumber (16);
+			baseAgility = new IdleNumber (17);
+			baseIntelligence = new IdleNumber (14);
+			baseCharm = new IdleNumber (10);
+			baseSpirit = new IdleNumber (17);
+			baseLuck = new IdleNumber (10);
+			heroTier = 15;
 			strRate = 8.3f;
 			vitRate = 6.3f;
 			intRate = 5.3f;
@@ -2720,14 +2720,14 @@ public partial class HeroData
 			SetActiveSkill ("Acidic Spray");
 			SetPassiveSkill ("Multi-Headed");
 
-			baseStrength = new IdleNumber (CLASS_WIND_MAGE);
-			baseVitality = new IdleNumber (CLASS_DIMENSION_WIZARD);
-			baseAgility = new IdleNumber (CLASS_WIND_MAGE);
-			baseIntelligence = new IdleNumber (CLASS_MONK);
-			baseCharm = new IdleNumber (CLASS_LEGIONNAIRE);
-			baseSpirit = new IdleNumber (CLASS_WIND_MAGE);
-			baseLuck = new IdleNumber (CLASS_LEGIONNAIRE);
-			heroTier = CLASS_BERSERKER;
+			baseStrength = new IdleNumber (17);
+			baseVitality = new IdleNumber (18);
+			baseAgility = new IdleNumber (17);
+			baseIntelligence = new IdleNumber (14);
+			baseCharm = new IdleNumber (10);
+			baseSpirit = new IdleNumber (17);
+			baseLuck = new IdleNumber (10);
+			heroTier = 15;
 			strRate = 6.5f;
 			vitRate = 6.4f;
 			intRate = 5.3f;
@@ -2775,15 +2775,15 @@ public partial class HeroData
 			SetActiveSkill ("Soul to Flesh");
 			SetPassiveSkill ("Ghostly Energy");
 
-			baseStrength = new IdleNumber (CLASS_BERSERKER);
-			baseVitality = new IdleNumber (CLASS_MONK);
-			baseAgility = new IdleNumber (CLASS_WIND_MAGE);
-			baseIntelligence = new IdleNumber (CLASS_TREASURE_HUNTER);
-			baseCharm = new IdleNumber (CLASS_LEGIONNAIRE);
-			baseSpirit = new IdleNumber (CLASS_DIMENSION_WIZARD);
-			baseLuck = new IdleNumber (CLASS_MONK);
+			baseStrength = new IdleNumber (15);
+			baseVitality = new IdleNumber (14);
+			baseAgility = new IdleNumber (17);
+			baseIntelligence = new IdleNumber (16);
+			baseCharm = new IdleNumber (10);
+			baseSpirit = new IdleNumber (18);
+			baseLuck = new IdleNumber (14);
 
-			heroTier = CLASS_BERSERKER;
+			heroTier = 15;
 			strRate = 4.8f;
 			vitRate = 5.2f;
 			intRate = 5.5f;
@@ -2831,15 +2831,15 @@ public partial class HeroData
 			SetActiveSkill ("Protect");
 			SetPassiveSkill ("Reflective Scales");
 
-			baseStrength = new IdleNumber (CLASS_TREASURE_HUNTER);
+			baseStrength = new IdleNumber (16);
 			baseVitality = new IdleNumber (21);
-			baseAgility = new IdleNumber (CLASS_MONK);
-			baseIntelligence = new IdleNumber (CLASS_MONK); 
-			baseCharm = new IdleNumber (CLASS_JESTER);
-			baseSpirit = new IdleNumber (CLASS_BERSERKER);
-			baseLuck = new IdleNumber (CLASS_TREASURE_HUNTER);
+			baseAgility = new IdleNumber (14);
+			baseIntelligence = new IdleNumber (14); 
+			baseCharm = new IdleNumber (11);
+			baseSpirit = new IdleNumber (15);
+			baseLuck = new IdleNumber (16);
 
-			heroTier = CLASS_BERSERKER;
+			heroTier = 15;
 			strRate = 6.1f;
 			vitRate = 8.4f;
 			intRate = 5.1f;
@@ -2887,14 +2887,14 @@ public partial class HeroData
 			SetActiveSkill ("Sacred Light");
 			SetPassiveSkill ("Illumination");
 
-			baseStrength = new IdleNumber (CLASS_BODYBUILDER);
-			baseVitality = new IdleNumber (CLASS_BLOOD_KNIGHT);
-			baseAgility = new IdleNumber (CLASS_MONK);
-			baseIntelligence = new IdleNumber (CLASS_BLOOD_KNIGHT);
-			baseCharm = new IdleNumber (CLASS_BLOOD_KNIGHT);
-			baseSpirit = new IdleNumber (CLASS_BODYBUILDER);
-			baseLuck = new IdleNumber (CLASS_BLOOD_KNIGHT);
-			heroTier = CLASS_BERSERKER;
+			baseStrength = new IdleNumber (19);
+			baseVitality = new IdleNumber (13);
+			baseAgility = new IdleNumber (14);
+			baseIntelligence = new IdleNumber (13);
+			baseCharm = new IdleNumber (13);
+			baseSpirit = new IdleNumber (19);
+			baseLuck = new IdleNumber (13);
+			heroTier = 15;
 			strRate = 6.5f;
 			vitRate = 5.3f;
 			intRate = 5f;
@@ -2942,14 +2942,14 @@ public partial class HeroData
 			SetActiveSkill ("Sever");
 			SetPassiveSkill ("Shroud of Darkness");
 
-			baseStrength = new IdleNumber (CLASS_BERSERKER);
-			baseVitality = new IdleNumber (CLASS_MONK);
-			baseAgility = new IdleNumber (CLASS_TREASURE_HUNTER);
-			baseIntelligence = new IdleNumber (CLASS_WIND_MAGE);
+			baseStrength = new IdleNumber (15);
+			baseVitality = new IdleNumber (14);
+			baseAgility = new IdleNumber (16);
+			baseIntelligence = new IdleNumber (17);
 			baseCharm = new IdleNumber (20);
-			baseSpirit = new IdleNumber (CLASS_DIMENSION_WIZARD);
-			baseLuck = new IdleNumber (CLASS_LEGIONNAIRE);
-			heroTier = CLASS_BERSERKER;
+			baseSpirit = new IdleNumber (18);
+			baseLuck = new IdleNumber (10);
+			heroTier = 15;
 			strRate = 5.4f;
 			vitRate = 5.1f;
 			intRate = 5.7f;
@@ -2996,14 +2996,14 @@ public partial class HeroData
 			SetActiveSkill ("Wall of Thorns");
 			SetPassiveSkill ("Adamant Spikes");
 
-			baseStrength = new IdleNumber (CLASS_DIMENSION_WIZARD);
-			baseVitality = new IdleNumber (CLASS_DIMENSION_WIZARD);
+			baseStrength = new IdleNumber (18);
+			baseVitality = new IdleNumber (18);
 			baseAgility = new IdleNumber (9);
-			baseIntelligence = new IdleNumber (CLASS_MONK);
-			baseCharm = new IdleNumber (CLASS_MONK);
+			baseIntelligence = new IdleNumber (14);
+			baseCharm = new IdleNumber (14);
 			baseSpirit = new IdleNumber (9);
-			baseLuck = new IdleNumber (CLASS_MONK);
-			heroTier = CLASS_DIMENSION_WIZARD;
+			baseLuck = new IdleNumber (14);
+			heroTier = 18;
 			strRate = 6.3f;
 			vitRate = 6.3f;
 			intRate = 5.3f;
@@ -3452,7 +3452,7 @@ public partial class HeroData
 			SetPassiveSkill ("Natural Growth");
 
 			baseStrength = new IdleNumber (5);
-			baseVitality = new IdleNumber (CLASS_JESTER);
+			baseVitality = new IdleNumber (11);
 			baseAgility = new IdleNumber (5);
 			baseIntelligence = new IdleNumber (4);
 			baseCharm = new IdleNumber (7);

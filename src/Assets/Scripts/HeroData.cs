@@ -32,7 +32,7 @@ public partial class HeroData {
 	public static HeroData RandomBeast(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = beastsAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 2 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -51,7 +51,7 @@ public partial class HeroData {
 	public static HeroData RandomUndead(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = undeadAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 3 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -70,7 +70,7 @@ public partial class HeroData {
 	public static HeroData RandomMachine(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = machinesAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 4 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -89,7 +89,7 @@ public partial class HeroData {
 	public static HeroData RandomDragon(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = dragonsAtOrBelow(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 5 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -105,7 +105,7 @@ public partial class HeroData {
 	public static HeroData RandomMagic(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = magicAtOrBelow(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 6 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -121,7 +121,7 @@ public partial class HeroData {
 	public static HeroData RandomHero(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = classesAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 1 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -141,7 +141,7 @@ public partial class HeroData {
 
 		if (AlternateTimeline.HasTimeline(6)) {
 			return new List<int>(){CLASS_CHICKEN};
-		} else if (AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
 		}
 
@@ -183,7 +183,7 @@ public partial class HeroData {
 		
 		if (AlternateTimeline.HasTimeline(6)) {
 			return new List<int>(){CLASS_CHICKEN};
-		} else if (AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
 		}
 
@@ -215,7 +215,7 @@ public partial class HeroData {
 		
 		if (AlternateTimeline.HasTimeline(6)) {
 			return new List<int>(){CLASS_CHICKEN};
-		} else if (AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
 		}
 
@@ -237,7 +237,7 @@ public partial class HeroData {
 		
 		if (AlternateTimeline.HasTimeline(6)) {
 			return new List<int>(){CLASS_CHICKEN};
-		} else if (AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
 		}
 
@@ -263,7 +263,7 @@ public partial class HeroData {
 	public static List<int> magicAtOrBelow(int tier) {
 		if (AlternateTimeline.HasTimeline(6)) {
 			return new List<int>(){CLASS_CHICKEN};
-		} else if (AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
 		}
 
@@ -287,7 +287,7 @@ public partial class HeroData {
 	public static List<int> dragonsAtOrBelow(int tier) {
 		if (AlternateTimeline.HasTimeline(6)) {
 			return new List<int>(){CLASS_CHICKEN};
-		} else if (AlternateTimeline.HasTimeline(CLASS_BERSERKER)) {
+		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
 		}
 
@@ -505,12 +505,12 @@ public partial class HeroData {
 			((float)statusEffects.Where(x => x.effectNumber == 3).Count()) / 3f + 
 			(float)(strEquip / 100);
 
-		if (statusEffects.Where(x => x.effectNumber == CLASS_BERSERKER).Count() > 0) {
-			strModifier *= (float)statusEffects.Where(x => x.effectNumber == CLASS_BERSERKER).Count() + 1;
+		if (statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() > 0) {
+			strModifier *= (float)statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() + 1;
 		}
 
-		if (statusEffects.Where(x => x.effectNumber == CLASS_TREASURE_HUNTER).Count() > 0) {
-			strModifier *= 1f + (float)((float)statusEffects.Where(x => x.effectNumber == CLASS_BERSERKER).Count() + 0.5f);
+		if (statusEffects.Where(x => x.effectNumber == StatusEffect.SONG_OF_HEROES).Count() > 0) {
+			strModifier *= 1f + (float)((float)statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() + 0.5f);
 		}
 
 		strModifier *= TPBonusMultiplier();
@@ -590,7 +590,7 @@ public partial class HeroData {
 
 		}
 
-		if (HighLevel() >= CLASS_LEGIONNAIRE) {
+		if (HighLevel() >= 10) {
 			if (Rank1Stat == "Strength") {
 				strModifier *= 1 + Rank1Bonus;
 			}
@@ -631,7 +631,7 @@ public partial class HeroData {
 			strModifier *= 0.01f;
 		}
 
-		if (AlternateTimeline.HasTimeline(CLASS_TREASURE_HUNTER)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON)) {
 			if (ClassType(classNum) == 3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
 				strModifier *= 2f;
 			}
@@ -661,12 +661,12 @@ public partial class HeroData {
 			((float)statusEffects.Where(x => x.effectNumber == 4).Count()) / 3f + 
 			(float)(agiEquip / 100);
 
-		if (statusEffects.Where(x => x.effectNumber == CLASS_BERSERKER).Count() > 0) {
-			agiModifier *= (float)statusEffects.Where(x => x.effectNumber == CLASS_BERSERKER).Count() + 1;
+		if (statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() > 0) {
+			agiModifier *= (float)statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() + 1;
 		}
 
-		if (statusEffects.Where(x => x.effectNumber == CLASS_TREASURE_HUNTER).Count() > 0) {
-			agiModifier *= 1f + (float)((float)statusEffects.Where(x => x.effectNumber == CLASS_BERSERKER).Count() + 0.5f);
+		if (statusEffects.Where(x => x.effectNumber == StatusEffect.SONG_OF_HEROES).Count() > 0) {
+			agiModifier *= 1f + (float)((float)statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() + 0.5f);
 		}
 
 		agiModifier *= TPBonusMultiplier();
@@ -746,7 +746,7 @@ public partial class HeroData {
 			}
 		}
 
-		if (HighLevel() >= CLASS_LEGIONNAIRE) {
+		if (HighLevel() >= 10) {
 			if (Rank1Stat == "Agility") {
 				agiModifier *= 1 + Rank1Bonus;
 			}
@@ -788,7 +788,7 @@ public partial class HeroData {
 			agiModifier *= 0.1f;
 		}
 
-		if (AlternateTimeline.HasTimeline(CLASS_TREASURE_HUNTER)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON)) {
 			if (ClassType(classNum) == 3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
 				agiModifier *= 2f;
 			}

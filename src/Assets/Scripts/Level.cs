@@ -56,13 +56,13 @@ public class Level : MonoBehaviour {
 		switch (lvl)
 		{
 			case FOREST2:
-                return totalLevels = MUSHROOM + DimensionLevelCountAddition();
+                return totalLevels = 10 + DimensionLevelCountAddition();
 			case GRAVEYARD:
-				return totalLevels = MUSHROOM + DimensionLevelCountAddition();
+				return totalLevels = 10 + DimensionLevelCountAddition();
 			case FACTORY:
-				return totalLevels = VOLCANO_SUBBOSS_2 + DimensionLevelCountAddition();
+				return totalLevels = 15 + DimensionLevelCountAddition();
 			case MUSHROOM:
-				return totalLevels = CASTLE + DimensionLevelCountAddition();
+				return totalLevels = 20 + DimensionLevelCountAddition();
 			case VOLCANO:
 				return totalLevels = 25 + DimensionLevelCountAddition();
 			case DRAGON:
@@ -89,7 +89,7 @@ public class Level : MonoBehaviour {
 		{
 			case FOREST2:
                 int addition = DimensionAddition();
-                if (addition > 0 && PrimaryData.currentLevel <= MUSHROOM)
+                if (addition > 0 && PrimaryData.currentLevel <= 10)
                 {
                     addition = (int)(DimensionAddition() / (10f / PrimaryData.currentLevel));
                 }
@@ -100,7 +100,7 @@ public class Level : MonoBehaviour {
                 return DimensionAddition();
 			case GRAVEYARD:
                 addition = DimensionAddition();
-                if (addition > 0 && PrimaryData.currentLevel <= MUSHROOM)
+                if (addition > 0 && PrimaryData.currentLevel <= 10)
                 {
                     addition = (int)(DimensionAddition() / (10f / PrimaryData.currentLevel));
                 }
@@ -136,11 +136,11 @@ public class Level : MonoBehaviour {
 			case LAKE_SUBBOSS_2:
                 return 100 + DimensionLevelCountAddition() * 5 + DimensionAddition();
             case SPACE:
-				return 175 + DimensionLevelCountAddition() * MUSHROOM + DimensionAddition();
+				return 175 + DimensionLevelCountAddition() * 10 + DimensionAddition();
             case CASTLE:
                 return 130 + DimensionLevelCountAddition() * 7 + DimensionAddition();
             case DW_BOSS:
-                return 175 + DimensionLevelCountAddition() * MUSHROOM + DimensionAddition();
+                return 175 + DimensionLevelCountAddition() * 10 + DimensionAddition();
             default:
 				return 0;
 		}
@@ -268,8 +268,8 @@ public class Level : MonoBehaviour {
 		if (level == 1)
 		{
 			//forest
-			totalLevels = MUSHROOM + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 10 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestForestLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -290,8 +290,8 @@ public class Level : MonoBehaviour {
 		else if (level == 4)
 		{
 			//graveyard
-			totalLevels = MUSHROOM + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 10 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestGraveyardLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -312,8 +312,8 @@ public class Level : MonoBehaviour {
 		else if (level == 7)
 		{
 			//factory
-			totalLevels = VOLCANO_SUBBOSS_2 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 15 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestFactoryLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -334,8 +334,8 @@ public class Level : MonoBehaviour {
 		else if (level == 10)
 		{
 			//mushroom
-			totalLevels = CASTLE + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 20 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestMushroomLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -358,7 +358,7 @@ public class Level : MonoBehaviour {
 		{
 			//volcano
 			totalLevels = 25 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestVolcanoLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -381,7 +381,7 @@ public class Level : MonoBehaviour {
 		{
 			//dragon
 			totalLevels = 50 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestDragonLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -392,7 +392,7 @@ public class Level : MonoBehaviour {
         {
             //space
             totalLevels = 50 + DimensionLevelCountAddition();
-            sublevelsPerLevel = MUSHROOM;
+            sublevelsPerLevel = 10;
             if (PrimaryData.highestSpaceLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -403,7 +403,7 @@ public class Level : MonoBehaviour {
 		{
 			//lake
 			totalLevels = 25 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestLakeLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -432,7 +432,7 @@ public class Level : MonoBehaviour {
 		{
 			//castle
 			totalLevels = 30 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
             if (PrimaryData.highestCastleLevel > totalLevels)
             {
                 totalLevels = 10000;
@@ -441,7 +441,7 @@ public class Level : MonoBehaviour {
 		else if (level == ENDLESSDUNGEON)
 		{
 			//endless dungeon
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
 			totalLevels = 1000000;
 		}
 	}

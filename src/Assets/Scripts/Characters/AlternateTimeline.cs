@@ -66,7 +66,7 @@ public class AlternateTimeline
 		if (id == AlternateTimeline.TIMELINE_TRAINING)
 			return (AlternateTimeline.currentTimelineA == id || AlternateTimeline.currentTimelineB == id);	
 
-		if (Level.level == AlternateTimeline.TIMELINE_STAGNATION && PrimaryData.inBattle)
+		if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle)
 			return false;
 		return (AlternateTimeline.currentTimelineA == id || AlternateTimeline.currentTimelineB == id);	
 	}

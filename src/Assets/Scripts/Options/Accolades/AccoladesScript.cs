@@ -453,7 +453,7 @@ public class AccoladesScript : MonoBehaviour
                 return 50;
             if (!HasClaimed(19))
                 return 65;
-            if(!HasClaimed(MONSTERS))
+            if(!HasClaimed(20))
                 return 73;
         }
         else if (type == MONSTERS)
@@ -476,7 +476,7 @@ public class AccoladesScript : MonoBehaviour
                 return 10e6;
             if (!HasClaimed(29))
                 return 100e6;
-            if (!HasClaimed(TIMEWARPS))
+            if (!HasClaimed(30))
                 return 1e9;
         }
         else if (type == GOLD)
@@ -499,7 +499,7 @@ public class AccoladesScript : MonoBehaviour
                 return 1e21;
             if (!HasClaimed(9))
                 return 1e24;
-            if (!HasClaimed(HEROESUNLOCKED))
+            if (!HasClaimed(10))
                 return 1e27;
         }
         else if (type == TIMEWARPS)
@@ -522,7 +522,7 @@ public class AccoladesScript : MonoBehaviour
                 return 1000;
             if (!HasClaimed(39))
                 return 5000;
-            if (!HasClaimed(HIGHESTLEVEL))
+            if (!HasClaimed(40))
                 return 10000;
         }
         else if (type == DIMENSIONS)
@@ -545,7 +545,7 @@ public class AccoladesScript : MonoBehaviour
                 return 100;
             if (!HasClaimed(69))
                 return 150;
-            if (!HasClaimed(IDDLEVEL))
+            if (!HasClaimed(70))
                 return 200;
         }
         else if (type == HIGHESTLEVEL)
@@ -568,7 +568,7 @@ public class AccoladesScript : MonoBehaviour
                 return 50000;
             if (!HasClaimed(49))
                 return 100000;
-            if (!HasClaimed(WIZARDTAPS))
+            if (!HasClaimed(50))
                 return 500000;
         }
         else if (type == IDDLEVEL)
@@ -614,7 +614,7 @@ public class AccoladesScript : MonoBehaviour
                 return 800;
             if (!HasClaimed(59))
                 return 2500;
-            if (!HasClaimed(DIMENSIONS))
+            if (!HasClaimed(60))
                 return 10000;
         }
 
