@@ -119,7 +119,7 @@ public class AdScript : MonoBehaviour
                 TextScript.ShowTempLabel("+100% GP Rewarded!", 3);
                 PrimaryData._gold.AddNumber(new IdleNumber(PrimaryData._currentRunGold.toDouble()));
                 Stats.totalGPEarned += PrimaryData._currentRunGold.toDouble();
-                AccoladesScript.AchievementCheck((int)Enums.GoldChecks.combine);
+                AccoladesScript.AchievementCheck((int)Enums.GoldChecks.Gold);
                 PrimaryData._currentRunGold.MultiplyBy(2f);
                 sourceObject.GetComponent<CompleteRunScript>().SetGoldText();
                 break;

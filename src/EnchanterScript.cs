@@ -201,7 +201,7 @@ public class EnchanterScript : MonoBehaviour
 			if (child.name.Contains("ListItem") == true)
 				Destroy(child.gameObject);
 
-		int bonus = -1;
+		int row = -1;
 		foreach (Item i in InventoryScript.inventory)
         {
 			if (i.type != 600 && i.type != 601 && i.type != 1000 && i.type != 500 &&
@@ -213,7 +213,7 @@ public class EnchanterScript : MonoBehaviour
 						|| (i.type != 1 && (Item.ModIsWeaponOnly(PickerOne) || Item.ModIsWeaponOnly(PickerTwo))))
 						continue;
 
-				bonus += 1;
+				row += 1;
 				GameObject listItemPrefab = Instantiate(ItemListScript.ListItemObject());
 				
 				if (gemCost(i) < 1)
@@ -227,7 +227,7 @@ public class EnchanterScript : MonoBehaviour
 				listItemPrefab.transform.Find("Image").transform.GetComponent<Image>().sprite = i.Image();
 				listItemPrefab.transform.Find("Image").transform.GetComponent<Image>().color = i.SpriteColor();
 				listItemPrefab.GetComponent<ListItemScript>().SetItem(i, 4);
-				if (bonus % 2 == 0)
+				if (row % 2 == 0)
 					listItemPrefab.transform.SetParent(content, false);
 				else
 					listItemPrefab.transform.SetParent(content2, false);

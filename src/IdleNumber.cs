@@ -370,9 +370,9 @@ public class IdleNumber
 			int i = 1;
 			while (d > 0)
 			{
-				double templateValue = d % (System.Math.Pow (1000, i));
-				threeDigitValues.Add ((int)(templateValue / System.Math.Pow (1000, i - 1)));
-				d -= templateValue;
+				double remainder = d % (System.Math.Pow (1000, i));
+				threeDigitValues.Add ((int)(remainder / System.Math.Pow (1000, i - 1)));
+				d -= remainder;
 				i++;
 			}
 		}
@@ -396,10 +396,10 @@ public class IdleNumber
 	}
 	public bool SubtractNumber(IdleNumber num)
 	{
-		double determinant = this.toDouble ();
+		double current = this.toDouble ();
 		double subtractor = num.toDouble ();
-		if (subtractor <= determinant) {
-			setFromDouble (determinant - subtractor);
+		if (subtractor <= current) {
+			setFromDouble (current - subtractor);
 			return true;
 		} else
 			return false;

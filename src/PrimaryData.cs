@@ -380,18 +380,18 @@ public class PrimaryData : MonoBehaviour {
                     targetLevel = 13;
                 }
 
-                double enemyParty = timesDimensionWarped;
+                double timeManaBase = timesDimensionWarped;
 
                 if (targetLevel == 4) {
-                    enemyParty = timesDimensionWarped * 1.2;
+                    timeManaBase = timesDimensionWarped * 1.2;
                 } else if (targetLevel == 7) {
-                    enemyParty = timesDimensionWarped * 1.33;
+                    timeManaBase = timesDimensionWarped * 1.33;
                 } else if (targetLevel == 10) {
-                    enemyParty = timesDimensionWarped * 1.5;
+                    timeManaBase = timesDimensionWarped * 1.5;
                 } else if (targetLevel == 13) {
-                    enemyParty = timesDimensionWarped * 1.66;
+                    timeManaBase = timesDimensionWarped * 1.66;
                 } else if (targetLevel == 19) {
-                    enemyParty = timesDimensionWarped * 1.9;
+                    timeManaBase = timesDimensionWarped * 1.9;
                 }
 
 
@@ -405,7 +405,7 @@ public class PrimaryData : MonoBehaviour {
 
                 IGKillGold = (e1.gold.toDouble() * 9 + e2.gold.toDouble()) / 10;
                 IGKillXP = (e1.xpReward * 9 + e2.xpReward) / 10;
-                IGKillTM = enemyParty / 10 * .2;
+                IGKillTM = timeManaBase / 10 * .2;
 
                 double effectiveIdleSeconds = Math.Min(maxIdleSeconds() * idleRate(), totalseconds * idleRate());
 
@@ -441,13 +441,13 @@ public class PrimaryData : MonoBehaviour {
                     totalIGXP = 0;
                 }
 
-                double totalTime = IGKillTM * idleKills;
+                double totalIGTimeMana = IGKillTM * idleKills;
 
                 double tMbonus = 1;
                 foreach (HeroData hero in TownScript.HeroesInParty()) {
                     tMbonus *= hero.TMMultiplier();
                 }
-                totalTime *= AlternateTimeline.TMModifiers() * TempleTimeScript.TMMultiplier(StatueLevelGPM) * tMbonus;
+                totalIGTimeMana *= AlternateTimeline.TMModifiers() * TempleTimeScript.TMMultiplier(StatueLevelGPM) * tMbonus;
 
                 double ic = (int)(((0.04)) * idleKills);
                 double rc = (int)(((0.01)) * idleKills);
@@ -462,7 +462,7 @@ public class PrimaryData : MonoBehaviour {
                 bodyString += ("Your Heroes defeated " + new IdleNumber(idleKills).StringVersionC() + " enemies!\n");
                 bodyString += ("Gold Gained: +" + new IdleNumber(totalIGGold).StringVersionC() + "\n");
                 bodyString += ("Total Experience Gained: +" + (new IdleNumber(totalIGXP / 4).StringVersionC()) + "\n");
-                bodyString += ("Time Mana Gained: +" + new IdleNumber(totalTime).StringVersionC() + "\n");
+                bodyString += ("Time Mana Gained: +" + new IdleNumber(totalIGTimeMana).StringVersionC() + "\n");
 
                 if (!inBattle && !AlternateTimeline.HasTimeline(11)) {
                     foreach (HeroData hero in TownScript.HeroesInParty()) {
@@ -555,7 +555,7 @@ public class PrimaryData : MonoBehaviour {
 
 
                     _gold.AddNumber(totalIGGold + autoSellGoldBonus);
-                    _timeManaWaiting.AddNumber(totalTime);
+                    _timeManaWaiting.AddNumber(totalIGTimeMana);
                     TownScript.SetResourceTextGlobal();
                 } else {
                     //apply idle time to the worldmap
@@ -582,9 +582,9 @@ public class PrimaryData : MonoBehaviour {
                         }
                     }
                     _currentRunGold.AddNumber(totalIGGold);
-                    _currentRunTimeMana.AddNumber(totalTime);
+                    _currentRunTimeMana.AddNumber(totalIGTimeMana);
                 }
-                TextScript.ShowIdleText("~Idle Time: " + IdleNumber.FormatTimeB(Math.Min(time, maxIdleSeconds())) + titleString + "~", bodyString, totalIGGold, totalTime, inBattle);
+                TextScript.ShowIdleText("~Idle Time: " + IdleNumber.FormatTimeB(Math.Min(time, maxIdleSeconds())) + titleString + "~", bodyString, totalIGGold, totalIGTimeMana, inBattle);
 
                 Destroy(enemy1Obj);
                 Destroy(enemy2Obj);
@@ -1229,22 +1229,22 @@ public class PrimaryData : MonoBehaviour {
             }
         }
         if (gemBoostSecondsLeft > 0) {
-            int num1 = 1;
+            int tierBefore = 1;
             if (gemBoostSecondsLeft > 30 * 60) {
-                num1 = 2;
+                tierBefore = 2;
             }
             if (gemBoostSecondsLeft > 60 * 60) {
-                num1 = 3;
+                tierBefore = 3;
             }
             gemBoostSecondsLeft -= time;
-            int num2 = 1;
+            int tierAfter = 1;
             if (gemBoostSecondsLeft > 30 * 60) {
-                num2 = 2;
+                tierAfter = 2;
             }
             if (gemBoostSecondsLeft > 60 * 60) {
-                num2 = 3;
+                tierAfter = 3;
             }
-            if (num1 != num2) {
+            if (tierBefore != tierAfter) {
                 SetBoostGems();
             }
             SetGemBoostTime();

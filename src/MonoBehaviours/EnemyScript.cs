@@ -779,28 +779,28 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
 
 
 
-                    int num = 0;
+                    int targetSlot = 0;
                     if (Battle.livingHeroes()[index].heroData == PrimaryData.hero1)
                     {
-                        num = 0;
+                        targetSlot = 0;
                     }
                     else if (Battle.livingHeroes()[index].heroData == PrimaryData.hero2)
                     {
-                        num = 1;
+                        targetSlot = 1;
                     }
                     else if (Battle.livingHeroes()[index].heroData == PrimaryData.hero3)
                     {
-                        num = 2;
+                        targetSlot = 2;
                     }
                     else
                     {
-                        num = 3;
+                        targetSlot = 3;
                     }
                     if (!PrimaryData.dataMode)
                     {
 
 
-                        switch (num)
+                        switch (targetSlot)
                         {
                             case 0:
                                 GetComponent<Animator>().SetTrigger("Attack1");
@@ -1160,39 +1160,39 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         }
         else
         {
-            float num = 0.98f;
+            float noLootChance = 0.98f;
             foreach (HeroData hero in PrimaryData.HeroList())
             {
                 if (hero.IsAlive())
                 {
-                    num -= hero.LootChanceModifier();
+                    noLootChance -= hero.LootChanceModifier();
                 }
             }
-            if (num < 0.88f)
+            if (noLootChance < 0.88f)
             {
-                num = 0.88f;
+                noLootChance = 0.88f;
             }
-            double index = PrimaryData.currentRunCommon.Count() + PrimaryData.currentRunRare.Count()
+            double lootCount = PrimaryData.currentRunCommon.Count() + PrimaryData.currentRunRare.Count()
                 + PrimaryData.CurrentRunLegendary.Count() + PrimaryData.CurrentRunEpic.Count();
-            while (index > 15)
+            while (lootCount > 15)
             {
-                index -= 15;
-                num = 1 - (1 - num) * (0.75f);
+                lootCount -= 15;
+                noLootChance = 1 - (1 - noLootChance) * (0.75f);
             }
             if (currentlyStealing)
             {
-                num = 0;
+                noLootChance = 0;
             }
             if (HeroScript.UsingScavenge) {
-                num /= 10;
+                noLootChance /= 10;
             }
             HeroScript.UsingScavenge = false;
-            if (!isMiniBoss && !isMajorBoss && PrimaryData.Rand.NextDouble() < num)
+            if (!isMiniBoss && !isMajorBoss && PrimaryData.Rand.NextDouble() < noLootChance)
             {
                 lootItem = null;
             }
             
-            else if (isMiniBoss && PrimaryData.Rand.NextDouble() < num / 2 && PrimaryData.currentLevel > 1)
+            else if (isMiniBoss && PrimaryData.Rand.NextDouble() < noLootChance / 2 && PrimaryData.currentLevel > 1)
             {
                 lootItem = null;
             }
@@ -1594,13 +1594,13 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     SoundEffectScript.PlayEnemyKilled();
                 }
                 PrimaryData._currentRunAscensionTokens.AddNumber(ascensionTokens);
-                double alternateModifier = 1;
+                double heroTMMultiplier = 1;
                 foreach (HeroScript hs in Battle.heroes) {
-                    alternateModifier *= hs.heroData.TMMultiplier();
+                    heroTMMultiplier *= hs.heroData.TMMultiplier();
                 }
 
                 timeMana = new IdleNumber(timeMana.toDouble() * AlternateTimeline.TMModifiers() 
-                    * TempleTimeScript.TMMultiplier(PrimaryData.StatueLevelGPM) * alternateModifier * PrimaryData.ResourceMultiplier);
+                    * TempleTimeScript.TMMultiplier(PrimaryData.StatueLevelGPM) * heroTMMultiplier * PrimaryData.ResourceMultiplier);
 
                 if (PumpkinSmashed) {
                     timeMana = new IdleNumber(timeMana.toDouble() * 1.2);

@@ -46,8 +46,8 @@ public class BlacksmithScript : MonoBehaviour {
    public static void CloseOpen() {
       Destroy(GameObject.Find("BlacksmithPrefab(Clone)").gameObject);
       TownScript.objectClicked = true;
-      GameObject L2obj = (GameObject)Instantiate(Resources.Load("BlacksmithPrefab"));
-      L2obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
+      GameObject popup = (GameObject)Instantiate(Resources.Load("BlacksmithPrefab"));
+      popup.transform.SetParent(GameObject.Find("Canvas").transform, false);
    }
    void SetItems() {
       Transform listGrid = transform.Find("Frame").transform.Find("InventoryPanel").transform.Find("Scroll View").transform.Find("Grid").transform;

@@ -27,12 +27,11 @@ public class Item
 	public const int WeaponType=WEAPON;
 	public const int ArmorType=ARMOUR;
 	public const int HelmType=HELMET;
-	public const int GloveType=SHIELD;
+	public const int ShieldType=SHIELD;
 	public const int BootType=BOOTS;
 	public const int AccessoryType=ACCESSORY;
 	public const int PotionType=CONSUMABLE;
 	public const int MaterialType=TABLET;
-	public const int ARTIFACT=TABLET;
 	public const int GOLD=700;
 	public const int DAMAGED=701;
 	
@@ -105,7 +104,6 @@ public class Item
 	public const int STORAGE=2;
 	public const int InventoryLocation=INVENTORY;
 	public const int StorageLocation=STORAGE;
-	public const int PERM_CHAR_EQUIP=STORAGE;
 	public int location;
 	public bool Imbued;
 	public int numSockets;
@@ -1025,20 +1023,20 @@ public class Item
 		double netCharm = this.netCharm();
 		double netLuck = this.netLuck();
 		double netVitality = this.netVitality();
-		double levelTwenty = 0;
+		double allStatsBonus = 0;
 		if(netStrength > 0 && netVitality > 0 && netAgility-_AgilityPenalty.toDouble() > 0 && netIntelligence > 0 && netLuck > 0 && netCharm > 0 && netSpirit > 0)
 		{
 			List<double> stats = new List<double> {netStrength,netVitality,netAgility-_AgilityPenalty.toDouble(),netCharm,netSpirit,netIntelligence,netLuck};
-			levelTwenty = stats.OrderBy(x => x).ElementAt(0);
-			text+="\nBonus to All Stats: "+new IdleNumber(levelTwenty).StringVersionC();
+			allStatsBonus = stats.OrderBy(x => x).ElementAt(0);
+			text+="\nBonus to All Stats: "+new IdleNumber(allStatsBonus).StringVersionC();
 		}
-		if(netStrength-levelTwenty > 0)
+		if(netStrength-allStatsBonus > 0)
 		{
-			text+="\nStrength Bonus: "+new IdleNumber(netStrength - levelTwenty).StringVersionC();
+			text+="\nStrength Bonus: "+new IdleNumber(netStrength - allStatsBonus).StringVersionC();
 		}
-		if(netVitality-levelTwenty > 0)
+		if(netVitality-allStatsBonus > 0)
 		{
-			text+="\nVitality Bonus: "+new IdleNumber(netVitality-levelTwenty).StringVersionC();
+			text+="\nVitality Bonus: "+new IdleNumber(netVitality-allStatsBonus).StringVersionC();
 		}
 		if(netAgility >= _AgilityPenalty.toDouble())
 		{
@@ -1048,25 +1046,25 @@ public class Item
 		{
 			text += "\nAgility Bonus: -"+(int)(_AgilityPenalty.toDouble()-netAgility);
 		}
-		if(netAgility-levelTwenty > 0)
+		if(netAgility-allStatsBonus > 0)
 		{
-			text+="\nAgility Bonus: "+new IdleNumber(netAgility-levelTwenty).StringVersionC();
+			text+="\nAgility Bonus: "+new IdleNumber(netAgility-allStatsBonus).StringVersionC();
 		}
-		if(netSpirit-levelTwenty > 0)
+		if(netSpirit-allStatsBonus > 0)
 		{
-			text+="\nSpirit Bonus: "+new IdleNumber(netSpirit-levelTwenty).StringVersionC();
+			text+="\nSpirit Bonus: "+new IdleNumber(netSpirit-allStatsBonus).StringVersionC();
 		}
-		if(netIntelligence-levelTwenty > 0)
+		if(netIntelligence-allStatsBonus > 0)
 		{
-			text+="\nIntelligence Bonus: "+new IdleNumber(netIntelligence-levelTwenty).StringVersionC();
+			text+="\nIntelligence Bonus: "+new IdleNumber(netIntelligence-allStatsBonus).StringVersionC();
 		}
-	   if(netCharm-levelTwenty > 0)
+	   if(netCharm-allStatsBonus > 0)
 		{
-			text+="\nCharm Bonus: "+new IdleNumber(netCharm-levelTwenty).StringVersionC();
+			text+="\nCharm Bonus: "+new IdleNumber(netCharm-allStatsBonus).StringVersionC();
 		}
-	   if(netLuck-levelTwenty > 0)
+	   if(netLuck-allStatsBonus > 0)
 		{
-			text+="\nLuck Bonus: "+new IdleNumber(netLuck-levelTwenty).StringVersionC();
+			text+="\nLuck Bonus: "+new IdleNumber(netLuck-allStatsBonus).StringVersionC();
 		}
 		
 		if(type==GEMSTONE)

@@ -613,10 +613,10 @@ public class CarouselScript : MonoBehaviour {
 	    }
 	    else if (currentType == TYPE_HEROES) {
 	        MasteryBonusesText.text = "Mastery Bonuses (Apply to ALL Heroes):";
-	        int typedNum = int.Parse(Elements[currentIndex].name.Substring(4));
+	        int classNum = int.Parse(Elements[currentIndex].name.Substring(4));
             double highLvl = 0;
             for (int count = 0; count < PrimaryData.unlockedHeroClasses.Count; count++) {
-                if (PrimaryData.unlockedHeroClasses[count] == typedNum) {
+                if (PrimaryData.unlockedHeroClasses[count] == classNum) {
                     highLvl = PrimaryData.unlockedHeroLevels[count];
                     break;
                 }
@@ -651,9 +651,9 @@ public class CarouselScript : MonoBehaviour {
             MasteryText.text = "Active: ???";
             DescriptionText.text = string.Empty;
             HeroData heroScript = new HeroData();
-            heroScript.SetClass(typedNum, false);
+            heroScript.SetClass(classNum, false);
             if (highLvl > 0) {
-	            NameText.text = HeroData.BaseClassName(typedNum);
+	            NameText.text = HeroData.BaseClassName(classNum);
 	            ZoneText.text = "High LVL: " + highLvl;
                 MasteryText.text = "Active: " + heroScript.Skill.skillname;
                 NumDefeatedText.text = "Passive: " + heroScript.SkillB.skillname;
@@ -674,11 +674,11 @@ public class CarouselScript : MonoBehaviour {
                 if (heroScript.canEquipLightArmour) {ArmorImages[4].enabled = true;}
                 if (heroScript.canEquipHeavyHelmets) {ArmorImages[5].enabled = true;}
                 if (heroScript.canEquipLightHelmets) {ArmorImages[6].enabled = true;}
-                if (heroScript.isBeast() || typedNum == 206) {ArmorImages[7].enabled = true;}
+                if (heroScript.isBeast() || classNum == 206) {ArmorImages[7].enabled = true;}
                 if (heroScript.canEquipHeavyBoots) {ArmorImages[8].enabled = true;}
                 if (heroScript.canEquipLightBoots) {ArmorImages[9].enabled = true;}
-                if (!heroScript.isBeast() && typedNum != 106 && typedNum != 206) {ArmorImages[10].enabled = true;}
-                if (typedNum != 106) {ArmorImages[11].enabled = true;}
+                if (!heroScript.isBeast() && classNum != 106 && classNum != 206) {ArmorImages[10].enabled = true;}
+                if (classNum != 106) {ArmorImages[11].enabled = true;}
                 MasteryL1Text.text =  "*+ 10% " + AchievementsScript.ConvertStatToAbbreviation(HeroData.BonusStat1(heroScript.classNum));
             }
             if (highLvl >= 10) {

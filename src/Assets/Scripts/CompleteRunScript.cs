@@ -161,7 +161,7 @@ public class CompleteRunScript : MonoBehaviour
                 TextScript.ShowTempLabel("GOLD BOOST!  +100% GP Rewarded!", 3);
                 PrimaryData._gold.AddNumber(new IdleNumber(PrimaryData._currentRunGold.toDouble()));
                 Stats.totalGPEarned += PrimaryData._currentRunGold.toDouble();
-                AccoladesScript.AchievementCheck((int)Enums.GoldChecks.combine);
+                AccoladesScript.AchievementCheck((int)Enums.GoldChecks.Gold);
                 PrimaryData._currentRunGold.MultiplyBy(2f);
                 SetGoldText();
             }
@@ -904,7 +904,7 @@ public class CompleteRunScript : MonoBehaviour
         {
             PrimaryData._gold.AddNumber(PrimaryData._currentRunGold);
             Stats.totalGPEarned += PrimaryData._currentRunGold.toDouble();
-            AccoladesScript.AchievementCheck((int)Enums.GoldChecks.combine);
+            AccoladesScript.AchievementCheck((int)Enums.GoldChecks.Gold);
         }
 
         if (PrimaryData._currentRunGems != null)

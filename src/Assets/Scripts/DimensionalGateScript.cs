@@ -83,7 +83,7 @@ public class DimensionalGateScript : MonoBehaviour {
         ResetOrbs();
     }
 
-    void setRespectPanel()
+    void SetRespecPanel()
     {
         if (PrimaryData.StatueLevelSkip < 1 && PrimaryData.StatueLevelHeroKeeper < 1
             && PrimaryData.StatueLevelTimelinePicker < 1 && PrimaryData.StatueLevelTreasureFind < 1)
@@ -130,7 +130,7 @@ public class DimensionalGateScript : MonoBehaviour {
             transform.Find("SubFrame").transform.Find("SkillGemPanel").gameObject.SetActive(false);
             transform.Find("SubFrame").transform.Find("ItemImbuePanel").gameObject.SetActive(false);
             transform.Find("SubFrame").transform.Find("RespecPanel").gameObject.SetActive(true);
-            setRespectPanel();
+            SetRespecPanel();
         }
     }
 

@@ -34,6 +34,6 @@ public class Enums
 
     public enum GoldChecks
     {
-        combine = AccoladesScript.GOLD
+        Gold = AccoladesScript.GOLD
     }
 }

@@ -372,40 +372,40 @@ public partial class HeroData
 
     public string JapaneseMaleFirstName()
     {
-        string[] patterns =
+        string[] names =
         { 
             "Hatori","Wakao","Matsumura","Waki","Yadama","Ishihara","Kubo","Hirata"
         };
-        return patterns[PrimaryData.Rand.Next(patterns.Length)];
+        return names[PrimaryData.Rand.Next(names.Length)];
     }
 
     public string JapaneseSurname()
     {
-        string[] patterns =
+        string[] names =
         { 
             "Kokushi","Teiji","Yoshinori","Ichizo","Tokuma","Yoshii","Kano","Shiko"
         };
-        return patterns[PrimaryData.Rand.Next(patterns.Length)];
+        return names[PrimaryData.Rand.Next(names.Length)];
     }
 
     public string GenericMaleFirstName()
     {
-        string[] patterns =
+        string[] names =
         { 
             "Ben","Alfred","Marcelo","Samuel","Sylas","Anthony","Rogelio","Raul","Raphael","Grayson",
             "Logan","Buddy","Jarl","Johnny","Waylon","Dominik", "Woodrow","Norris","Xander","Dallas","Thomas"
         };
-        return patterns[PrimaryData.Rand.Next(patterns.Length)];
+        return names[PrimaryData.Rand.Next(names.Length)];
     }
 
     public string RandomPetName()
     {
-        string[] patterns =
+        string[] names =
         { 
             "Sparky","Fang","Shadow","Maxx","Presto","Nugget","Paco","Pepper","Salt","Jordi", 
             "Mr. Pickles","Hairy","Spot","Curly","Rudolph","Jojo"
         };
-        return patterns[PrimaryData.Rand.Next(patterns.Length)];
+        return names[PrimaryData.Rand.Next(names.Length)];
     }
 
     public static string RandomString(int length)
@@ -421,21 +421,21 @@ public partial class HeroData
 
     public string GenericSurname()
     {
-        string[] patterns =
+        string[] names =
         {
             "Hayes","Knight","Vaughan","Jenkins","Jones","Byrne","Porter","Smith","Griffin","Morrison","Donnelly"
         };
-        return patterns[PrimaryData.Rand.Next(patterns.Length)];
+        return names[PrimaryData.Rand.Next(names.Length)];
     }   
 
     public string GenericFemaleFirstName()
     {
-        string[] patterns =
+        string[] names =
         { 
             "Eva","Keira","Vaughan","Luciana","Charlotte","Katherine","Angel","Chloe","Matilda","Alyson","Judith",
             "Kendra","Erika","Annette","Johanna","Aylin","Mariela","Skylar","Elise","Leigh"
         };   
-        return patterns[PrimaryData.Rand.Next(patterns.Length)];
+        return names[PrimaryData.Rand.Next(names.Length)];
     }
 
     public string RandomName(int classNumber)
@@ -611,17 +611,17 @@ public partial class HeroData
         }
         else if(classNumber == CLASS_VAMPIRE)
         {
-            string multiplier = "II";
+            string numeral = "II";
             if(PrimaryData.Rand.NextDouble()<0.5d)
             {
-                multiplier = "III";
+                numeral = "III";
             }
             if(PrimaryData.Rand.NextDouble()<0.5d)
             {
-                multiplier = "IV";
+                numeral = "IV";
             }
                                     
-            return (GenericMaleFirstName() + " " + GenericSurname() + " " + multiplier);
+            return (GenericMaleFirstName() + " " + GenericSurname() + " " + numeral);
         }
         else if(classNumber == CLASS_SKELETON_FOOT_SOLDIER)
         {

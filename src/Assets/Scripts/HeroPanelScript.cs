@@ -893,29 +893,29 @@ public class HeroPanelScript : MonoBehaviour  {
                 return;
             }
             clicked = true;
-            int prevIndex = index;
+            int nextIndex = index;
             HeroData newHero = null;
             while (newHero == null)
             {
-                prevIndex += 1;
-                if (prevIndex > 4)
+                nextIndex += 1;
+                if (nextIndex > 4)
                 {
-                    prevIndex = 1;
+                    nextIndex = 1;
                 }
-                if (prevIndex == 4)
+                if (nextIndex == 4)
                 {
                     newHero = PrimaryData.hero4;
 
                 }
-                else if (prevIndex == 3)
+                else if (nextIndex == 3)
                 {
                     newHero = PrimaryData.hero3;
                 }
-                else if (prevIndex == 2)
+                else if (nextIndex == 2)
                 {
                     newHero = PrimaryData.hero2;
                 }
-                else if (prevIndex == 1)
+                else if (nextIndex == 1)
                 {
                     newHero = PrimaryData.hero1;
                 }
@@ -924,7 +924,7 @@ public class HeroPanelScript : MonoBehaviour  {
             GameObject newPanel = (GameObject)Instantiate(Resources.Load("Characters/CharacterPanelPrefab"));
             newPanel.transform.SetParent(GameObject.Find("Canvas").transform, false);
 
-            newPanel.transform.GetComponent<HeroPanelScript>().SetData(newHero, prevIndex);
+            newPanel.transform.GetComponent<HeroPanelScript>().SetData(newHero, nextIndex);
             if (inBattle)
             {
                 newPanel.transform.GetComponent<HeroPanelScript>().SetForBattle();

@@ -833,29 +833,29 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
     public void ClickAttack() {
         if (Battle.CurrentState != 0) {
             if (Battle.livingEnemies().Count == 1) {
-                int losstotals = 1;
+                int attackNumber = 1;
                 if (heroData.weapon != null && heroData.weapon._suffix.Contains("Quick Strike")) {
-                    losstotals++;
+                    attackNumber++;
                 }
                 if (heroData.helmet != null && heroData.helmet.Name().Contains("Cerberus' Collar")) {
-                    losstotals += 2;
+                    attackNumber += 2;
                 }
-                losstotals += (hydraHeads - 1);
-                for (int i = 0; i < losstotals; i++) {
+                attackNumber += (hydraHeads - 1);
+                for (int i = 0; i < attackNumber; i++) {
                     Attack(Battle.livingEnemies()[0]);
                 }
                 HideButtons();
             } else if ((heroData.weapon != null && heroData.weapon._prefix.StartsWith("Massive"))) {
                 foreach (EnemyScript e in Battle.livingEnemies()) {
-                    int losstotals = 1;
+                    int attackNumber = 1;
                     if (heroData.weapon != null && heroData.weapon._suffix.Contains("Quick Strike")) {
-                        losstotals++;
+                        attackNumber++;
                     }
                     if (heroData.helmet != null && heroData.helmet.Name().Contains("Cerberus' Collar")) {
-                        losstotals += 2;
+                        attackNumber += 2;
                     }
-                    losstotals += (hydraHeads - 1);
-                    for (int i = 0; i < losstotals; i++) {
+                    attackNumber += (hydraHeads - 1);
+                    for (int i = 0; i < attackNumber; i++) {
                         Attack(e);
                     }
                 }
@@ -863,15 +863,15 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
             } else if (PrimaryData.AUTO_ON || heroData.OneTimeHire) {
                 HideButtons();
                 if (Battle.livingEnemies().Count > 0) {
-                    int losstotals = 1;
+                    int attackNumber = 1;
                     if (heroData.weapon != null && heroData.weapon._suffix.Contains("Quick Strike")) {
-                        losstotals++;
+                        attackNumber++;
                     }
                     if (heroData.helmet != null && heroData.helmet.Name().Contains("Cerberus' Collar")) {
-                        losstotals += 2;
+                        attackNumber += 2;
                     }
-                    losstotals += (hydraHeads - 1);
-                    for (int i = 0; i < losstotals; i++) {
+                    attackNumber += (hydraHeads - 1);
+                    for (int i = 0; i < attackNumber; i++) {
                         Attack(heroData.ai.DefaultTarget(Battle.livingEnemies()));
                     }
                 }

@@ -611,7 +611,7 @@ public class InventoryPopupScript : MonoBehaviour
                     {
                         ShopScript.weaponList.Remove(item);
                     }
-                    else if (item.type == Item.ArmorType || item.type == Item.HelmType || item.type == Item.BootType || item.type == Item.GloveType)
+                    else if (item.type == Item.ArmorType || item.type == Item.HelmType || item.type == Item.BootType || item.type == Item.ShieldType)
                     {
                         ShopScript.armorList.Remove(item);
                     }

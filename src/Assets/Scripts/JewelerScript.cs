@@ -148,9 +148,9 @@ public class JewelerScript : MonoBehaviour {
                 }
             }
         }
-        foreach (var item in PrimaryData.AllHeroesList())
+        foreach (var hero in PrimaryData.AllHeroesList())
         {
-            foreach (var eq in item.AllEquipment())
+            foreach (var eq in hero.AllEquipment())
             {
                 if (eq.type == 500 && eq.bonusLevel + 1 <= MaxUpgradeLevel())
                 {

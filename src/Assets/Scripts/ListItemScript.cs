@@ -109,7 +109,7 @@ public class ListItemScript : MonoBehaviour
 				{
                     this.transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f,0.5f,1, 0.5f);
                     InventoryScript.multiSellItems.Add(this.item);
-					if (this.item.type == Item.CONSUMABLE || this.item.type == Item.ARTIFACT) {
+					if (this.item.type == Item.CONSUMABLE || this.item.type == Item.TABLET) {
 						foreach (Item i in InventoryScript.inventory) {
 							if (i.Name() == this.item.Name() && i != this.item) {
 								InventoryScript.multiSellItems.Add(i);
@@ -120,7 +120,7 @@ public class ListItemScript : MonoBehaviour
 				else {
                     this.transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f,0.5f,1, 0.0f);
                     InventoryScript.multiSellItems.Remove(this.item);
-                    if (this.item.type == Item.CONSUMABLE || this.item.type == Item.ARTIFACT) {
+                    if (this.item.type == Item.CONSUMABLE || this.item.type == Item.TABLET) {
 						foreach (Item i in InventoryScript.inventory) {
 							if (i.Name() == this.item.Name()) {
 								InventoryScript.multiSellItems.Remove(i);
@@ -147,7 +147,7 @@ public class ListItemScript : MonoBehaviour
 				{
                     this.transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f,0.5f,1, 0.5f);
                     StorageScript.multiSellItems.Add(this.item);
-					if (this.item.type == Item.CONSUMABLE || this.item.type == Item.ARTIFACT) {
+					if (this.item.type == Item.CONSUMABLE || this.item.type == Item.TABLET) {
 						foreach (Item i in StorageScript.inventory) {
 							if (i.Name() == this.item.Name() && i != this.item) {
 								StorageScript.multiSellItems.Add(i);
@@ -158,7 +158,7 @@ public class ListItemScript : MonoBehaviour
 				else {
                     this.transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f,0.5f,1, 0.0f);
                     StorageScript.multiSellItems.Remove(this.item);
-                    if (this.item.type == Item.CONSUMABLE || this.item.type == Item.ARTIFACT) {
+                    if (this.item.type == Item.CONSUMABLE || this.item.type == Item.TABLET) {
 						foreach (Item i in StorageScript.inventory) {
 							if (i.Name() == this.item.Name()) {
 								StorageScript.multiSellItems.Remove(i);
@@ -303,7 +303,7 @@ public class ListItemScript : MonoBehaviour
 		} 
 		else if (this.location == CHAR_EQUIP) {
 			
-			EquipPopupScript.RemoveEquipment(this.equipTarget.h, this.item.type, this.item.location == Item.PERM_CHAR_EQUIP);
+			EquipPopupScript.RemoveEquipment(this.equipTarget.h, this.item.type, this.item.location == Item.StorageLocation);
 			if (InventoryScript.inventory.Contains(this.item)) {
 				InventoryScript.inventory.Remove(this.item);
 			}

@@ -29,7 +29,7 @@ public class ManasmithScript : MonoBehaviour
 
         foreach (Item item in InventoryScript.inventory)
         {
-			if (item.type != Item.CONSUMABLE && item.type != Item.GOLD && item.type != Item.ARTIFACT && item.type != Item.ACTIVE_SKILL_GEM && item.type != Item.DAMAGED && item.tier < 5 && item.bonusLevel >= RequiredBonusLevel(item.tier)) {
+			if (item.type != Item.CONSUMABLE && item.type != Item.GOLD && item.type != Item.TABLET && item.type != Item.ACTIVE_SKILL_GEM && item.type != Item.DAMAGED && item.tier < 5 && item.bonusLevel >= RequiredBonusLevel(item.tier)) {
 				hasItems = true;
 				i++;
 				AddItem(item, false);
@@ -41,7 +41,7 @@ public class ManasmithScript : MonoBehaviour
         {
             foreach (Item item in h.AllEquipment())
             {
-				if (item.type != Item.CONSUMABLE && item.type != Item.ARTIFACT && item.type != Item.ACTIVE_SKILL_GEM && item.type != Item.GOLD && item.type != Item.DAMAGED && item.tier < 5 && item.bonusLevel >= RequiredBonusLevel(item.tier)) {
+				if (item.type != Item.CONSUMABLE && item.type != Item.TABLET && item.type != Item.ACTIVE_SKILL_GEM && item.type != Item.GOLD && item.type != Item.DAMAGED && item.tier < 5 && item.bonusLevel >= RequiredBonusLevel(item.tier)) {
 					hasItems = true;
 					i++;
 					AddItem(item, true);

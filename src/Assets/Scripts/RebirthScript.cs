@@ -231,7 +231,7 @@ public class RebirthScript : MonoBehaviour {
 		TrainingScript.hero1 = null;
 		TrainingScript.hero2 = null;
 		//places heroes
-		int tavernheroterminator = 0;
+		int partySlot = 0;
 		foreach (HeroData hero in heroKeepers) {
 			if(hero != null)
 			{
@@ -265,8 +265,8 @@ public class RebirthScript : MonoBehaviour {
 					if(RecruitmentBuildingScript.MagicHeroes.Count + 1 > RecruitmentBuildingScript.MaxBeds(6)) RecruitmentBuildingScript.MagicBedQuantityLevel ++;
 					RecruitmentBuildingScript.MagicHeroes.Add(hero);
 				}
-				tavernheroterminator++;
-				TownScript.SetHero(hero, tavernheroterminator);
+				partySlot++;
+				TownScript.SetHero(hero, partySlot);
 			}
 		}
 		new SaveData().Save ();

@@ -35,7 +35,7 @@ public class Stats : MonoBehaviour
     
     public static string MostUsedClasses()
     {
-        string lol = string.Empty;
+        string result = string.Empty;
         string most = string.Empty;
         string second = string.Empty;
         string third = string.Empty;
@@ -50,7 +50,7 @@ public class Stats : MonoBehaviour
                     most = classesUsed[c];
                 }
             }
-            lol += "1. " + most + ", " + new IdleNumber(mostTimesUsed).StringVersionC() + " Runs";
+            result += "1. " + most + ", " + new IdleNumber(mostTimesUsed).StringVersionC() + " Runs";
         }
         if (classesUsed.Count > 1)
         {
@@ -63,7 +63,7 @@ public class Stats : MonoBehaviour
                     second = classesUsed[c];
                 }
             }
-            lol += "\n2. " + second + ", " + new IdleNumber(secondMostTimesUsed).StringVersionC() + " Runs";
+            result += "\n2. " + second + ", " + new IdleNumber(secondMostTimesUsed).StringVersionC() + " Runs";
         }
         if (classesUsed.Count > 2)
         {
@@ -76,9 +76,9 @@ public class Stats : MonoBehaviour
                     third = classesUsed[c];
                 }
             }
-            lol += "\n3. " + third + ", " + new IdleNumber(thirdMostTimesUsed).StringVersionC() + " Runs";
+            result += "\n3. " + third + ", " + new IdleNumber(thirdMostTimesUsed).StringVersionC() + " Runs";
         }
-        return lol;
+        return result;
     }
     public static void CheckHighDamage(double damage, string heroinfo)
     {

@@ -735,12 +735,12 @@ public class TownScript : MonoBehaviour {
 
         if(AlternateTimeline.HasTimeline(1000) || AlternateTimeline.HasTimeline(1001))
         {
-            Text netherText = GameObject.Find("Pumpkins").transform.Find("Text").transform.GetComponent<Text>();
-            netherText.text = PrimaryData.seasonalCurrency.StringVersionC();
+            Text pumpkinText = GameObject.Find("Pumpkins").transform.Find("Text").transform.GetComponent<Text>();
+            pumpkinText.text = PrimaryData.seasonalCurrency.StringVersionC();
             
             if(!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(1))
             {
-                netherText.text = "0";
+                pumpkinText.text = "0";
             }
         }
 

@@ -39,8 +39,8 @@ public class AlchemistScript : MonoBehaviour {
 		Destroy(GameObject.Find ("AlchemistPrefab(Clone)").gameObject);
 		TownScript.objectClicked = true;
 
-		GameObject login = (GameObject)Instantiate (Resources.Load ("AlchemistPrefab"));
-		login.transform.SetParent (GameObject.Find("Canvas").transform, false);
+		GameObject popup = (GameObject)Instantiate (Resources.Load ("AlchemistPrefab"));
+		popup.transform.SetParent (GameObject.Find("Canvas").transform, false);
 	}
 
 	public static void Close() {
@@ -214,12 +214,12 @@ public class AlchemistScript : MonoBehaviour {
 		if (i1 == null || i2 == null || i3 == null)
 			return null;
 
-		if (i1.type == (int)ItemType.TYPE_REFINER_TIER && i1.Name () == i2.Name () && i1.Name () == i3.Name () && i1.tier == i2.tier && i1.tier == i3.tier && i1.bonusLevel == i2.bonusLevel && i1.bonusLevel == i3.bonusLevel) {
-			return new Item (i1._name, string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_REFINER_TIER, i1.bonusLevel, i1.quality) { tier = i1.tier+1 };
+		if (i1.type == (int)ItemType.TYPE_TABLET && i1.Name () == i2.Name () && i1.Name () == i3.Name () && i1.tier == i2.tier && i1.tier == i3.tier && i1.bonusLevel == i2.bonusLevel && i1.bonusLevel == i3.bonusLevel) {
+			return new Item (i1._name, string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_TABLET, i1.bonusLevel, i1.quality) { tier = i1.tier+1 };
 
 		} else if (i1.Name () == i2.Name () && i1.Name () == i3.Name ()) {
 			if (i1.Name ().Contains ("Mega-Boost Jewel")) {
-				return new Item ("Sustained Boost Jewel", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_SUSTAINED_NEED, 0, 1);
+				return new Item ("Sustained Boost Jewel", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_CONSUMABLE, 0, 1);
 			} else if (i1.type == (int)ItemType.TYPE_GEMSTONE && i1.quality < 12) {
 				return new Item ("Gem Stone", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_GEMSTONE, i1.bonusLevel, (int)(i1.quality + 1));
 			}  
@@ -230,17 +230,17 @@ public class AlchemistScript : MonoBehaviour {
 			if (i1._name == i2._name && i1._name == i3._name) {
 				switch (i1._name) {
 				case "Iron Ore":
-					return new Item ("Iron Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_SUSTAINED_NEED, 0, 1);
+					return new Item ("Iron Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_CONSUMABLE, 0, 1);
 				case "Iron Ingot":
-					return new Item ("Steel Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_SUSTAINED_NEED, 0, 1);
+					return new Item ("Steel Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_CONSUMABLE, 0, 1);
 				case "Steel Ingot":
-					return new Item ("Orichalcum Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_SUSTAINED_NEED, 0, 1);
+					return new Item ("Orichalcum Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_CONSUMABLE, 0, 1);
 				case "Orichalcum Ingot":
-					return new Item ("Mithril Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_SUSTAINED_NEED, 0, 1);
+					return new Item ("Mithril Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_CONSUMABLE, 0, 1);
 				case "Ascension Ingot":
-					return new Item ("Tablet of Ascension", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_REFINER_TIER, 0, 1);
+					return new Item ("Tablet of Ascension", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_TABLET, 0, 1);
 				case "Ascension Ore":
-					return new Item ("Ascension Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_SUSTAINED_NEED, 0, 1);
+					return new Item ("Ascension Ingot", string.Empty, string.Empty, Color.white, (int)ItemType.TYPE_CONSUMABLE, 0, 1);
 				default:
 					return null;
 				}
@@ -391,7 +391,7 @@ public class AlchemistScript : MonoBehaviour {
 			} else if (resSuffix != string.Empty) {
 				
 				// don't stack active rings
-				if (i1.type == (int)ItemType.TYPE_RING) {
+				if (i1.type == (int)ItemType.TYPE_SKILL_GEM) {
 					if (i1._name.Contains ("Active") && i2._name.Contains ("Active"))
 						return null;
 					if (i1._name.Contains ("Active") && i3._name.Contains ("Active"))
@@ -494,11 +494,11 @@ public class AlchemistScript : MonoBehaviour {
 		CurrentIndex = index;
 
 		List<Item> items = InventoryScript.inventory.Where (x => 
-			((x.type == (int)ItemType.TYPE_REFINER_TIER && x.tier < 6) || x._name == "Mega-Boost Jewel" || x.consumableNotUseable) && !ItemAlreadySet(x) && !x.MarkedToKeep).ToList();
+			((x.type == (int)ItemType.TYPE_TABLET && x.tier < 6) || x._name == "Mega-Boost Jewel" || x.consumableNotUseable) && !ItemAlreadySet(x) && !x.MarkedToKeep).ToList();
 
 		foreach (Item item in InventoryScript.inventory) {
 			if ((item._prefix != string.Empty || item._suffix != string.Empty || item.type == (int)ItemType.TYPE_GEMSTONE
-				|| ((item.rarity == 2 || item.rarity == 3) && item.type != (int)ItemType.TYPE_FETISH))) {
+				|| ((item.rarity == 2 || item.rarity == 3) && item.type != (int)ItemType.TYPE_SKILL_GEM))) {
 				
                     if (!item.MarkedToKeep && !ItemAlreadySet (item) && item.AttachedSkillGem == string.Empty)
 					    items.Add (item);
@@ -508,7 +508,7 @@ public class AlchemistScript : MonoBehaviour {
 		}
 
 		foreach (Item item in StorageScript.inventory) {
-			if ((item.type == (int)ItemType.TYPE_REFINER_TIER && item.tier < 6) || (item.consumableNotUseable || item.type == (int)ItemType.TYPE_GEMSTONE)) {
+			if ((item.type == (int)ItemType.TYPE_TABLET && item.tier < 6) || (item.consumableNotUseable || item.type == (int)ItemType.TYPE_GEMSTONE)) {
 				if (!ItemAlreadySet (item) && !item.MarkedToKeep)
 					items.Add (item);
 			}

@@ -547,7 +547,7 @@ public class StableScript : MonoBehaviour {
         }
     }
 
-    private IdleNumber travelCost(int areaNum)
+    private IdleNumber travelCost(int levelNum)
     {
         float multiplier = 1;
 
@@ -573,7 +573,7 @@ public class StableScript : MonoBehaviour {
                 break;
         }
 
-        return new IdleNumber(50 + (multiplier * ((areaNum - 4)*66)));
+        return new IdleNumber(50 + (multiplier * ((levelNum - 4)*66)));
     }
 
     // Use this for initialization

@@ -32,8 +32,6 @@ public class AccoladesScript : MonoBehaviour
         public string Alias;
     }
 
-    private static Dictionary<string, int> qa;
-
     public static int AchievementsEarned()
     {
         if (ClaimedAchievements == null)

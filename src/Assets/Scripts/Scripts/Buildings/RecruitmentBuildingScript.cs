@@ -990,18 +990,18 @@ public class RecruitmentBuildingScript : MonoBehaviour {
 		newHeroesTimerText = transform.Find("Frame/RefreshPanel").transform.Find("textNewHeroes").transform.GetComponent<Text>();
 		newHeroesTimerText2 = transform.Find("Frame/RefreshPanel").transform.Find("textNewHeroes (1)").transform.GetComponent<Text>();		
 		if(CompletedRun == true && visitingHeroes != null){
-			bool empty = false;
+			bool anyHeroAvailable = false;
 			for(int i = 0; i < visitingHeroes.Length; i++){
 				if(visitingHeroes[i] != null){
-					empty = true;
+					anyHeroAvailable = true;
 				}
 			}
 			foreach(HeroData data in heroList()){
 				if(data.secondsToRecover <= 0){
-					empty = true;				
+					anyHeroAvailable = true;				
 				}				
 			}
-			if(empty == false && recruitType == TYPE_TAVERN){
+			if(anyHeroAvailable == false && recruitType == TYPE_TAVERN){
 				visitingHeroes[0] = HeroData.RandomHero(TavernLevel(), true);
 				visitingTavernHeroes[0] = visitingHeroes[0];
 				SetOldHeroes();
