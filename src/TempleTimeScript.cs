@@ -16,20 +16,20 @@ public class TempleTimeScript : MonoBehaviour
 	private void Start() {
 		if (!PrimaryData._timeManaWaiting.IsGreaterThanOrEqualTo(50.0) && PrimaryData.highestForestLevel < 11) {
 			if (AlternateTimeline.timelineA != null) {
-				((Component)transform.Find("SubFrame").transform.Find("TimeWarpButton").transform.Find("Text").transform).GetComponent<Text>().text = "Revert to Normal Timeline!";
+				transform.Find("SubFrame").transform.Find("TimeWarpButton").transform.Find("Text").transform.GetComponent<Text>().text = "Revert to Normal Timeline!";
 			} else {
-				((Component)transform.Find("SubFrame").transform.Find("TimeWarpButton").transform.Find("Text").transform).GetComponent<Text>().text = "Time Warp Not Yet Available...";
+				transform.Find("SubFrame").transform.Find("TimeWarpButton").transform.Find("Text").transform.GetComponent<Text>().text = "Time Warp Not Yet Available...";
 			}
 		} else {
-			((Component)transform.Find("SubFrame").transform.Find("TimeWarpButton").transform.Find("Text").transform).GetComponent<Text>().text = "TIME WARP!  (" + PrimaryData._timeManaWaiting.StringVersionC() + " TM Pending)";
+			transform.Find("SubFrame").transform.Find("TimeWarpButton").transform.Find("Text").transform.GetComponent<Text>().text = "TIME WARP!  (" + PrimaryData._timeManaWaiting.StringVersionC() + " TM Pending)";
 		}
 		while (RebirthsToNextTier() <= 0.0 && Tier < 4) {
 			Tier++;
 		}
 		if (Tier < 4) {
-			((Component)transform.Find("TextTMToNew").transform).GetComponent<Text>().text = "Time Warps to New Statues: " + RebirthsToNextTier();
+			transform.Find("TextTMToNew").transform.GetComponent<Text>().text = "Time Warps to New Statues: " + RebirthsToNextTier();
 		} else {
-			((Component)transform.Find("TextTMToNew").transform).GetComponent<Text>().text = string.Empty;
+			transform.Find("TextTMToNew").transform.GetComponent<Text>().text = string.Empty;
 		}
 		panelIndex = 1;
 		SetPanel();
@@ -83,7 +83,7 @@ public class TempleTimeScript : MonoBehaviour
 	public void Close() {
 		if (!clicked) {
 			clicked = true;
-			((Component)transform.gameObject.transform).GetComponent<Animator>().SetTrigger("Close");
+			transform.gameObject.transform.GetComponent<Animator>().SetTrigger("Close");
 			Destroy(gameObject, 1f);
 			TownScript.objectClicked = false;
 		}
@@ -92,8 +92,8 @@ public class TempleTimeScript : MonoBehaviour
 	public void ClickTimeWarp() {
 		if (PrimaryData._timeManaWaiting.IsGreaterThanOrEqualTo(50.0) || PrimaryData.highestForestLevel > 10) {
 			Close();
-			GameObject val = (GameObject)(object)Instantiate(Resources.Load("RebirthConfirmPrefab"));
-			val.transform.SetParent(GameObject.Find("Canvas").transform, false);
+			GameObject confirm = (GameObject)Instantiate(Resources.Load("RebirthConfirmPrefab"));
+			confirm.transform.SetParent(GameObject.Find("Canvas").transform, false);
 		} else if (AlternateTimeline.timelineA != null) {
 			AlternateTimeline.timelineA = null;
 			AlternateTimeline.timelineB = null;
@@ -108,38 +108,37 @@ public class TempleTimeScript : MonoBehaviour
 	}
 
 	private string OrbCostString(string name) {
-		int num = OrbCost(name);
-		if (num < 1) {
+		int cost = OrbCost(name);
+		if (cost < 1) {
 			return "MAX";
 		}
-		return num + " Orbs";
+		return cost + " Orbs";
 	}
 
 	public static int TotalOrbsSpent() {
-		int num = 0;
+		int orbs = 0;
 		if (PrimaryData.StatueLevelHeroKeeper > 0) {
-			num += 5;
+			orbs += 5;
 		}
 		for (int i = 2; i <= PrimaryData.StatueLevelHeroKeeper; i++) {
-			num += i;
+			orbs += i;
 		}
-		num += PrimaryData.StatueLevelTreasureFind;
+		orbs += PrimaryData.StatueLevelTreasureFind;
 		if (PrimaryData.StatueLevelTimelinePicker > 0) {
-			num += 7;
+			orbs += 7;
 		}
 		if (PrimaryData.StatueLevelTimelinePicker > 1) {
-			num += 13;
+			orbs += 13;
 		}
 		for (int j = 1; j <= PrimaryData.StatueLevelSkip; j++) {
-			num += j;
+			orbs += j;
 		}
-		return num;
+		return orbs;
 	}
 
 	public static int OrbCost(string name) {
-		string name2 = name;
-		if (name2 != null) {
-			if (name2 == "Reincarnation") {
+		if (name != null) {
+			if (name == "Reincarnation") {
 				if (PrimaryData.StatueLevelHeroKeeper >= 10) {
 					return -1;
 				}
@@ -148,10 +147,10 @@ public class TempleTimeScript : MonoBehaviour
 				}
 				return PrimaryData.StatueLevelHeroKeeper + 1;
 			}
-			if (name2 == "Treasure") {
+			if (name == "Treasure") {
 				return 1;
 			}
-			if (name2 == "Worlds") {
+			if (name == "Worlds") {
 				if (PrimaryData.StatueLevelTimelinePicker < 1) {
 					return 7;
 				}
@@ -160,7 +159,7 @@ public class TempleTimeScript : MonoBehaviour
 				}
 				return -1;
 			}
-			if (name2 == "Preemption") {
+			if (name == "Preemption") {
 				if (PrimaryData.StatueLevelSkip >= 5) {
 					return -1;
 				}
@@ -171,35 +170,34 @@ public class TempleTimeScript : MonoBehaviour
 	}
 
 	private double Cost(string name) {
-		int num = Level(name);
-		double num2 = 0.0;
+		int level = Level(name);
+		double total = 0.0;
 		for (int i = 0; i < Multiplier; i++) {
-			num2 += Cost(name, num + i);
+			total += Cost(name, level + i);
 		}
-		return num2;
+		return total;
 	}
 
 	private double Cost(string name, double lvl) {
-		double num = 1.0;
+		double factor = 1.0;
 		if (name == "StartingGoldStatue") {
-			num = 0.66;
+			factor = 0.66;
 		}
 		if (name == "DefenseStatue") {
-			num = 0.66;
+			factor = 0.66;
 		}
 		if (name == "StatueConstruction") {
-			num = Math.Pow(10.0, 1.0 + lvl / 10.0);
+			factor = Math.Pow(10.0, 1.0 + lvl / 10.0);
 		}
 		if (name == "StatueGPM") {
-			num = 1.5 + Math.Pow(3.0, 1.0 + lvl / 10.0);
+			factor = 1.5 + Math.Pow(3.0, 1.0 + lvl / 10.0);
 		}
-		return Math.Pow(lvl + 1.0, 1.4) * 50.0 * num;
+		return Math.Pow(lvl + 1.0, 1.4) * 50.0 * factor;
 	}
 
 	public static int Level(string name) {
-		string name2 = name;
-		if (name2 != null) {
-			switch (name2) {
+		if (name != null) {
+			switch (name) {
 				case "XPStatue":
 					return PrimaryData.StatueLevelXP;
 				case "DefenseStatue":
@@ -529,7 +527,7 @@ public class TempleTimeScript : MonoBehaviour
 	}
 
 	public static float StatueHeroPreservePercent() {
-		return 0.1f * (float)PrimaryData.StatueLevelHeroKeeper;
+		return 0.1f * PrimaryData.StatueLevelHeroKeeper;
 	}
 
 	public static int StageSkipNumber() {
@@ -537,35 +535,35 @@ public class TempleTimeScript : MonoBehaviour
 	}
 
 	public static float TreasureFind() {
-		return 0.05f * (float)PrimaryData.StatueLevelTreasureFind;
+		return 0.05f * PrimaryData.StatueLevelTreasureFind;
 	}
 
 	public static double StatueXPMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.5f;
+			bonus = 0.5f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.5 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.5 + bonus;
 	}
 
 	public static double StatueGoldMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.5f;
+			bonus = 0.5f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.5 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.5 + bonus;
 	}
 
 	public static double StatueStartingGold(int level) {
-		return (double)level * (double)level * (double)level * 1000.0;
+		return (double)level * level * level * 1000.0;
 	}
 
 	public static double StatueDefense(int level) {
-		double num = 0.0;
+		double bonus = 0.0;
 		if (level > 0) {
-			num = 2.0;
+			bonus = 2.0;
 		}
-		return num * (double)level * (double)level;
+		return bonus * level * level;
 	}
 
 	public static double StatueDefenseMultiplier(int level) {
@@ -573,59 +571,59 @@ public class TempleTimeScript : MonoBehaviour
 	}
 
 	public static double StatueStrengthMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.25f;
+			bonus = 0.25f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.25 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.25 + bonus;
 	}
 
 	public static double StatueVitalityMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.25f;
+			bonus = 0.25f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.25 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.25 + bonus;
 	}
 
 	public static double StatueAgilityMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.25f;
+			bonus = 0.25f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.25 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.25 + bonus;
 	}
 
 	public static double StatueIntelligenceMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.25f;
+			bonus = 0.25f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.25 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.25 + bonus;
 	}
 
 	public static double StatueSpiritMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.25f;
+			bonus = 0.25f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.25 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.25 + bonus;
 	}
 
 	public static double StatueCharmMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.25f;
+			bonus = 0.25f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.25 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.25 + bonus;
 	}
 
 	public static double StatueLuckMultiplier(int level) {
-		float num = 0.0f;
+		float bonus = 0.0f;
 		if (level > 0) {
-			num = 0.25f;
+			bonus = 0.25f;
 		}
-		return 1.0 + Math.Pow(level, 1.25) * 0.25 + (double)num;
+		return 1.0 + Math.Pow(level, 1.25) * 0.25 + bonus;
 	}
 
 	public static double TMMultiplier(int level) {
@@ -638,106 +636,106 @@ public class TempleTimeScript : MonoBehaviour
 	private void SetPanel() {
 		SetTimeManaLabel();
 		if (panelIndex < Tier) {
-			((Component)transform.Find("ButtonRight")).gameObject.SetActive(value: true);
+			transform.Find("ButtonRight").gameObject.SetActive(true);
 		} else {
-			((Component)transform.Find("ButtonRight")).gameObject.SetActive(value: false);
+			transform.Find("ButtonRight").gameObject.SetActive(false);
 		}
 		if (PrimaryData.highestDimension < 2.0) {
 			if (panelIndex > 1) {
-				((Component)transform.Find("ButtonLeft")).gameObject.SetActive(value: true);
+				transform.Find("ButtonLeft").gameObject.SetActive(true);
 			} else {
-				((Component)transform.Find("ButtonLeft")).gameObject.SetActive(value: false);
+				transform.Find("ButtonLeft").gameObject.SetActive(false);
 			}
 		} else if (panelIndex > 0) {
-			((Component)transform.Find("ButtonLeft")).gameObject.SetActive(value: true);
+			transform.Find("ButtonLeft").gameObject.SetActive(true);
 		} else {
-			((Component)transform.Find("ButtonLeft")).gameObject.SetActive(value: false);
+			transform.Find("ButtonLeft").gameObject.SetActive(false);
 		}
-		((Component)transform.Find("SubFrame").transform.Find("XPStatueButton")).gameObject.SetActive(value: true);
-		((Component)transform.Find("SubFrame").transform.Find("StatueDefenseButton")).gameObject.SetActive(value: true);
-		((Component)transform.Find("SubFrame").transform.Find("GoldStatueButton")).gameObject.SetActive(value: true);
-		((Component)transform.Find("SubFrame").transform.Find("StartingGoldStatueButton")).gameObject.SetActive(value: true);
-		((Component)transform.Find("SubFrame").transform.Find("TextName")).gameObject.SetActive(value: true);
-		((Component)transform.Find("SubFrame").transform.Find("TextName2")).gameObject.SetActive(value: true);
-		((Component)transform.Find("SubFrame").transform.Find("TextName3")).gameObject.SetActive(value: true);
-		((Component)transform.Find("SubFrame").transform.Find("TextName4")).gameObject.SetActive(value: true);
+		transform.Find("SubFrame").transform.Find("XPStatueButton").gameObject.SetActive(true);
+		transform.Find("SubFrame").transform.Find("StatueDefenseButton").gameObject.SetActive(true);
+		transform.Find("SubFrame").transform.Find("GoldStatueButton").gameObject.SetActive(true);
+		transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").gameObject.SetActive(true);
+		transform.Find("SubFrame").transform.Find("TextName").gameObject.SetActive(true);
+		transform.Find("SubFrame").transform.Find("TextName2").gameObject.SetActive(true);
+		transform.Find("SubFrame").transform.Find("TextName3").gameObject.SetActive(true);
+		transform.Find("SubFrame").transform.Find("TextName4").gameObject.SetActive(true);
 		switch (panelIndex) {
 			case 1:
-				((Component)transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("XPStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("StatueDefenseButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("DefenseStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("GoldStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("StartingGoldStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("TextName").transform).GetComponent<Text>().text = "Statue of Learning (L" + new IdleNumber(PrimaryData.StatueLevelXP).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName2").transform).GetComponent<Text>().text = "Statue of Wealth (L" + new IdleNumber(PrimaryData.StatueLevelGold).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName3").transform).GetComponent<Text>().text = "Statue of Inheritance (L" + new IdleNumber(PrimaryData.StatueLevelStartingGold).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName4").transform).GetComponent<Text>().text = "Statue of Protection (L" + new IdleNumber(PrimaryData.StatueLevelDefense).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("XPStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("StatueDefenseButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("DefenseStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("GoldStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("StartingGoldStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("TextName").transform.GetComponent<Text>().text = "Statue of Learning (L" + new IdleNumber(PrimaryData.StatueLevelXP).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName2").transform.GetComponent<Text>().text = "Statue of Wealth (L" + new IdleNumber(PrimaryData.StatueLevelGold).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName3").transform.GetComponent<Text>().text = "Statue of Inheritance (L" + new IdleNumber(PrimaryData.StatueLevelStartingGold).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName4").transform.GetComponent<Text>().text = "Statue of Protection (L" + new IdleNumber(PrimaryData.StatueLevelDefense).StringVersionC() + ")";
 				break;
 			case 2:
-				((Component)transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("VitalityStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("IntelligenceStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("AgilityStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("StatueDefenseButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("CharmStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("TextName").transform).GetComponent<Text>().text = "Statue of Vitality (L" + new IdleNumber(PrimaryData.StatueLevelVitality).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName2").transform).GetComponent<Text>().text = "Statue of Intelligence (L" + new IdleNumber(PrimaryData.StatueLevelIntelligence).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName3").transform).GetComponent<Text>().text = "Statue of Agility (L" + new IdleNumber(PrimaryData.StatueLevelAgility).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName4").transform).GetComponent<Text>().text = "Statue of Charm (L" + new IdleNumber(PrimaryData.StatueLevelCharm).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("VitalityStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("IntelligenceStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("AgilityStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("StatueDefenseButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("CharmStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("TextName").transform.GetComponent<Text>().text = "Statue of Vitality (L" + new IdleNumber(PrimaryData.StatueLevelVitality).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName2").transform.GetComponent<Text>().text = "Statue of Intelligence (L" + new IdleNumber(PrimaryData.StatueLevelIntelligence).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName3").transform.GetComponent<Text>().text = "Statue of Agility (L" + new IdleNumber(PrimaryData.StatueLevelAgility).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName4").transform.GetComponent<Text>().text = "Statue of Charm (L" + new IdleNumber(PrimaryData.StatueLevelCharm).StringVersionC() + ")";
 				break;
 			case 3:
-				((Component)transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("StrengthStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("SpiritStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("LuckStatue")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("StatueDefenseButton")).gameObject.SetActive(value: false);
-				((Component)transform.Find("SubFrame").transform.Find("TextName").transform).GetComponent<Text>().text = "Statue of Strength (L" + new IdleNumber(PrimaryData.StatueLevelStrength).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName2").transform).GetComponent<Text>().text = "Statue of Spirit (L" + new IdleNumber(PrimaryData.StatueLevelSpirit).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName3").transform).GetComponent<Text>().text = "Statue of Luck (L" + new IdleNumber(PrimaryData.StatueLevelLuck).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName4").transform).GetComponent<Text>()
-					.gameObject.SetActive(value: false);
+				transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("StrengthStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("SpiritStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("LuckStatue")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("StatueDefenseButton").gameObject.SetActive(false);
+				transform.Find("SubFrame").transform.Find("TextName").transform.GetComponent<Text>().text = "Statue of Strength (L" + new IdleNumber(PrimaryData.StatueLevelStrength).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName2").transform.GetComponent<Text>().text = "Statue of Spirit (L" + new IdleNumber(PrimaryData.StatueLevelSpirit).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName3").transform.GetComponent<Text>().text = "Statue of Luck (L" + new IdleNumber(PrimaryData.StatueLevelLuck).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName4").transform.GetComponent<Text>()
+					.gameObject.SetActive(false);
 				break;
 			case 4:
-				((Component)transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("StatueGPM")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = new IdleNumber(Cost("StatueConstruction")).StringVersionC();
-				((Component)transform.Find("SubFrame").transform.Find("StartingGoldStatueButton")).gameObject.SetActive(value: false);
-				((Component)transform.Find("SubFrame").transform.Find("StatueDefenseButton")).gameObject.SetActive(value: false);
-				((Component)transform.Find("SubFrame").transform.Find("TextName").transform).GetComponent<Text>().text = "Statue of Appreciation (L" + new IdleNumber(PrimaryData.StatueLevelGPM).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName2").transform).GetComponent<Text>().text = "Statue of Construction (L" + new IdleNumber(PrimaryData.StatueLevelConstruction).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName4").transform).GetComponent<Text>()
-					.gameObject.SetActive(value: false);
-				((Component)transform.Find("SubFrame").transform.Find("TextName3").transform).GetComponent<Text>()
-					.gameObject.SetActive(value: false);
+				transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("StatueGPM")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = new IdleNumber(Cost("StatueConstruction")).StringVersionC();
+				transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").gameObject.SetActive(false);
+				transform.Find("SubFrame").transform.Find("StatueDefenseButton").gameObject.SetActive(false);
+				transform.Find("SubFrame").transform.Find("TextName").transform.GetComponent<Text>().text = "Statue of Appreciation (L" + new IdleNumber(PrimaryData.StatueLevelGPM).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName2").transform.GetComponent<Text>().text = "Statue of Construction (L" + new IdleNumber(PrimaryData.StatueLevelConstruction).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName4").transform.GetComponent<Text>()
+					.gameObject.SetActive(false);
+				transform.Find("SubFrame").transform.Find("TextName3").transform.GetComponent<Text>()
+					.gameObject.SetActive(false);
 				break;
 			case 0:
-				((Component)transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = OrbCostString("Reincarnation");
-				((Component)transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = OrbCostString("Worlds");
-				((Component)transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform).GetComponent<Text>().text = OrbCostString("Treasure");
-				((Component)transform.Find("SubFrame").transform.Find("StatueDefenseButton").transform.Find("Text").transform).GetComponent<Text>().text = OrbCostString("Preemption");
-				((Component)transform.Find("SubFrame").transform.Find("TextName").transform).GetComponent<Text>().text = "Statue of Reincarnation (L" + new IdleNumber(PrimaryData.StatueLevelHeroKeeper).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName2").transform).GetComponent<Text>().text = "Statue of Worlds (L" + new IdleNumber(PrimaryData.StatueLevelTimelinePicker).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName3").transform).GetComponent<Text>().text = "Statue of Treasure (L" + new IdleNumber(PrimaryData.StatueLevelTreasureFind).StringVersionC() + ")";
-				((Component)transform.Find("SubFrame").transform.Find("TextName4").transform).GetComponent<Text>().text = "Statue of Preemption (L" + new IdleNumber(PrimaryData.StatueLevelSkip).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("XPStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = OrbCostString("Reincarnation");
+				transform.Find("SubFrame").transform.Find("GoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = OrbCostString("Worlds");
+				transform.Find("SubFrame").transform.Find("StartingGoldStatueButton").transform.Find("Text").transform.GetComponent<Text>().text = OrbCostString("Treasure");
+				transform.Find("SubFrame").transform.Find("StatueDefenseButton").transform.Find("Text").transform.GetComponent<Text>().text = OrbCostString("Preemption");
+				transform.Find("SubFrame").transform.Find("TextName").transform.GetComponent<Text>().text = "Statue of Reincarnation (L" + new IdleNumber(PrimaryData.StatueLevelHeroKeeper).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName2").transform.GetComponent<Text>().text = "Statue of Worlds (L" + new IdleNumber(PrimaryData.StatueLevelTimelinePicker).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName3").transform.GetComponent<Text>().text = "Statue of Treasure (L" + new IdleNumber(PrimaryData.StatueLevelTreasureFind).StringVersionC() + ")";
+				transform.Find("SubFrame").transform.Find("TextName4").transform.GetComponent<Text>().text = "Statue of Preemption (L" + new IdleNumber(PrimaryData.StatueLevelSkip).StringVersionC() + ")";
 				break;
 		}
 		if (PrimaryData._timeMana.IsGreaterThanOrEqualTo(5000.0) && panelIndex != 0) {
-			((Component)transform.Find("SubFrame").transform.Find("Mult1Button")).gameObject.SetActive(value: true);
-			((Component)transform.Find("SubFrame").transform.Find("Mult10Button")).gameObject.SetActive(value: true);
-			((Component)transform.Find("SubFrame").transform.Find("Mult100Button")).gameObject.SetActive(value: true);
-			((Graphic)((Component)transform.Find("SubFrame").transform.Find("Mult1Button").transform).GetComponent<Image>()).color = new Color(1f, 1f, 1f);
-			((Graphic)((Component)transform.Find("SubFrame").transform.Find("Mult10Button").transform).GetComponent<Image>()).color = new Color(1f, 1f, 1f);
-			((Graphic)((Component)transform.Find("SubFrame").transform.Find("Mult100Button").transform).GetComponent<Image>()).color = new Color(1f, 1f, 1f);
+			transform.Find("SubFrame").transform.Find("Mult1Button").gameObject.SetActive(true);
+			transform.Find("SubFrame").transform.Find("Mult10Button").gameObject.SetActive(true);
+			transform.Find("SubFrame").transform.Find("Mult100Button").gameObject.SetActive(true);
+			transform.Find("SubFrame").transform.Find("Mult1Button").transform.GetComponent<Image>().color = new Color(1f, 1f, 1f);
+			transform.Find("SubFrame").transform.Find("Mult10Button").transform.GetComponent<Image>().color = new Color(1f, 1f, 1f);
+			transform.Find("SubFrame").transform.Find("Mult100Button").transform.GetComponent<Image>().color = new Color(1f, 1f, 1f);
 			if (Multiplier == 1.0) {
-				((Graphic)((Component)transform.Find("SubFrame").transform.Find("Mult1Button").transform).GetComponent<Image>()).color = new Color(0.5f, 1f, 0.5f);
+				transform.Find("SubFrame").transform.Find("Mult1Button").transform.GetComponent<Image>().color = new Color(0.5f, 1f, 0.5f);
 			} else if (Multiplier == 10.0) {
-				((Graphic)((Component)transform.Find("SubFrame").transform.Find("Mult10Button").transform).GetComponent<Image>()).color = new Color(0.5f, 1f, 0.5f);
+				transform.Find("SubFrame").transform.Find("Mult10Button").transform.GetComponent<Image>().color = new Color(0.5f, 1f, 0.5f);
 			} else if (Multiplier == 100.0) {
-				((Graphic)((Component)transform.Find("SubFrame").transform.Find("Mult100Button").transform).GetComponent<Image>()).color = new Color(0.5f, 1f, 0.5f);
+				transform.Find("SubFrame").transform.Find("Mult100Button").transform.GetComponent<Image>().color = new Color(0.5f, 1f, 0.5f);
 			}
 		} else {
-			((Component)transform.Find("SubFrame").transform.Find("Mult1Button")).gameObject.SetActive(value: false);
-			((Component)transform.Find("SubFrame").transform.Find("Mult10Button")).gameObject.SetActive(value: false);
-			((Component)transform.Find("SubFrame").transform.Find("Mult100Button")).gameObject.SetActive(value: false);
+			transform.Find("SubFrame").transform.Find("Mult1Button").gameObject.SetActive(false);
+			transform.Find("SubFrame").transform.Find("Mult10Button").gameObject.SetActive(false);
+			transform.Find("SubFrame").transform.Find("Mult100Button").gameObject.SetActive(false);
 		}
 	}
 
 	private void SetTimeManaLabel() {
-		((Component)transform.Find("Frame/TimeMana/Text")).GetComponent<TextMeshProUGUI>().text = PrimaryData._timeMana.StringVersionC();
+		transform.Find("Frame/TimeMana/Text").GetComponent<TextMeshProUGUI>().text = PrimaryData._timeMana.StringVersionC();
 	}
 }
