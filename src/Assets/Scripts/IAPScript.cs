@@ -26,14 +26,14 @@ public class IAPScript : MonoBehaviour, IStoreListener {
 	
 	//STORE INTERFACE
 	 public void ClickTimeShop() {
-		((Transform)transform.Find("Frame/TimeShopPanel")).gameObject.SetActive(true);
-		((Transform)transform.Find("Frame/GemStorePanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/TJPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/JewelPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/GemStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/BoostStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
-		((Transform)transform.Find("Frame/TJButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/JewelStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/TimeShopPanel").gameObject.SetActive(true);
+		transform.Find("Frame/GemStorePanel").gameObject.SetActive(false);
+		transform.Find("Frame/TJPanel").gameObject.SetActive(false);
+		transform.Find("Frame/JewelPanel").gameObject.SetActive(false);
+		transform.Find("Frame/GemStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/BoostStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
+		transform.Find("Frame/TJButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/JewelStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
     }
 	
 	
@@ -83,14 +83,14 @@ public class IAPScript : MonoBehaviour, IStoreListener {
 			
 		}
 		
-			((Transform)transform.Find("Frame/TimeShopPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/GemStorePanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/TJPanel")).gameObject.SetActive(true);
-		((Transform)transform.Find("Frame/JewelPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/GemStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/BoostStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/TJButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
-		((Transform)transform.Find("Frame/JewelStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+			transform.Find("Frame/TimeShopPanel").gameObject.SetActive(false);
+		transform.Find("Frame/GemStorePanel").gameObject.SetActive(false);
+		transform.Find("Frame/TJPanel").gameObject.SetActive(true);
+		transform.Find("Frame/JewelPanel").gameObject.SetActive(false);
+		transform.Find("Frame/GemStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/BoostStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/TJButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
+		transform.Find("Frame/JewelStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
 	}
 	
     public void HandleOnRewardRequest(TJPlacement placement, TJActionRequest request, string itemId, int quantity)
@@ -126,27 +126,27 @@ public class IAPScript : MonoBehaviour, IStoreListener {
 	
 	
 	 public void ClickJewelShop() {
-		((Transform)transform.Find("Frame/TimeShopPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/GemStorePanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/TJPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/JewelPanel")).gameObject.SetActive(true);
-		((Transform)transform.Find("Frame/BoostStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/GemStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/TJButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/JewelStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
+		transform.Find("Frame/TimeShopPanel").gameObject.SetActive(false);
+		transform.Find("Frame/GemStorePanel").gameObject.SetActive(false);
+		transform.Find("Frame/TJPanel").gameObject.SetActive(false);
+		transform.Find("Frame/JewelPanel").gameObject.SetActive(true);
+		transform.Find("Frame/BoostStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/GemStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/TJButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/JewelStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
 	
     }
 	
 	
 	public void ClickGemShop () {
-		((Transform)transform.Find("Frame/TimeShopPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/GemStorePanel")).gameObject.SetActive(true);
-		((Transform)transform.Find("Frame/TJPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/JewelPanel")).gameObject.SetActive(false);
-		((Transform)transform.Find("Frame/BoostStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/GemStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
-		((Transform)transform.Find("Frame/TJButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
-		((Transform)transform.Find("Frame/JewelStoreButton")).GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/TimeShopPanel").gameObject.SetActive(false);
+		transform.Find("Frame/GemStorePanel").gameObject.SetActive(true);
+		transform.Find("Frame/TJPanel").gameObject.SetActive(false);
+		transform.Find("Frame/JewelPanel").gameObject.SetActive(false);
+		transform.Find("Frame/BoostStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/GemStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Light Green Button 6x6");
+		transform.Find("Frame/TJButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
+		transform.Find("Frame/JewelStoreButton").GetComponent<Image>().sprite =  Resources.Load<Sprite>("UI/Dark Green Button 6x6");
 	}
 	public void ClickAutoNext () {
 		
@@ -169,8 +169,8 @@ public class IAPScript : MonoBehaviour, IStoreListener {
 	
 	void SetPanel() {
 		if(Settings.AutoNextArea) {
-			((Transform)transform.Find("Frame/GemStorePanel/Scroll View/Grid/AutoProceedPanel/Button")).transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
-			((Transform)transform.Find("Frame/GemStorePanel/Scroll View/Grid/AutoProceedPanel/Button/Text")).transform.GetComponent<Text>().text = "OWNED";
+			transform.Find("Frame/GemStorePanel/Scroll View/Grid/AutoProceedPanel/Button").transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
+			transform.Find("Frame/GemStorePanel/Scroll View/Grid/AutoProceedPanel/Button/Text").transform.GetComponent<Text>().text = "OWNED";
 		}
 	}
 	
@@ -178,12 +178,12 @@ public class IAPScript : MonoBehaviour, IStoreListener {
 	public void ClickLeft () {
 		currentIndex--;
 		
-		((Transform)transform.Find("RightButton")).gameObject.SetActive(true);
-		((Transform)transform.Find("LeftButton")).gameObject.SetActive(true);
+		transform.Find("RightButton").gameObject.SetActive(true);
+		transform.Find("LeftButton").gameObject.SetActive(true);
 		
 		if(currentIndex <= 1) {
-			((Transform)transform.Find("LeftButton")).gameObject.SetActive(false);
-			((Transform)transform.Find("RightButton")).gameObject.SetActive(true);
+			transform.Find("LeftButton").gameObject.SetActive(false);
+			transform.Find("RightButton").gameObject.SetActive(true);
 		}
 		SetPanel();
 	}
@@ -191,13 +191,13 @@ public class IAPScript : MonoBehaviour, IStoreListener {
 	public void ClickRight () {
 		currentIndex++;
 		
-		((Transform)transform.Find("RightButton")).gameObject.SetActive(true);
-		((Transform)transform.Find("LeftButton")).gameObject.SetActive(true);
+		transform.Find("RightButton").gameObject.SetActive(true);
+		transform.Find("LeftButton").gameObject.SetActive(true);
 		
 		
 		if(currentIndex >= 3) {
-			((Transform)transform.Find("RightButton")).gameObject.SetActive(false);
-			((Transform)transform.Find("LeftButton")).gameObject.SetActive(true);
+			transform.Find("RightButton").gameObject.SetActive(false);
+			transform.Find("LeftButton").gameObject.SetActive(true);
 		}
 		SetPanel();
 	}
@@ -345,23 +345,22 @@ public class IAPScript : MonoBehaviour, IStoreListener {
 	//---These are helper methods for jewels (also see Item.cs) -----
 	
 	public static int MegaBoostJewelCount() {
-		int num = (from x in InventoryScript.inventory where x._name == "Mega-Boost Jewel" select x).ToList().Count;
-		num = num + (from x in StorageScript.inventory where x._name == "Mega-Boost Jewel" select x).ToList().Count;
-		return num;
+		return (from x in InventoryScript.inventory where x._name == "Mega-Boost Jewel" select x).ToList().Count
+			+ (from x in StorageScript.inventory where x._name == "Mega-Boost Jewel" select x).ToList().Count;
 	}
 	
 	public static void SpendMegaBoostJewels(int num) {
 		for(int i = 0; i < num; i++) {
 			if((from x in StorageScript.inventory where x._name == "Mega-Boost Jewel" select x).ToList().Count > 0) {
-				StorageScript.inventory.Remove(((from x in StorageScript.inventory where x._name == "Mega-Boost Jewel" select x).First()));
+				StorageScript.inventory.Remove((from x in StorageScript.inventory where x._name == "Mega-Boost Jewel" select x).First());
 			} else if((from x in InventoryScript.inventory where x._name == "Mega-Boost Jewel" select x).ToList().Count > 0) {
-				InventoryScript.inventory.Remove(((from x in InventoryScript.inventory where x._name == "Mega-Boost Jewel" select x).First()));
+				InventoryScript.inventory.Remove((from x in InventoryScript.inventory where x._name == "Mega-Boost Jewel" select x).First());
 			}
 		}
 	}
 	
 	void setJewelCount() {
-		((Transform)transform.Find("Frame/JewelPanel/Scroll View/Grid/JewelCount/Text")).GetComponent<Text>().text = "Available Jewels: " + MegaBoostJewelCount();
+		transform.Find("Frame/JewelPanel/Scroll View/Grid/JewelCount/Text").GetComponent<Text>().text = "Available Jewels: " + MegaBoostJewelCount();
 	}
     // Start is called before the first frame update
     void Start()
@@ -375,31 +374,31 @@ public class IAPScript : MonoBehaviour, IStoreListener {
         }
         
 	if(Settings.PermBoostPurchased && Settings.GoldBoostPurchased && PrimaryData.WheelLevel > 1 && Settings.AdRemoverPurchased) {
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/BundlePanel")).transform.Find("Button")).transform.Find("Text")).transform).GetComponent<Text>().text = "Owned!";
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/BundlePanel")).transform.Find("Button")).transform).transform).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/BundlePanel")).transform.Find("Button")).transform).transform).GetComponent<Button>().enabled = false;
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/BundlePanel").transform.Find("Button").transform.Find("Text").transform.GetComponent<Text>().text = "Owned!";
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/BundlePanel").transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/BundlePanel").transform.Find("Button").transform.GetComponent<Button>().enabled = false;
         }
 		
 		if(Settings.PermBoostPurchased) {
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/SpeedPanel")).transform.Find("Button")).transform.Find("Text")).transform).GetComponent<Text>().text = "Owned!";
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/SpeedPanel")).transform.Find("Button")).transform).transform).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/SpeedPanel")).transform.Find("Button")).transform).transform).GetComponent<Button>().enabled = false;	
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/SpeedPanel").transform.Find("Button").transform.Find("Text").transform.GetComponent<Text>().text = "Owned!";
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/SpeedPanel").transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/SpeedPanel").transform.Find("Button").transform.GetComponent<Button>().enabled = false;	
 			
 		}
 		if(Settings.GoldBoostPurchased) {
-			((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/GoldPanel")).transform.Find("Button")).transform.Find("Text")).transform).GetComponent<Text>().text = "Owned!";
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/GoldPanel")).transform.Find("Button")).transform).transform).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/GoldPanel")).transform.Find("Button")).transform).transform).GetComponent<Button>().enabled = false;	
+			transform.Find("Frame/TimeShopPanel/Scroll View/Grid/GoldPanel").transform.Find("Button").transform.Find("Text").transform.GetComponent<Text>().text = "Owned!";
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/GoldPanel").transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/GoldPanel").transform.Find("Button").transform.GetComponent<Button>().enabled = false;	
 		}
 		if (PrimaryData.WheelLevel > 1) {
-			((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/WheelPanel")).transform.Find("Button")).transform.Find("Text")).transform).GetComponent<Text>().text = "Owned!";
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/WheelPanel")).transform.Find("Button")).transform).transform).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/WheelPanel")).transform.Find("Button")).transform).transform).GetComponent<Button>().enabled = false;	
+			transform.Find("Frame/TimeShopPanel/Scroll View/Grid/WheelPanel").transform.Find("Button").transform.Find("Text").transform.GetComponent<Text>().text = "Owned!";
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/WheelPanel").transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/WheelPanel").transform.Find("Button").transform.GetComponent<Button>().enabled = false;	
 		}
 		if (Settings.AdRemoverPurchased) {
-			((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/AdPanel")).transform.Find("Button")).transform.Find("Text")).transform).GetComponent<Text>().text = "Owned!";
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/AdPanel")).transform.Find("Button")).transform).transform).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
-            ((Transform)((Transform)((Transform)((Transform)transform.Find("Frame/TimeShopPanel/Scroll View/Grid/AdPanel")).transform.Find("Button")).transform).transform).GetComponent<Button>().enabled = false;	
+			transform.Find("Frame/TimeShopPanel/Scroll View/Grid/AdPanel").transform.Find("Button").transform.Find("Text").transform.GetComponent<Text>().text = "Owned!";
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/AdPanel").transform.Find("Button").transform.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
+            transform.Find("Frame/TimeShopPanel/Scroll View/Grid/AdPanel").transform.Find("Button").transform.GetComponent<Button>().enabled = false;	
 		}
 		SetPanel();
 		
