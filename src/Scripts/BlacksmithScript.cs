@@ -19,12 +19,11 @@ public class BlacksmithScript : MonoBehaviour {
          return;
       }
       BuilderScript.BlacksmithLevel += 1;
-      SaveData s = new SaveData();
-      s.Save();
+      new SaveData().Save();
       CloseOpen();
    }
    public void SetGoldText() {
-      (transform.Find("GoldText/Text").GetComponent<Text>()).text = PrimaryData._gold.StringVersionC();
+      transform.Find("GoldText/Text").GetComponent<Text>().text = PrimaryData._gold.StringVersionC();
    }
    IdleNumber UpgradeCost(int level) {
       if(level == 2){
@@ -41,7 +40,7 @@ public class BlacksmithScript : MonoBehaviour {
       
    }
    public static int MaxUpgradeLevel() {
-      return BuilderScript.BlacksmithLevel * 2 + (int) System.Math.Pow((double) BuilderScript.BlacksmithLevel, 1.6f);
+      return BuilderScript.BlacksmithLevel * 2 + (int) System.Math.Pow(BuilderScript.BlacksmithLevel, 1.6f);
    }
    public static void CloseOpen() {
       Destroy(GameObject.Find("BlacksmithPrefab(Clone)").gameObject);
@@ -87,7 +86,7 @@ public class BlacksmithScript : MonoBehaviour {
       }
    }
    public static void SetGoldTextGlobal() {
-      ((GameObject.Find("BlacksmithPrefab(Clone)").transform).GetComponent<BlacksmithScript>()).SetGoldText();
+      GameObject.Find("BlacksmithPrefab(Clone)").transform.GetComponent<BlacksmithScript>().SetGoldText();
    }
    public static void SetItem(bool Equipped, Item i, Transform ListItemPrefab) {
       if(i.bonusLevel + interval > MaxUpgradeLevel()) {
@@ -95,16 +94,16 @@ public class BlacksmithScript : MonoBehaviour {
          return;
       }
       if(Equipped){
-         ((((ListItemPrefab.Find("Text")).transform).GetComponent<TMPro.TextMeshProUGUI>()) as TMPro.TMP_Text).text = i.Name()+ "(E) ~ " + intervalCost(i, interval).StringVersionC();
+         ListItemPrefab.Find("Text").transform.GetComponent<TMPro.TextMeshProUGUI>().text = i.Name()+ "(E) ~ " + intervalCost(i, interval).StringVersionC();
       }else{
-         ((((ListItemPrefab.Find("Text")).transform).GetComponent<TMPro.TextMeshProUGUI>()) as TMPro.TMP_Text).text = i.Name()+ " ~ " + intervalCost(i, interval).StringVersionC();
+         ListItemPrefab.Find("Text").transform.GetComponent<TMPro.TextMeshProUGUI>().text = i.Name()+ " ~ " + intervalCost(i, interval).StringVersionC();
       }
       
 
-      ((ListItemPrefab.Find("Image").transform).GetComponent<Image>()).sprite = i.Image();
-      ((ListItemPrefab.Find("Image").transform).GetComponent<Image>().color) = i.SpriteColor();
+      ListItemPrefab.Find("Image").transform.GetComponent<Image>().sprite = i.Image();
+      ListItemPrefab.Find("Image").transform.GetComponent<Image>().color = i.SpriteColor();
 
-      (ListItemPrefab.GetComponent<ListItemScript>()).SetItem(i, 3);
+      ListItemPrefab.GetComponent<ListItemScript>().SetItem(i, 3);
    }
    public static double maxUpgradeNumber(Item item) {
       if(!PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(item.ValueAtBonus(item.bonusLevel)))) {
@@ -139,44 +138,44 @@ public class BlacksmithScript : MonoBehaviour {
       GameObject clone = (GameObject) Instantiate(liPrefab);
 
       if(Equipped){
-         ((((clone.transform.Find("Text")).transform).GetComponent<TMPro.TextMeshProUGUI>()) as TMPro.TMP_Text).text = i.Name()+ "(E) ~ " + intervalCost(i, interval).StringVersionC();
+         clone.transform.Find("Text").transform.GetComponent<TMPro.TextMeshProUGUI>().text = i.Name()+ "(E) ~ " + intervalCost(i, interval).StringVersionC();
       }else{
-         ((((clone.transform.Find("Text")).transform).GetComponent<TMPro.TextMeshProUGUI>()) as TMPro.TMP_Text).text = i.Name()+ " ~ " + intervalCost(i, interval).StringVersionC();
+         clone.transform.Find("Text").transform.GetComponent<TMPro.TextMeshProUGUI>().text = i.Name()+ " ~ " + intervalCost(i, interval).StringVersionC();
       }
       
 
-      ((clone.transform.Find("Image").transform).GetComponent<Image>()).sprite = i.Image();
-      ((clone.transform.Find("Image").transform).GetComponent<Image>().color) = i.SpriteColor();
+      clone.transform.Find("Image").transform.GetComponent<Image>().sprite = i.Image();
+      clone.transform.Find("Image").transform.GetComponent<Image>().color = i.SpriteColor();
 
-      (clone.transform.GetComponent<ListItemScript>()).SetItem(i, 3);
+      clone.transform.GetComponent<ListItemScript>().SetItem(i, 3);
       clone.transform.SetParent(grid, false);
    }
    void Start () {
       SetItems();
       SetGoldText();
       if(hasItems) {
-         (transform.Find("TextDescription").transform.GetComponent<Text>()).text = "Maximum Bonus Level: +" + MaxUpgradeLevel();
+         transform.Find("TextDescription").transform.GetComponent<Text>().text = "Maximum Bonus Level: +" + MaxUpgradeLevel();
       } else {
-         (transform.Find("TextDescription").transform.GetComponent<Text>()).text = "No eligible upgrades in inventory! (Max: + " + MaxUpgradeLevel() + ")";
+         transform.Find("TextDescription").transform.GetComponent<Text>().text = "No eligible upgrades in inventory! (Max: + " + MaxUpgradeLevel() + ")";
       }
-      (transform.Find("TitleText/Text").transform.GetComponent<Text>()).text = "Blacksmith, Lv. " + BuilderScript.BlacksmithLevel;
-      (transform.Find("UpgradeButton").transform.Find("Text").transform.GetComponent<Text>()).text = "Upgrade: " + (UpgradeCost(BuilderScript.BlacksmithLevel + 1)).StringVersionC() + " GP";
-      (transform.Find("IntervalButton").transform.GetComponent<Image>().color) = new Color(.5f, .5f, .5f);
-      (transform.Find("IntervalButton5").transform.GetComponent<Image>().color) = new Color(.5f, .5f, .5f);
-      (transform.Find("IntervalButton10").transform.GetComponent<Image>().color) = new Color(.5f, .5f, .5f);
-      (transform.Find("IntervalButtonMax").transform.GetComponent<Image>().color) = new Color(.5f, .5f, .5f);
+      transform.Find("TitleText/Text").transform.GetComponent<Text>().text = "Blacksmith, Lv. " + BuilderScript.BlacksmithLevel;
+      transform.Find("UpgradeButton").transform.Find("Text").transform.GetComponent<Text>().text = "Upgrade: " + UpgradeCost(BuilderScript.BlacksmithLevel + 1).StringVersionC() + " GP";
+      transform.Find("IntervalButton").transform.GetComponent<Image>().color = new Color(.5f, .5f, .5f);
+      transform.Find("IntervalButton5").transform.GetComponent<Image>().color = new Color(.5f, .5f, .5f);
+      transform.Find("IntervalButton10").transform.GetComponent<Image>().color = new Color(.5f, .5f, .5f);
+      transform.Find("IntervalButtonMax").transform.GetComponent<Image>().color = new Color(.5f, .5f, .5f);
       switch(interval) {
       case 0:
-         (transform.Find("IntervalButtonMax").transform.GetComponent<Image>().color) = new Color(.5f, 1f, .5f);
+         transform.Find("IntervalButtonMax").transform.GetComponent<Image>().color = new Color(.5f, 1f, .5f);
          break;
       case 1:
-         (transform.Find("IntervalButton").transform.GetComponent<Image>().color) = new Color(.5f, 1f, .5f);
+         transform.Find("IntervalButton").transform.GetComponent<Image>().color = new Color(.5f, 1f, .5f);
          break;
       case 5:
-         (transform.Find("IntervalButton5").transform.GetComponent<Image>().color) = new Color(.5f, 1f, .5f);
+         transform.Find("IntervalButton5").transform.GetComponent<Image>().color = new Color(.5f, 1f, .5f);
          break;
       case 10:
-         (transform.Find("IntervalButton10").transform.GetComponent<Image>().color) = new Color(.5f, 1f, .5f);
+         transform.Find("IntervalButton10").transform.GetComponent<Image>().color = new Color(.5f, 1f, .5f);
          break;
       }
 	}
