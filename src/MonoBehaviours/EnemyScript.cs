@@ -1205,13 +1205,11 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     majorLevels = enemyLevel;
                     if (name.Contains("Malus") && AlternateTimeline.HasTimeline(6))
                     {
-                        Item i = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                        lootItem = i;
+                        lootItem = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     } else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(16))
                     {
-                        Item i = new Item("Crucifix", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                        lootItem = i;
+                        lootItem = new Item("Crucifix", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     } else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(17)) {
                         bool hasBoots = false;
@@ -1236,25 +1234,21 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         if (!hasBoots) {
                             double multi = 1 + PrimaryData.Rand.NextDouble();
                             if (multi < 1.5) { multi = 1.5; }
-                            Item i = new Item("Goblin Boots", string.Empty, string.Empty, Color.white, 9, 0, multi);
-                            lootItem = i;
+                            lootItem = new Item("Goblin Boots", string.Empty, string.Empty, Color.white, 9, 0, multi);
                             return;
                         }
                     } else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(15)) {
-                        Item i = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                        lootItem = i;
+                        lootItem = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     } else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(7))
                     {
-                        Item i = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                        lootItem = i;
+                        lootItem = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
 
                         return;
                     }
                     else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(11) && AlternateTimeline.HasTimeline(13))
                     {
-                        Item i = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                        lootItem = i;
+                        lootItem = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     }
                 }

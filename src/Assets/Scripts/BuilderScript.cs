@@ -369,7 +369,6 @@ public class BuilderScript : MonoBehaviour
 		clicked = true;
 
 		bool doneWithAnimation = false;
-		IdleNumber totalCost = new IdleNumber(0);
 		if (WeaponShopLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(BuildCost("WeaponShop")))
 		{
 			PrimaryData._gold.SubtractNumber(BuildCost("WeaponShop"));

@@ -527,8 +527,7 @@ public class DimensionalGateScript : MonoBehaviour {
                 TownScript.SetHero(hero, k);
             }
 
-        SaveData save = new SaveData();
-        save.Save();
+        new SaveData().Save();
         PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddSeconds(Time.timeSinceLevelLoad);
         SceneManager.LoadScene(1);
     }

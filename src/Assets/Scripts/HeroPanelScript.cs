@@ -530,7 +530,7 @@ public class HeroPanelScript : MonoBehaviour  {
         }
         if(best != null)
         {
-            if(h.weapon == null || best.isBetterThan(h.weapon as Item, comparetype, h))
+            if(h.weapon == null || best.isBetterThan(h.weapon, comparetype, h))
             {
                 EquipPopupScript.RemoveEquipment(h, 1, best.location == 2);
                 if (InventoryScript.inventory.Contains(best))
@@ -564,7 +564,7 @@ public class HeroPanelScript : MonoBehaviour  {
         }
         if (best != null)
         {
-            if (h.shield == null || best.isBetterThan(h.shield as Item, comparetype, h))
+            if (h.shield == null || best.isBetterThan(h.shield, comparetype, h))
             {
                 EquipPopupScript.RemoveEquipment(h, 4, best.location == 2);
                 if (InventoryScript.inventory.Contains(best))
@@ -598,7 +598,7 @@ public class HeroPanelScript : MonoBehaviour  {
         }
         if (best != null)
         {
-            if (h.armor == null || best.isBetterThan(h.armor as Item, comparetype, h))
+            if (h.armor == null || best.isBetterThan(h.armor, comparetype, h))
             {
                 EquipPopupScript.RemoveEquipment(h, 2, best.location == 2);
                 if(InventoryScript.inventory.Contains(best))
@@ -632,7 +632,7 @@ public class HeroPanelScript : MonoBehaviour  {
         }
         if (best != null)
         {
-            if (h.helmet == null || best.isBetterThan(h.helmet as Item, comparetype, h))
+            if (h.helmet == null || best.isBetterThan(h.helmet, comparetype, h))
             {
                 EquipPopupScript.RemoveEquipment(h, 3, best.location == 2);
                 if (InventoryScript.inventory.Contains(best))
@@ -666,7 +666,7 @@ public class HeroPanelScript : MonoBehaviour  {
         }
         if (best != null)
         {
-            if (h.boots == null || best.isBetterThan(h.boots as Item, comparetype, h))
+            if (h.boots == null || best.isBetterThan(h.boots, comparetype, h))
             {
                 EquipPopupScript.RemoveEquipment(h, 9, best.location == 2);
                 if (InventoryScript.inventory.Contains(best))
@@ -700,7 +700,7 @@ public class HeroPanelScript : MonoBehaviour  {
         }
         if (best != null)
         {
-            if (h.accessory == null || best.isBetterThan(h.accessory as Item, comparetype, h))
+            if (h.accessory == null || best.isBetterThan(h.accessory, comparetype, h))
             {
                 EquipPopupScript.RemoveEquipment(h, 500, best.location == 2);
                 if (InventoryScript.inventory.Contains(best))
@@ -1072,7 +1072,7 @@ public class HeroPanelScript : MonoBehaviour  {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("ItemPopupPrefab"));
         newItem.transform.SetParent(GameObject.Find("Canvas").transform, false);
         newItem.transform.GetComponent<InventoryPopupScript>().heroOwner = this;
-        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.skillgem as Item);
+        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.skillgem);
     }
 
     public void ClickWeapon()
@@ -1096,7 +1096,7 @@ public class HeroPanelScript : MonoBehaviour  {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("ItemPopupPrefab"));
         newItem.transform.SetParent(GameObject.Find("Canvas").transform, false);
         newItem.transform.GetComponent<InventoryPopupScript>().heroOwner = this;
-        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.weapon as Item);
+        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.weapon);
     }
 
     public void ClickArmor()
@@ -1121,7 +1121,7 @@ public class HeroPanelScript : MonoBehaviour  {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("ItemPopupPrefab"));
         newItem.transform.SetParent(GameObject.Find("Canvas").transform, false);
         newItem.transform.GetComponent<InventoryPopupScript>().heroOwner = this;
-        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.armor as Item);
+        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.armor);
     }
 
     public void ClickShield()
@@ -1146,7 +1146,7 @@ public class HeroPanelScript : MonoBehaviour  {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("ItemPopupPrefab"));
         newItem.transform.SetParent(GameObject.Find("Canvas").transform, false);
         newItem.transform.GetComponent<InventoryPopupScript>().heroOwner = this;
-        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.shield as Item);
+        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.shield);
     }
 
     public void ClickHelmet()
@@ -1171,7 +1171,7 @@ public class HeroPanelScript : MonoBehaviour  {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("ItemPopupPrefab"));
         newItem.transform.SetParent(GameObject.Find("Canvas").transform, false);
         newItem.transform.GetComponent<InventoryPopupScript>().heroOwner = this;
-        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.helmet as Item);
+        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.helmet);
     }
 
     public void ClickBoots()
@@ -1195,7 +1195,7 @@ public class HeroPanelScript : MonoBehaviour  {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("ItemPopupPrefab"));
         newItem.transform.SetParent(GameObject.Find("Canvas").transform, false);
         newItem.transform.GetComponent<InventoryPopupScript>().heroOwner = this;
-        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.boots as Item);
+        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.boots);
     }
 
     public void ClickAccessory()
@@ -1220,7 +1220,7 @@ public class HeroPanelScript : MonoBehaviour  {
         GameObject newItem = (GameObject)Instantiate(Resources.Load("ItemPopupPrefab"));
         newItem.transform.SetParent(GameObject.Find("Canvas").transform, false);
         newItem.transform.GetComponent<InventoryPopupScript>().heroOwner = this;
-        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.accessory as Item);
+        newItem.transform.GetComponent<InventoryPopupScript>().SetItem(h.accessory);
     }
 
     public void ClickAI()

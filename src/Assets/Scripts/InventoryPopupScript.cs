@@ -256,8 +256,7 @@ public class InventoryPopupScript : MonoBehaviour
 
         item.isNew = false;
 
-        SaveData sd = new SaveData();
-        sd.Save();
+        new SaveData().Save();
     }
 
     public void ClickEquip()
@@ -363,8 +362,7 @@ public class InventoryPopupScript : MonoBehaviour
 
         item.isNew = false;
 
-        SaveData sd = new SaveData();
-        sd.Save();
+        new SaveData().Save();
     }
 
     public void ClickSelectLess()
@@ -634,8 +632,7 @@ public class InventoryPopupScript : MonoBehaviour
                     TownScript.SetResourceTextGlobal();
                     TextScript.ShowTempLabel("Item purchased.", 1);
 
-                    SaveData sd = new SaveData();
-                    sd.Save();
+                    new SaveData().Save();
 
                     if (ShopScript.CurrentInstance != null)
                     {

@@ -129,7 +129,7 @@ public class ItemListScript : MonoBehaviour {
             lvlPanel.transform.GetComponent<ListItemScript>().equipTarget = equipTarget;
             lvlPanel.transform.SetParent(contentPanel, false);
         }
-        pageCount = pageCount = ((inventory.Count + numItemsPerPage - 1) / numItemsPerPage);
+        pageCount = ((inventory.Count + numItemsPerPage - 1) / numItemsPerPage);
         if (inventory.Count > 0)
         {
             transform.Find("PageText").transform.GetComponent<Text>().text = currentIndex + "/" + ((inventory.Count + numItemsPerPage - 1) / numItemsPerPage);
