@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J18_BattleTests
+public class BattleTests
 {
     static void HeroTurn()
     {
@@ -15,7 +15,7 @@ public class J18_BattleTests
         Game.Run(() =>
         {
             PrimaryData.StatueLevelSkip = 4;
-            J17_MapTests.ToForest(1);
+            MapTests.ToForest(1);
             Assert.Equal("5/10", Engine.At("ImageLevelPanel/TextLocationNumber").GetComponent<TMPro.TextMeshProUGUI>().text);
             HeroTurn();
             Assert.True(Battle.livingEnemies().Count > 1);
@@ -45,7 +45,7 @@ public class J18_BattleTests
         Game.Run(() =>
         {
             PrimaryData.StatueLevelSkip = 4;
-            J17_MapTests.ToForest(1);
+            MapTests.ToForest(1);
             InventoryScript.inventory.Add(new Item("Small Health Potion", "", "", Color.white, Item.CONSUMABLE, 0));
             HeroTurn();
             Game.Do("send Canvas ClickItems", "send Canvas/ItemFrame/ItemList/Grid/ConsumablePrefab(Clone) Click");
@@ -75,7 +75,7 @@ public class J18_BattleTests
         {
             PrimaryData.StatueLevelSkip = 8;
             PrimaryData.CHEAT_INVUL = true;
-            J17_MapTests.ToForest(1);
+            MapTests.ToForest(1);
             Game.Do("send Canvas AutoButtonClick");
             for (int i = 0; i < 180 && !Game.Screen.Contains("TextLocationNumber: BOSS"); i++) Game.Do("wait 1");
             Assert.Contains("ImageLevelPanel/TextLocationNumber: BOSS", Game.Screen);

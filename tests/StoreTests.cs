@@ -1,7 +1,7 @@
 using UnityEngine.Purchasing.Extension;
 using Xunit;
 
-public class J29_StoreTests
+public class StoreTests
 {
     const string Store = "send Canvas/IAPStorePrefab(Clone) ";
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J14_JewelerTests
+public class JewelerTests
 {
     const string J = "Canvas/JewelerPrefab(Clone)";
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-public class J27_AchievementsTests
+public class AchievementsTests
 {
     const string A = "Canvas/AchievementsPrefab(Clone)";
 

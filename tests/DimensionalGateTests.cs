@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J22_DimensionalGateTests
+public class DimensionalGateTests
 {
     const string Gate = "Canvas/DimensionPrefab(Clone)";
 

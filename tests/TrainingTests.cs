@@ -1,6 +1,6 @@
 using Xunit;
 
-public class J11_TrainingTests
+public class TrainingTests
 {
     const string T = "Canvas/TavernPrefab(Clone)", P = "Canvas/CharacterPanelPrefab(Clone)";
 

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J28_SettingsTests
+public class SettingsTests
 {
     const string S = "Canvas/SettingsPrefab(Clone)";
 

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class J26_AccoladesTests
+public class AccoladesTests
 {
     const string A = "Canvas/NewAchievementsPrefab(Clone)";
 

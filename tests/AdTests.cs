@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J32_AdTests
+public class AdTests
 {
     const string Tavern = "Canvas/TavernPrefab(Clone)";
 

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class J23_StoryTests
+public class StoryTests
 {
     const string Story = "Canvas/StoryPrefab(Clone)";
 

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class J30_EndlessDungeonTests
+public class EndlessDungeonTests
 {
     const string E = "Canvas/EndlessPrefab(Clone)";
 

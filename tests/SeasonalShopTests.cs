@@ -1,6 +1,6 @@
 using Xunit;
 
-public class J31_SeasonalShopTests
+public class SeasonalShopTests
 {
     const string W = "Canvas/WinterShop(Clone)";
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-public class J24_WizardPowerTests
+public class WizardPowerTests
 {
     const string W = "Canvas/WizardPowerPrefab(Clone)";
 

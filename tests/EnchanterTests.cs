@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J13_EnchanterTests
+public class EnchanterTests
 {
     const string E = "Canvas/EnchanterPrefab(Clone)", Row = E + "/Frame/InventoryPanel/\"Scroll View\"/Grid/ListItemPrefab(Clone)";
 

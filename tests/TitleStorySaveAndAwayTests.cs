@@ -3,13 +3,13 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class J01_04_StartTests
+public class TitleStorySaveAndAwayTests
 {
     const string Hire = "send Canvas ClickBuilding TavernPrefab", Recruit = "send Canvas/TavernPrefab(Clone) ClickVisitingHero 1";
 
     static void HireFirstVisitor() { Game.Do(Hire, Recruit, "send Canvas/CharacterPanelPrefab(Clone) ClickRecruit"); }
 
-    // J1: the title's language dropdown and Google sign-in (version texts and Play: StartTests)
+    // the title's language dropdown and Google sign-in (version texts and Play: StartTests)
     [Fact]
     public void TitleLanguageAndSignIn()
     {
@@ -23,7 +23,7 @@ public class J01_04_StartTests
         });
     }
 
-    // J2: a new game: 500 gold, the intro story, the tavern tutorial, the GDPR terms (refused unticked, asked again at the next
+    // a new game: 500 gold, the intro story, the tavern tutorial, the GDPR terms (refused unticked, asked again at the next
     // start, ticked then agreed); What's New once on a later start
     [Fact]
     public void NewGameStoryTutorialTermsAndWhatsNew()
@@ -62,7 +62,7 @@ public class J01_04_StartTests
         });
     }
 
-    // J3: gold, a hero, an item, a building and the language are saved and read back by a new process
+    // gold, a hero, an item, a building and the language are saved and read back by a new process
     [Fact]
     public void SaveAndLoadAcrossARestart()
     {
@@ -89,7 +89,7 @@ public class J01_04_StartTests
         });
     }
 
-    // J4: a save three and a half hours old: no clock gives the "Unable to connect" screen and nothing; the clock gives idle progress
+    // a save three and a half hours old: no clock gives the "Unable to connect" screen and nothing; the clock gives idle progress
     [Fact]
     public void AwayProgressWithAndWithoutTheClock()
     {

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class J20_RunEndTests
+public class RunEndTests
 {
     // the run's gold, XP and loot come home (the gold ad doubles the gold), are kept and saved
     [Fact]
@@ -12,7 +12,7 @@ public class J20_RunEndTests
             () =>
             {
                 PrimaryData.CHEAT_INVUL = true;
-                J17_MapTests.ToForest(1);
+                MapTests.ToForest(1);
                 Game.Do("send Canvas AutoButtonClick", "wait 120", "send Canvas ClickEscape", "send Canvas ClickEscape", "wait 1");
                 double gold = PrimaryData._gold.toDouble();
                 Item loot = PrimaryData.currentRunCommon[0];
@@ -49,7 +49,7 @@ public class J20_RunEndTests
         Game.Run(() =>
         {
             Game.Do("send Canvas ClickPlay");
-            Game.Do(J17_MapTests.Recruit);
+            Game.Do(MapTests.Recruit);
             PrimaryData.CHEAT_INVUL = true;
             PrimaryData.highestForestLevel = 4;
             PrimaryData.highestDimension = 2;
@@ -78,7 +78,7 @@ public class J20_RunEndTests
         {
             Settings.AutoSell = true;
             PrimaryData.CHEAT_INVUL = true;
-            J17_MapTests.ToForest(1);
+            MapTests.ToForest(1);
             Game.Do("send Canvas AutoButtonClick", "wait 120", "send Canvas ClickEscape", "send Canvas ClickEscape", "wait 0.2", "show");
             Assert.Contains("Canvas/TempLabelPrefab(Clone)/Text: Auto-sold ", Game.Screen);
             Assert.Empty(InventoryScript.inventory.FindAll(i => i.type != Item.CONSUMABLE));

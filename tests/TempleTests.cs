@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class J21_TempleTests
+public class TempleTests
 {
     // a save from an earlier run: past the tutorials, Time Mana banked and pending, three Time Warps done, a built shop, an eternal and a plain item
     static void SavedRun()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J15_ManasmithTests
+public class ManasmithTests
 {
     // a +10 sword reaches tier 2's requirement: tier +1 and bonus back to 0 for gold and Time Mana; refused without the Time Mana
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J12_BlacksmithTests
+public class BlacksmithTests
 {
     const string B = "Canvas/BlacksmithPrefab(Clone)", Row = B + "/Frame/InventoryPanel/\"Scroll View\"/Grid/ListItemPrefab(Clone)(Clone)";
 

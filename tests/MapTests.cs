@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J17_MapTests
+public class MapTests
 {
     // a new game's first hero, recruited at the tavern as the tutorial leads
     public static readonly string[] Recruit = { "send Canvas ClickBuilding TavernPrefab",

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class J10_HeroPanelTests
+public class HeroPanelTests
 {
     const string T = "Canvas/TavernPrefab(Clone)", P = "Canvas/CharacterPanelPrefab(Clone)";
 

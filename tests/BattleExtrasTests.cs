@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J19_BattleExtrasTests
+public class BattleExtrasTests
 {
     // wizard power, wheel, gem boost, the Dimensional Wizard's ad gems, the ad boost and the settings in battle
     [Fact]
@@ -11,7 +11,7 @@ public class J19_BattleExtrasTests
         Game.Run(() =>
         {
             PrimaryData.StatueLevelSkip = 4;
-            J17_MapTests.ToForest(1);
+            MapTests.ToForest(1);
             Game.Do("wait 20");
             EnemyScript[] enemies = Battle.livingEnemies().ToArray();
             Game.Do("send Canvas ClickWizardPower 0");

@@ -2,11 +2,11 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class J05_BuilderTests
+public class BuilderTests
 {
     const string Builder = "Canvas/BuilderPrefab(Clone)", MapButton = "Canvas/ScrollRect/Background/WeaponShopButton";
 
-    // J5: the weapon shop costs 250 GP; the skip hurries the 14 s build x3, then setTownMap shows the shop on the map
+    // the weapon shop costs 250 GP; the skip hurries the 14 s build x3, then setTownMap shows the shop on the map
     [Fact]
     public void BuilderBuildsTheWeaponShopOnTheMap()
     {

@@ -2,12 +2,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J07_InventoryTests
+public class InventoryTests
 {
     const string Inv = "Canvas/InventoryPrefab(Clone)", Popup = "Canvas/ItemPopupPrefab(Clone)";
     const string Weapon = "send " + Inv + "/Frame/\"Scroll View\"/Grid/ListItemPrefab(Clone)", Armor = "send " + Inv + "/Frame/\"Scroll View2\"/Grid/ListItemPrefab(Clone)";
 
-    // J7: the item popup equips the party hero through the compare popup (old weapon back, stats recalculated),
+    // the item popup equips the party hero through the compare popup (old weapon back, stats recalculated),
     // sells with a confirm for half the value, sockets a gem and takes it out, and puts the item into storage
     [Fact]
     public void ItemPopupEquipsSellsSocketsAndStores()

@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-public class J08_StorageTests
+public class StorageTests
 {
     const string St = "Canvas/StoragePrefab(Clone)", Row = St + "/Frame/ItemList1/List/Grid/ListItemPrefab(Clone)";
 
-    // J8: the Storage building opens the storage: pages, sort, commons selected by rarity and sold, a row to the inventory
+    // the Storage building opens the storage: pages, sort, commons selected by rarity and sold, a row to the inventory
     [Fact]
     public void StorageBuildingOpensTheStorage()
     {

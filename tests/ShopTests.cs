@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J06_ShopTests
+public class ShopTests
 {
     const string Shop = "Canvas/ShopPrefab(Clone)", Row = Shop + "/Frame/InventoryPanel/\"Scroll View\"/Grid/ListItemPrefab(Clone)";
 
     static int Rows() { return Game.Screen.Split('\n').Count(l => l.StartsWith(Shop + "/Frame/InventoryPanel/")); }
 
-    // J6: the weapon shop lists its stock; buying a row moves its price from gold to the item in the inventory; upgrade for gold
+    // the weapon shop lists its stock; buying a row moves its price from gold to the item in the inventory; upgrade for gold
     [Fact]
     public void WeaponShopSellsItsStockAndUpgrades()
     {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class J16_AlchemistTests
+public class AlchemistTests
 {
     const string A = "Canvas/AlchemistPrefab(Clone)", Row = A + "/ItemListPrefab/List/Grid/ListItemPrefab(Clone)";
 

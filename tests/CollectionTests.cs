@@ -1,6 +1,6 @@
 using Xunit;
 
-public class J25_CollectionTests
+public class CollectionTests
 {
     const string C = "Canvas/CollectionPrefab(Clone)";
     const string V = C + "/CarouselPanel/ScrollPanel/\"Scroll View\"";

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-public class J09_RecruitmentTests
+public class RecruitmentTests
 {
     const string T = "Canvas/TavernPrefab(Clone)", P = "Canvas/CharacterPanelPrefab(Clone)";
 
