@@ -98,7 +98,7 @@ public partial class HeroData
             multiplier*=tempMul;
         }
 
-        if(AlternateTimeline.HasTimeline(16))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             if(ClassType(classNum)==3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF)
             {multiplier *= 2;}
@@ -229,7 +229,7 @@ public partial class HeroData
             multiplier*=tempMul;
         }
 
-        if(AlternateTimeline.HasTimeline(16))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             if(ClassType(classNum)==3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF)
             {multiplier *= 2;}
@@ -335,7 +335,7 @@ public partial class HeroData
         }
 
 
-        if(AlternateTimeline.HasTimeline(16))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             if(ClassType(classNum)==3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF)
             {multiplier *= 2;}
@@ -470,10 +470,10 @@ public partial class HeroData
             multiplier*=tempMul;
         }
 
-        if(AlternateTimeline.HasTimeline(9))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_MAGI))
         {multiplier *= 10;}
 
-        if(AlternateTimeline.HasTimeline(16))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             if(ClassType(classNum)==3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF)
             {multiplier *= 2;}
@@ -583,7 +583,7 @@ public partial class HeroData
             multiplier*=tempMul;
         }
 
-        if(AlternateTimeline.HasTimeline(16))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             if(ClassType(classNum)==3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF)
             {multiplier *= 2;}

@@ -437,7 +437,7 @@ public class PrimaryData : MonoBehaviour {
                 //IG XP
                 double totalIGXP = IGKillXP * idleKills;
 
-                if (AlternateTimeline.HasTimeline(11)) {
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING)) {
                     totalIGXP = 0;
                 }
 
@@ -464,11 +464,11 @@ public class PrimaryData : MonoBehaviour {
                 bodyString += ("Total Experience Gained: +" + (new IdleNumber(totalIGXP / 4).StringVersionC()) + "\n");
                 bodyString += ("Time Mana Gained: +" + new IdleNumber(totalIGTimeMana).StringVersionC() + "\n");
 
-                if (!inBattle && !AlternateTimeline.HasTimeline(11)) {
+                if (!inBattle && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING)) {
                     foreach (HeroData hero in TownScript.HeroesInParty()) {
                         double heroGainedLevels = 0;
                         IdleNumber xpAwarded = new IdleNumber(Math.Max(1, totalIGXP / 4 * hero.XPMultiplier() * TempleTimeScript.StatueXPMultiplier(StatueLevelXP)));
-                        if (AlternateTimeline.HasTimeline(13)) {
+                        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER)) {
                             xpAwarded.MultiplyBy(2);
                         }
                         hero.currentXP.AddNumber(xpAwarded.toDouble());
@@ -572,10 +572,10 @@ public class PrimaryData : MonoBehaviour {
                         currentRunCommon.Add(newLoot);
                     }
 
-                    if (!AlternateTimeline.HasTimeline(11)) {
+                    if (!AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING)) {
                         foreach (HeroData hero in TownScript.HeroesInParty()) {
                             IdleNumber awardedXP = new IdleNumber(Math.Max(1, totalIGXP / 4 * hero.XPMultiplier() * TempleTimeScript.StatueXPMultiplier(StatueLevelXP)));
-                            if (AlternateTimeline.HasTimeline(13)) {
+                            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER)) {
                                 awardedXP.MultiplyBy(2);
                             }
                             hero.currentRunXP.AddNumber(awardedXP.toDouble());
@@ -774,10 +774,10 @@ public class PrimaryData : MonoBehaviour {
                 multiplier += (float)InventoryScript.inventory[x].tabletTierValue();
             }
         }
-        if (AlternateTimeline.HasTimeline(10)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GOLDEN)) {
             multiplier *= 2;
         }
-        if (AlternateTimeline.HasTimeline(14)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DIAMOND)) {
             multiplier *= 0;
         }
         return 1.5f * multiplier;
@@ -1019,7 +1019,7 @@ public class PrimaryData : MonoBehaviour {
                 SeasonalText.text = string.Empty;
             } else if (!seasonalSet) {
                 GameObject.Find("LeftPanel").transform.Find("SeasonalImage").transform.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-                if (AlternateTimeline.HasTimeline(1001)) {
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER)) {
                     GameObject.Find("LeftPanel").transform.Find("SeasonalImage").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Icons/Present");
                 }
                 seasonalSet = true;
@@ -1108,7 +1108,7 @@ public class PrimaryData : MonoBehaviour {
             return 1000;
         }
 
-        if (AlternateTimeline.HasTimeline(17)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION)) {
             return .5f;
         }
 
@@ -1134,7 +1134,7 @@ public class PrimaryData : MonoBehaviour {
     }
 
     public void StartBoost() {
-        if (AlternateTimeline.HasTimeline(17)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION)) {
             return;
         }
         
@@ -1158,7 +1158,7 @@ public class PrimaryData : MonoBehaviour {
             return;
         }
 
-        if (AlternateTimeline.HasTimeline(17)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION)) {
             return;
         }
 
@@ -1377,7 +1377,7 @@ public class PrimaryData : MonoBehaviour {
         }
         WizardPowerIndex = 0;
 
-        if (!AlternateTimeline.HasTimeline(15)) {
+        if (!AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
             ButterflyEffectValue = 1;
         }
 
@@ -1629,14 +1629,14 @@ public class PrimaryData : MonoBehaviour {
 
         //Timelines!
 
-        if (AlternateTimeline.HasTimeline(3)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
             transform.Find("TimelineOverlay").transform.GetComponent<Image>().color = new Color(.2f, .2f, .45f, .40f);
         }
-        if (AlternateTimeline.HasTimeline(1000)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN)) {
             transform.Find("TimelineOverlay").transform.GetComponent<Image>().color = new Color(.25f, .25f, .8f, .5f);
-        } else if (AlternateTimeline.HasTimeline(1001)) {
+        } else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER)) {
             transform.Find("TimelineOverlay").transform.GetComponent<Image>().color = new Color(.8f, .8f, 1f, .5f);
-        } else if (AlternateTimeline.HasTimeline(5)) {
+        } else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) {
             transform.Find("TimelineOverlay").transform.GetComponent<Image>().color = new Color(.25f, .75f, 25, .4f);
             foreach (var hero in Battle.livingHeroes()) {
                 hero.AddStatusEffect(new StatusEffect(2));
@@ -1898,7 +1898,7 @@ public class PrimaryData : MonoBehaviour {
     }
 
     public void BoostButtonClick() {
-        if (AlternateTimeline.HasTimeline(17)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION)) {
             TextScript.ShowTempLabel("Boosting does not function.", 1);
             return;
         }
@@ -1939,7 +1939,7 @@ public class PrimaryData : MonoBehaviour {
     }
 
     public void GemBoostClick() {
-        if (AlternateTimeline.HasTimeline(17)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION)) {
             TextScript.ShowTempLabel("Your Boosting Gems do not work, here.", 2);
             return;
         }
@@ -1968,7 +1968,7 @@ public class PrimaryData : MonoBehaviour {
             return;
         }
 
-        if (AlternateTimeline.HasTimeline(17)) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION)) {
             TextScript.ShowTempLabel("Your Wheel does not function!", 2);
             return;
         }

@@ -1203,15 +1203,15 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 if (isMajorBoss) {
                     lootTypeRoll = PrimaryData.Rand.NextDouble() * 0.2 + 0.8;
                     majorLevels = enemyLevel;
-                    if (name.Contains("Malus") && AlternateTimeline.HasTimeline(6))
+                    if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
                     {
                         lootItem = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
-                    } else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(16))
+                    } else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
                     {
                         lootItem = new Item("Crucifix", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
-                    } else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(17)) {
+                    } else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION)) {
                         bool hasBoots = false;
                         foreach (var hero in PrimaryData.AllHeroesList()) {
                             if (hero.boots != null && hero.boots._name == "Goblin Boots") {
@@ -1237,16 +1237,16 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                             lootItem = new Item("Goblin Boots", string.Empty, string.Empty, Color.white, 9, 0, multi);
                             return;
                         }
-                    } else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(15)) {
+                    } else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
                         lootItem = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
-                    } else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(7))
+                    } else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY))
                     {
                         lootItem = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
 
                         return;
                     }
-                    else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(11) && AlternateTimeline.HasTimeline(13))
+                    else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
                     {
                         lootItem = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
@@ -1424,7 +1424,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         }
         else if (MagImmune && e.trait != 1 && e.trait != 8 && !HeroScript.UsingThrust)
         {
-		if (AlternateTimeline.HasTimeline(15)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			ShowExclamText("Resisted!", Color.red);
 			dmg = new IdleNumber(dmg.toDouble() * 0.2);
 		} else {
@@ -1450,7 +1450,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             if (e.trait == 8 || e.trait == 2 || e.trait == 6)
             {
-			if (AlternateTimeline.HasTimeline(15)) {
+			if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 				ShowExclamText("Resisted!", Color.red);
 				dmg = new IdleNumber(dmg.toDouble() * 0.2);
 			} else {
@@ -1697,7 +1697,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 }
 
                 PrimaryData.RunEnemiesKilled++;
-                if (!AlternateTimeline.HasTimeline(11))
+                if (!AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING))
                 {
                     foreach (HeroScript hs in Battle.livingHeroes())
                     {
@@ -1706,7 +1706,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         {
                             total.AddNumber(total.toDouble() * 0.4);
                         }
-                        if (AlternateTimeline.HasTimeline(13))
+                        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
                         {
                             total.MultiplyBy(2);
                         }

@@ -193,7 +193,7 @@ public class Battle{
       CurrentState = WAITING_FOR_NEXT_TURN;
       SetHeroHealthText();
 
-      if (AlternateTimeline.HasTimeline(1)){
+      if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS)){
          foreach(EnemyScript enemy in enemies){
             Transform t = enemy.transform.Find("ImageEnemyHealth").transform;
             t.SetSiblingIndex(6);

@@ -507,7 +507,7 @@ public class StoryScript : MonoBehaviour {
 		TownScript.GlobalSetTimelineData();
 		
 		//initialization and changes on start
-		if (AlternateTimeline.HasTimeline(7)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY)) {
 			//if the player has the starting gear timeline, take all their equipment and put it in the inventory
 			foreach (HeroData hero in PrimaryData.HeroList()) {
 				foreach (Item item in hero.AllEquipment()) {
@@ -532,7 +532,7 @@ public class StoryScript : MonoBehaviour {
 			for (int i = 1; i < 5; i++) {
 				HeroData h = HeroData.RandomHero(1, true);
 				int switchFrom = PrimaryData.Rand.Next(max+1);
-				if (AlternateTimeline.HasTimeline(2))
+				if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
 					switchFrom = 1;
 				switch (switchFrom) {
 					case 0:

@@ -2024,13 +2024,13 @@ public class Item
 		int ML=1; //minimum level
 		string temp="Flaming";
 		
-		if(AlternateTimeline.HasTimeline(1)&& PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS)&& PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 50;
 			return "Giant's";
 		}
 		
-		if(AlternateTimeline.HasTimeline(12)&&PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE)&&PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 150;
 			return "Momentous";
@@ -2136,19 +2136,19 @@ public class Item
 		int ML=1; //minimum level for mod to spawn
 		string temp="Pain";
 		
-		if(AlternateTimeline.HasTimeline(5) && PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON) && PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 50;
 			return "the Serpent";
 		}
 		
-		if(AlternateTimeline.HasTimeline(11) && PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) && PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 100;
 			return "Mastery";
 		}
 		
-		if(AlternateTimeline.HasTimeline(12) && AlternateTimeline.HasTimeline(7) &&PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE) && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY) &&PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 200;
 			return "Eons";
@@ -2232,13 +2232,13 @@ public class Item
 			}
 		}
 			
-		if(AlternateTimeline.HasTimeline(13) && PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER) && PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 120;
 			return "Tiger's";
 		}
 		
-		if(AlternateTimeline.HasTimeline(14)&& PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DIAMOND)&& PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 120;
 			return "Diamond";
@@ -2323,13 +2323,13 @@ public class Item
 		int ML=1; //minimum level for mod to spawn
 		string temp="Pain";
 		
-		if(AlternateTimeline.HasTimeline(3) && PrimaryData.Rand.NextDouble()<0.014)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES) && PrimaryData.Rand.NextDouble()<0.014)
 		{
 			ML = 50;
 			return "the Lich";
 		}
 		
-		if(AlternateTimeline.HasTimeline(11) && PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) && PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 100;
 			return "Mastery";
@@ -2421,7 +2421,7 @@ public class Item
 			}
 		}
 			
-		if(AlternateTimeline.HasTimeline(13) && PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER) && PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 120;
 			return "Tiger's";
@@ -2488,13 +2488,13 @@ public class Item
 		int ML=1; //minimum level for mod to spawn
 		string temp="Pain";
 		
-		if(AlternateTimeline.HasTimeline(3) && PrimaryData.Rand.NextDouble()<0.014)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES) && PrimaryData.Rand.NextDouble()<0.014)
 		{
 			ML = 50;
 			return "the Lich";
 		}
 		
-		if(AlternateTimeline.HasTimeline(11) && PrimaryData.Rand.NextDouble()<0.02)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) && PrimaryData.Rand.NextDouble()<0.02)
 		{
 			ML = 100;
 			return "Mastery";
@@ -2638,7 +2638,7 @@ public class Item
 			itemTypes.Add(ARMOUR);
 			itemNames.Add("Ring of Moments");
 			itemTypes.Add(ACCESSORY);
-			if(AlternateTimeline.HasTimeline(2))
+			if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
 			{
 				itemNames.Add("Cerberus' Collar");
 				itemTypes.Add(HELMET);
@@ -2659,13 +2659,13 @@ public class Item
 			itemTypes.Add(WEAPON);
 			itemNames.Add("Excalibur");
 			itemTypes.Add(WEAPON);
-			if(AlternateTimeline.HasTimeline(4))
+			if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_SLOTHS))
 			{
 				itemNames.Add("Ring of the Sloth King");
 				itemTypes.Add(ACCESSORY);
 			}
 		}
-		if(MaxLevel >= 100 && AlternateTimeline.HasTimeline(10) && PrimaryData.Rand.NextDouble()<0.2)
+		if(MaxLevel >= 100 && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GOLDEN) && PrimaryData.Rand.NextDouble()<0.2)
 		{
 			itemNames.Add("Boots of Avarice");
 			itemTypes.Add(BOOTS);
@@ -3158,7 +3158,7 @@ public class Item
 			{
 				TextScript.ShowTempLabel("Hero is not poisoned!",1.25f);
 			}
-			else if(AlternateTimeline.HasTimeline(5))
+			else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON))
 			{
 				TextScript.ShowTempLabel("Poison cannot be removed!",1.25f);
 			}
@@ -3517,11 +3517,11 @@ public class Item
 	}
 	public static Item RandomConsumable(double MaxLevel, int rar)
 	{
-		if(AlternateTimeline.HasTimeline(8) && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.006*(1+TempleTimeScript.TreasureFind()))
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU) && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.006*(1+TempleTimeScript.TreasureFind()))
 		{
 			return new Item ("Ancient Tablet","","", Color.white,TABLET,0, 1d);
 		}
-		if(AlternateTimeline.HasTimeline(9) && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.006*(1+TempleTimeScript.TreasureFind()))
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_MAGI) && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.006*(1+TempleTimeScript.TreasureFind()))
 		{
 			return new Item ("Tablet of the Magi","","", Color.white,TABLET,0, 1d);
 		}
@@ -3529,7 +3529,7 @@ public class Item
 		{
 			return new Item("Ascension Ore", "", "", Color.white, CONSUMABLE, 0, 1d);
 		}
-		if(AlternateTimeline.HasTimeline(1001)&&PrimaryData.Rand.NextDouble() < 0.01*(1+TempleTimeScript.TreasureFind()))
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER)&&PrimaryData.Rand.NextDouble() < 0.01*(1+TempleTimeScript.TreasureFind()))
 		{
 			return new Item ("Eggnog","","", Color.white,CONSUMABLE,0, 1d);
 		}
@@ -5265,7 +5265,7 @@ public class Item
 		if(hero.OneTimeHire)
 			return false;
 		
-		if(AlternateTimeline.HasTimeline(8) && type==WEAPON)
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU) && type==WEAPON)
 			return false;
 		
 		if(type == SKILL_GEM && hero.classNum != HeroData.CLASS_CHICKEN)

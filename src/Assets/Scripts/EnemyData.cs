@@ -474,7 +474,7 @@ public class EnemyData
 
         if (Level.level != 20)
         {
-            if (AlternateTimeline.HasTimeline(1000))
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
             {
                 if (PrimaryData.Rand.NextDouble() < 0.8)
                     SetData(e, "Pumpkin", level, subLevel, true);
@@ -482,7 +482,7 @@ public class EnemyData
                     SetData(e, "Squash", level, subLevel, true);
                 return;
             }
-            else if (AlternateTimeline.HasTimeline(1001))
+            else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
             {
 
                 if (PrimaryData.Rand.NextDouble() < 0.8)
@@ -860,7 +860,7 @@ public class EnemyData
             e.WizardPowerXP = 100 + 8 * PrimaryData.timesDimensionWarped;
         }
         
-        if(AlternateTimeline.HasTimeline(14))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DIAMOND))
         {
             e.gems.AddNumber(1);
 
@@ -2361,7 +2361,7 @@ public class EnemyData
         ApplyRankData(e);
 
         //ALTERNATE TIMELINE MODIFIERS
-        if (AlternateTimeline.HasTimeline(1) && Level.level != 17)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS) && Level.level != 17)
         {
             e.gameObject.transform.GetComponent<RectTransform>().sizeDelta *= 1.55f;
             e.minAttack = new IdleNumber(e.minAttack.toDouble() + e.minAttack.toDouble() * 0.5);
@@ -2369,7 +2369,7 @@ public class EnemyData
             e.maxHealth = new IdleNumber(e.maxHealth.toDouble() + e.maxHealth.toDouble() * 2.5);
         }
 
-        if (AlternateTimeline.HasTimeline(16) && e.element.trait == 3)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) && e.element.trait == 3)
         {
             e.minAttack = new IdleNumber(e.minAttack.toDouble() + e.minAttack.toDouble() * 1.5);
             e.maxAttack = new IdleNumber(e.maxAttack.toDouble() + e.maxAttack.toDouble() * 1.5);

@@ -32,7 +32,7 @@ public partial class HeroData {
 	public static HeroData RandomBeast(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = beastsAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 2 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -41,7 +41,7 @@ public partial class HeroData {
 
 		HeroData data = new HeroData();
 		data.SetClass (allowedClasses[PrimaryData.Rand.Next (allowedClasses.Count)], false);
-		if (AlternateTimeline.HasTimeline(8)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU)) {
 			data.weapon = null;
 		}
 		data.CalculateStats ();
@@ -51,7 +51,7 @@ public partial class HeroData {
 	public static HeroData RandomUndead(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = undeadAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 3 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -60,7 +60,7 @@ public partial class HeroData {
 
 		HeroData data = new HeroData();
 		data.SetClass (allowedClasses[PrimaryData.Rand.Next (allowedClasses.Count)], false);
-		if (AlternateTimeline.HasTimeline(8)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU)) {
 			data.weapon = null;
 		}
 		data.CalculateStats ();
@@ -70,7 +70,7 @@ public partial class HeroData {
 	public static HeroData RandomMachine(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = machinesAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 4 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -79,7 +79,7 @@ public partial class HeroData {
 
 		HeroData data = new HeroData();
 		data.SetClass (allowedClasses[PrimaryData.Rand.Next (allowedClasses.Count)], false);
-		if (AlternateTimeline.HasTimeline(8)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU)) {
 			data.weapon = null;
 		}
 		data.CalculateStats ();
@@ -89,7 +89,7 @@ public partial class HeroData {
 	public static HeroData RandomDragon(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = dragonsAtOrBelow(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 5 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -105,7 +105,7 @@ public partial class HeroData {
 	public static HeroData RandomMagic(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = magicAtOrBelow(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 6 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -121,7 +121,7 @@ public partial class HeroData {
 	public static HeroData RandomHero(int tier, bool includeUnlocked) {
 		List<int> allowedClasses = classesAtOrBelowTier(tier);
 
-		if (includeUnlocked && !AlternateTimeline.HasTimeline(6) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
+		if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			foreach (int i in PrimaryData.unlockedHeroClasses) {
 				if (ClassType(i) == 1 && !allowedClasses.Contains(i))
 					allowedClasses.Add(i);
@@ -130,7 +130,7 @@ public partial class HeroData {
 
 		HeroData data = new HeroData();
 		data.SetClass (allowedClasses[PrimaryData.Rand.Next (allowedClasses.Count)], false);
-		if (AlternateTimeline.HasTimeline(8)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU)) {
 			data.weapon = null;
 		}
 		data.CalculateStats ();
@@ -139,7 +139,7 @@ public partial class HeroData {
 
 	public static List<int> classesAtOrBelowTier(int tier) {
 
-		if (AlternateTimeline.HasTimeline(6)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN)) {
 			return new List<int>(){CLASS_CHICKEN};
 		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
@@ -181,7 +181,7 @@ public partial class HeroData {
 
 	public static List<int> beastsAtOrBelowTier(int tier) {
 		
-		if (AlternateTimeline.HasTimeline(6)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN)) {
 			return new List<int>(){CLASS_CHICKEN};
 		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
@@ -213,7 +213,7 @@ public partial class HeroData {
 
 	public static List<int> undeadAtOrBelowTier(int tier) {
 		
-		if (AlternateTimeline.HasTimeline(6)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN)) {
 			return new List<int>(){CLASS_CHICKEN};
 		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
@@ -235,7 +235,7 @@ public partial class HeroData {
 
 	public static List<int> machinesAtOrBelowTier(int tier) {
 		
-		if (AlternateTimeline.HasTimeline(6)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN)) {
 			return new List<int>(){CLASS_CHICKEN};
 		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
@@ -261,7 +261,7 @@ public partial class HeroData {
 	}
 
 	public static List<int> magicAtOrBelow(int tier) {
-		if (AlternateTimeline.HasTimeline(6)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN)) {
 			return new List<int>(){CLASS_CHICKEN};
 		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
@@ -285,7 +285,7 @@ public partial class HeroData {
 	}
 
 	public static List<int> dragonsAtOrBelow(int tier) {
-		if (AlternateTimeline.HasTimeline(6)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN)) {
 			return new List<int>(){CLASS_CHICKEN};
 		} else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
 			return new List<int>(){CLASS_BUTTERFLY};
@@ -627,7 +627,7 @@ public partial class HeroData {
 			strModifier *= tabletMultiplier;
 		}
 
-		if (AlternateTimeline.HasTimeline(9)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_MAGI)) {
 			strModifier *= 0.01f;
 		}
 
@@ -784,7 +784,7 @@ public partial class HeroData {
 			agiModifier *= (float)(WizardPower.PowerPercent(8) + 1);
 		}
 
-		if (AlternateTimeline.HasTimeline(4)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_SLOTHS)) {
 			agiModifier *= 0.1f;
 		}
 

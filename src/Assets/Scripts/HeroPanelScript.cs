@@ -188,7 +188,7 @@ public class HeroPanelScript : MonoBehaviour  {
             }
         }
 
-        if(AlternateTimeline.HasTimeline(7))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY))
         {
             transform.Find("Frame").Find("OneTimeHireButton").gameObject.SetActive(false);
         }
@@ -1375,7 +1375,7 @@ public class HeroPanelScript : MonoBehaviour  {
         }
         else
         {
-            if ((!AlternateTimeline.HasTimeline(12)) || PrimaryData.HeroList().Count <= 0)
+            if ((!AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE)) || PrimaryData.HeroList().Count <= 0)
             {
                 if (PrimaryData.HeroList().Count < 4)
                 {
@@ -1619,7 +1619,7 @@ public class HeroPanelScript : MonoBehaviour  {
                 PrimaryData.hero1 = h;
                 TownScript.SetHero(h, 1);
             }
-            else if(!AlternateTimeline.HasTimeline(12))
+            else if(!AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
             {
                 if (PrimaryData.hero2 == null)
                 {
@@ -1991,7 +1991,7 @@ public class HeroPanelScript : MonoBehaviour  {
     {
         if (clicked) { return; }
 
-        if(AlternateTimeline.HasTimeline(13))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
         {
             TextScript.ShowTempLabel("The Training Grounds are currently closed.", 1.5f);
             return;

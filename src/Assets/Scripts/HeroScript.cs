@@ -220,7 +220,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                 if (heroData.ai.isGuest || heroData.ai.potionFrequency != 1) {
                     if (HeroData.ClassType(heroData.classNum) != 4) {
                         foreach (HeroScript h in Battle.livingHeroes()) {
-                            if (HeroData.ClassType(h.heroData.classNum) != 3 && !AlternateTimeline.HasTimeline(3)) {
+                            if (HeroData.ClassType(h.heroData.classNum) != 3 && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
                                 if (h.heroData.currentHealth.toDouble() <= h.heroData.MaxHealth().toDouble() * heroData.ai.PotionPercent()) {
                                     if (!(heroData.Skill.skillType == 0 && heroData.Skill.SkillIsReady()) && !(heroData.GemSkill != null && heroData.GemSkill.skillType == 0 && heroData.GemSkill.SkillIsReady())) {
                                         if (InventoryScript.HPHealingItems().Count > 0) {
@@ -295,7 +295,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                         if (heroData.Skill.skillname.Contains("Raise the Dead")) {
                             foreach (HeroScript h in Battle.heroes) {
                                 if (h != this) {
-                                    if (HeroData.ClassType(h.heroData.classNum) == 3 || h.heroData.GemSkillName().Contains("Undead") || AlternateTimeline.HasTimeline(3)) {
+                                    if (HeroData.ClassType(h.heroData.classNum) == 3 || h.heroData.GemSkillName().Contains("Undead") || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
                                         if (!h.heroData.IsAlive()) {
                                             heroData.Skill.Activate();
                                             SetHealthText();
@@ -311,7 +311,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                             
                         } else if (heroData.Skill.skillType == 0) {
                             foreach (HeroScript h in Battle.livingHeroes()) {
-                                if (HeroData.ClassType(h.heroData.classNum) != 3 && !AlternateTimeline.HasTimeline(3)) {
+                                if (HeroData.ClassType(h.heroData.classNum) != 3 && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
                                     if (h.heroData.currentHealth.toDouble() <= h.heroData.MaxHealth().toDouble() * 0.40 || (heroData.ai.skillFrequency == 14 && h.heroData.currentHealth.toDouble() <= h.heroData.MaxHealth().toDouble() * 0.7)) {
                                         if (!heroData.Skill.skillname.Contains("Mechanical Repair") || h.heroData.element.trait == 4) {
                                             heroData.Skill.Activate();
@@ -333,7 +333,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                             if (heroData.GemSkill.skillname.Contains("Raise the Dead")) {
                                 foreach (HeroScript h in Battle.heroes) {
                                     if (h != this) {
-                                        if (HeroData.ClassType(h.heroData.classNum) == 3 || h.heroData.GemSkillName().Contains("Undead") || AlternateTimeline.HasTimeline(3)) {
+                                        if (HeroData.ClassType(h.heroData.classNum) == 3 || h.heroData.GemSkillName().Contains("Undead") || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
                                             if (!h.heroData.IsAlive()) {
                                                 heroData.GemSkill.Activate();
                                                 SetHealthText();
@@ -350,7 +350,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                             
                         } else if (heroData.GemSkill.skillType == 0) {
                             foreach (HeroScript h in Battle.livingHeroes()) {
-                                if (HeroData.ClassType(h.heroData.classNum) != 3 && !AlternateTimeline.HasTimeline(3)) {
+                                if (HeroData.ClassType(h.heroData.classNum) != 3 && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
                                     if (h.heroData.currentHealth.toDouble() <= h.heroData.MaxHealth().toDouble() * 0.4 || (heroData.ai.skillFrequency == 14 && h.heroData.currentHealth.toDouble() <= h.heroData.MaxHealth().toDouble() * 0.7)) {
                                         if (!heroData.GemSkill.skillname.Contains("Mechanical Repair") || h.heroData.element.trait == 4) {
                                             heroData.GemSkill.Activate();
@@ -580,7 +580,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
         if (!heroData.IsAlive()) {
             return;
         }
-        if (heroData.SkillB.skillname.StartsWith("Undead") || heroData.GemSkillName().StartsWith("Undead") || AlternateTimeline.HasTimeline(3)) {
+        if (heroData.SkillB.skillname.StartsWith("Undead") || heroData.GemSkillName().StartsWith("Undead") || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
             if (!bypassUndead) {
                 TextScript.ShowTempLabel("Unable to heal this character!", 1.25f);
                 return;
@@ -744,7 +744,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                     }
                     Battle.delayToNextAction = .5f;
 
-                    if (AlternateTimeline.HasTimeline(15)) {
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY)) {
                         PrimaryData.ButterflyEffectValue += 0.3;
                         TextScript.ShowTempLabel("Enemies have grown stronger.", 1.5f);
                     }
@@ -1029,7 +1029,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
             }
         }
 
-        if (heroData.SkillB.skillname.StartsWith("Undead") || heroData.GemSkillName().StartsWith("Undead") || AlternateTimeline.HasTimeline(3)) {
+        if (heroData.SkillB.skillname.StartsWith("Undead") || heroData.GemSkillName().StartsWith("Undead") || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES)) {
             hpRegen.AddNumber(new IdleNumber(Math.Max(1, heroData.MaxHealth().toDouble() / 28f)));
 
             foreach (HeroScript h in Battle.livingHeroes()) {
@@ -1112,7 +1112,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
         }
         for (int i = 0; i < heroData.statusEffects.Count; i++) {
             heroData.statusEffects[i].AddTurn();
-            if (AlternateTimeline.HasTimeline(5) && heroData.statusEffects[i].effectNumber == 2) {
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON) && heroData.statusEffects[i].effectNumber == 2) {
                 if (heroData.statusEffects.Where(x => x.effectNumber == 2).Count() > 1 && PrimaryData.Rand.NextDouble() < 0.2f) {
                     heroData.statusEffects.RemoveAt(i);
                     i--;

@@ -15,12 +15,12 @@ public class SeasonalShopScript : MonoBehaviour {
 			if(PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(500))
 			{
 				PrimaryData.seasonalCurrency.SubtractNumber(500);
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					Item item = new Item("Pumpkin Helm", string.Empty, string.Empty, Color.white, 3, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					Item item = new Item("Elven Greaves", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
@@ -28,11 +28,11 @@ public class SeasonalShopScript : MonoBehaviour {
 			}
 			else
 			{
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					TextScript.ShowTempLabel("Not enough pumpkins!", 1.0f);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					TextScript.ShowTempLabel("Not enough presents!", 1.0f);
 				}
@@ -43,12 +43,12 @@ public class SeasonalShopScript : MonoBehaviour {
 			if(PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(1000))
 			{
 				PrimaryData.seasonalCurrency.SubtractNumber(1000);
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					Item item = new Item("Pumpkin Shield", string.Empty, string.Empty, Color.white, 4, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					Item item = new Item("Elven Helm", string.Empty, string.Empty, Color.white, 3, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
@@ -56,11 +56,11 @@ public class SeasonalShopScript : MonoBehaviour {
 			}
 			else
 			{
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					TextScript.ShowTempLabel("Not enough pumpkins!", 1.0f);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					TextScript.ShowTempLabel("Not enough presents!", 1.0f);
 				}
@@ -71,12 +71,12 @@ public class SeasonalShopScript : MonoBehaviour {
 			if(PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(5000))
 			{
 				PrimaryData.seasonalCurrency.SubtractNumber(5000);
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					Item item = new Item("Pumpkin Boots", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					Item item = new Item("Elven Chestplate", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
@@ -84,11 +84,11 @@ public class SeasonalShopScript : MonoBehaviour {
 			}
 			else
 			{
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					TextScript.ShowTempLabel("Not enough pumpkins!", 1.0f);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					TextScript.ShowTempLabel("Not enough presents!", 1.0f);
 				}
@@ -99,12 +99,12 @@ public class SeasonalShopScript : MonoBehaviour {
 			if(PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(10000))
 			{
 				PrimaryData.seasonalCurrency.SubtractNumber(10000);
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					Item item = new Item("Pumpkin Armor", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					Item item = new Item("Candy Cane", string.Empty, string.Empty, Color.white, 1, 0, PrimaryData.Rand.NextDouble() + 1) { numSockets = numSockets };
 					InventoryScript.AddItem(item, false);
@@ -112,11 +112,11 @@ public class SeasonalShopScript : MonoBehaviour {
 			}
 			else
 			{
-				if(AlternateTimeline.HasTimeline(1000))
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 				{
 					TextScript.ShowTempLabel("Not enough pumpkins!", 1.0f);
 				}
-				else if(AlternateTimeline.HasTimeline(1001))
+				else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 				{
 					TextScript.ShowTempLabel("Not enough presents!", 1.0f);
 				}
@@ -130,11 +130,11 @@ public class SeasonalShopScript : MonoBehaviour {
 			BuyCharacter(2);
 			return;
 		}
-		if(AlternateTimeline.HasTimeline(1000))
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 		{
 			TextScript.ShowTempLabel("Halloween Equipment Purchased!", 2.0f);
 		}
-		else if(AlternateTimeline.HasTimeline(1001))
+		else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 		{
 			TextScript.ShowTempLabel("Winter Equipment Purchased!", 2.0f);
 		}
@@ -150,7 +150,7 @@ public class SeasonalShopScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		SetResourceText();
-		if(AlternateTimeline.HasTimeline(1000))
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 		{
 			if(PrimaryData.unlockedHeroClasses.Contains(2000))
 			{
@@ -164,7 +164,7 @@ public class SeasonalShopScript : MonoBehaviour {
 				transform.Find("Frame").transform.Find("Text1 (5)").gameObject.SetActive(false);
 			}
 		}
-		else if(AlternateTimeline.HasTimeline(1001))
+		else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 		{
 			if(PrimaryData.unlockedHeroClasses.Contains(2002))
 			{
@@ -184,7 +184,7 @@ public class SeasonalShopScript : MonoBehaviour {
 	{
 		if(x == 1)
 		{
-			if(AlternateTimeline.HasTimeline(1000))
+			if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 			{
 				if(PrimaryData.unlockedHeroClasses.Contains(2000))
 					return;
@@ -209,7 +209,7 @@ public class SeasonalShopScript : MonoBehaviour {
 				RecruitmentBuildingScript.GraveyardHeroes.Add(newHero);
 				TextScript.ShowTempLabel("Jack O' Lantern Unlocked!", 5.0f);
 			}
-			else if(AlternateTimeline.HasTimeline(1001))
+			else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 			{
 				if(PrimaryData.unlockedHeroClasses.Contains(2002))
 					return;
@@ -241,7 +241,7 @@ public class SeasonalShopScript : MonoBehaviour {
 		}
 		else if(x == 2)
 		{
-			if(AlternateTimeline.HasTimeline(1000))
+			if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
 			{
 				if(PrimaryData.unlockedHeroClasses.Contains(2001))
 					return;
@@ -267,7 +267,7 @@ public class SeasonalShopScript : MonoBehaviour {
 				TextScript.ShowTempLabel("Pumpkin Head Unlocked!", 5.0f);
 
 			}
-			else if(AlternateTimeline.HasTimeline(1001))
+			else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
 			{
 				if(PrimaryData.unlockedHeroClasses.Contains(2003))
 					return;

@@ -2811,7 +2811,7 @@ public class SkillScript
             {
                 for (int i = 0; i < h.heroData.statusEffects.Count; i++)
                 {
-                    if ((h.heroData.statusEffects[i].effectNumber == 2 && !AlternateTimeline.HasTimeline(5)) || h.heroData.statusEffects[i].effectNumber == 1)
+                    if ((h.heroData.statusEffects[i].effectNumber == 2 && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) || h.heroData.statusEffects[i].effectNumber == 1)
                     {
                         h.heroData.statusEffects.RemoveAt(i);
                         i--;
@@ -4593,7 +4593,7 @@ public class SkillScript
         {
             for (int i = 0; i < target.heroData.statusEffects.Count; i++)
             {
-                if ((target.heroData.statusEffects[i].effectNumber == 2 && !AlternateTimeline.HasTimeline(5)) || target.heroData.statusEffects[i].effectNumber == 1)
+                if ((target.heroData.statusEffects[i].effectNumber == 2 && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) || target.heroData.statusEffects[i].effectNumber == 1)
                 {
                     target.heroData.statusEffects.RemoveAt(i);
                     i--;

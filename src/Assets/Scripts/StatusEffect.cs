@@ -136,7 +136,7 @@ public class StatusEffect
         }
 
 
-        if (effectNumber == 2 && AlternateTimeline.HasTimeline(5))
+        if (effectNumber == 2 && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON))
         {
             return 0;
         }

@@ -101,7 +101,7 @@ public class TownScript : MonoBehaviour {
 
         string toLoad = prefabName;
 
-        if (AlternateTimeline.HasTimeline(7))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY))
         {
             if (toLoad == "TavernPrefab" || toLoad == "ForestPrefab" || toLoad == "GraveyardPrefab" || toLoad == "FactoryPrefab"
              || toLoad == "NestPrefab" || toLoad == "MagicPrefab")
@@ -129,7 +129,7 @@ public class TownScript : MonoBehaviour {
             return;
         }
 
-        if (AlternateTimeline.HasTimeline(16))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             if (toLoad == "BlacksmithPrefab" || toLoad == "WeaponShop" || toLoad == "ArmorShop"
                 || toLoad == "PotionShop" || toLoad == "AccessoryShop" || toLoad == "EnchanterPrefab"
@@ -147,7 +147,7 @@ public class TownScript : MonoBehaviour {
 
         if (toLoad == "NestPrefab")
         {
-            if (!RecruitmentBuildingScript.NestUnlocked || AlternateTimeline.HasTimeline(2))
+            if (!RecruitmentBuildingScript.NestUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
             {
                 TextScript.ShowTempLabel("Dragons have abandoned this realm.", 1);
                 return;
@@ -156,32 +156,32 @@ public class TownScript : MonoBehaviour {
 
         if (toLoad == "MagicPrefab" )
         {
-            if (!RecruitmentBuildingScript.MagicUnlocked || AlternateTimeline.HasTimeline(2))
+            if (!RecruitmentBuildingScript.MagicUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
             {
                 TextScript.ShowTempLabel("Magical creatures have abandoned this realm.", 1);
                 return;
             }
         }
 
-        if (toLoad == "TavernPrefab" && AlternateTimeline.HasTimeline(2))
+        if (toLoad == "TavernPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Humans have abandoned this realm.", 1);
             return;
         }
 
-        if (toLoad == "GraveyardPrefab" && AlternateTimeline.HasTimeline(2))
+        if (toLoad == "GraveyardPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Undead have abandoned this realm.", 1);
             return;
         }
 
-        if (toLoad == "FactoryPrefab" && AlternateTimeline.HasTimeline(2))
+        if (toLoad == "FactoryPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Machines have abandoned this realm.", 1);
             return;
         }
 
-        if (toLoad == "TrainingGroundsPrefab" && AlternateTimeline.HasTimeline(13))
+        if (toLoad == "TrainingGroundsPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
         {
             TextScript.ShowTempLabel("The Training Grounds are currently closed.", 1.5f);
             return;
@@ -205,7 +205,7 @@ public class TownScript : MonoBehaviour {
             toLoad = "ShopPrefab";
         }
 
-        if (AlternateTimeline.HasTimeline(1001) && prefabName == "SeasonalShop")
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER) && prefabName == "SeasonalShop")
         {
             toLoad = "WinterShop";
         }
@@ -652,21 +652,21 @@ public class TownScript : MonoBehaviour {
                 PrimaryData.hero1 = hero;
                 break;
             case (2):
-                if(AlternateTimeline.HasTimeline(12))
+                if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
                 {
                     return;
                 }
                 PrimaryData.hero2 = hero;
                 break;
             case (3):
-                if (AlternateTimeline.HasTimeline(12))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
                 {
                     return;
                 }
                 PrimaryData.hero3 = hero;
                 break;
             case (4):
-                if (AlternateTimeline.HasTimeline(12))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
                 {
                     return;
                 }
@@ -733,7 +733,7 @@ public class TownScript : MonoBehaviour {
         Text gemText = GameObject.Find("Gems").transform.Find("Text").transform.GetComponent<Text>();
         Text tmText = GameObject.Find("TimeMana").transform.Find("Text").transform.GetComponent<Text>();
 
-        if(AlternateTimeline.HasTimeline(1000) || AlternateTimeline.HasTimeline(1001))
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN) || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
         {
             Text pumpkinText = GameObject.Find("Pumpkins").transform.Find("Text").transform.GetComponent<Text>();
             pumpkinText.text = PrimaryData.seasonalCurrency.StringVersionC();
@@ -955,7 +955,7 @@ public class TownScript : MonoBehaviour {
             gameObject.transform.Find("TimelineButton/TextDimension").transform.GetComponent<Text>().text = "~ Dimension " + (PrimaryData.timesDimensionWarped + 1) + " ~";
         }
 
-        if (AlternateTimeline.HasTimeline(8))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU))
         {
             foreach (var h in PrimaryData.AllHeroesList())
             {
@@ -1440,7 +1440,7 @@ public class TownScript : MonoBehaviour {
             transform.Find("TimelineButton/TextTimelines").gameObject.SetActive(false);
         }
 
-        if (AlternateTimeline.HasTimeline(12))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
         {
             gameObject.transform.Find("Hero2").gameObject.SetActive(false);
             gameObject.transform.Find("Hero3").gameObject.SetActive(false);
@@ -1454,7 +1454,7 @@ public class TownScript : MonoBehaviour {
         }
         
 
-        if (AlternateTimeline.HasTimeline(11))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING))
         {
             foreach (var h in PrimaryData.AllHeroesList())
             {
@@ -1473,7 +1473,7 @@ public class TownScript : MonoBehaviour {
             }
         }
 
-        if (AlternateTimeline.HasTimeline(6))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             foreach (var h in PrimaryData.AllHeroesList())
             {
@@ -1490,7 +1490,7 @@ public class TownScript : MonoBehaviour {
                     h.LevelToLevel((int)h.Level);
                 }
             }
-        } else if(AlternateTimeline.HasTimeline(15))
+        } else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (var h in PrimaryData.AllHeroesList())
             {
@@ -1649,7 +1649,7 @@ public class TownScript : MonoBehaviour {
             secondsToToggleMapImage = 3f;
         }
 
-        if (AlternateTimeline.HasTimeline(1001))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
         {
             secondsSinceSnowflake += Time.deltaTime;
             if (secondsSinceSnowflake >= 1.4f)

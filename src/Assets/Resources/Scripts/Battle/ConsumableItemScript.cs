@@ -34,7 +34,7 @@ public class ConsumableItemScript : MonoBehaviour
 		//Check Jewels for Time since Inverse
 		if (item.Name().Contains("Boost Jewel"))
 		{
-			if (AlternateTimeline.HasTimeline(17))
+			if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION))
 			{
 				TextScript.ShowTempLabel("Your Jewels do nothing!", 2f);
 				return;

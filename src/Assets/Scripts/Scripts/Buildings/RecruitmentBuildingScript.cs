@@ -502,7 +502,7 @@ public class RecruitmentBuildingScript : MonoBehaviour {
 		}
 		foreach(HeroData data in visitingHeroes){
 			if(data != null){
-				if(AlternateTimeline.HasTimeline(11) == false){
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) == false){
 					data.LevelToLevel(Mathf.Max(1,PrimaryData.Rand.Next(DrinkLevel * DrinkLevel + 1)));
 				}
 				data.Refresh();
@@ -580,7 +580,7 @@ public class RecruitmentBuildingScript : MonoBehaviour {
 			case 2:
 				secondsToNewForestHeroes = SecondsPerNewHeroUpdate(TYPE_FOREST);
 				visitingForestHeroes[i] = HeroData.RandomBeast(maxForestLevel, true);
-				if(AlternateTimeline.HasTimeline(2)){
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)){
 					while(visitingForestHeroes[i].classNum == 606){
 						visitingForestHeroes[i] = HeroData.RandomBeast(maxForestLevel, true);
 					}
@@ -607,7 +607,7 @@ public class RecruitmentBuildingScript : MonoBehaviour {
 		}
 		foreach(HeroData data in VisitingHeroList(type)){
 			if(data != null){
-				if(AlternateTimeline.HasTimeline(11) == false){
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) == false){
 					data.LevelToLevel(Mathf.Max(1,PrimaryData.Rand.Next(GetDrinkLevel(type) * GetDrinkLevel(type) + 1)));
 				}
 				data.Refresh();
