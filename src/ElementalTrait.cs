@@ -46,7 +46,7 @@ public class ElementalTrait {
 	public Color color() {
 		switch (trait) {
 		case NORMAL:
-			return new Color (59f / 64f, 181f / 255f, 82f / 255f);    //ECB552
+			return new Color (236f / 256f, 181f / 255f, 82f / 255f);    //ECB552
 		case MAGIC:
 			return new Color (173f / 256f, 55f / 255f, 234f / 255f);   //AD37EA
 		case SPIRIT:

@@ -146,7 +146,7 @@ public class Item
 		color = c;
 		type = _type;
 		
-		if(type==HELMET||type==WEAPON||type==4||type==ARMOUR||type==BOOTS||type==ACCESSORY||type==ACCESSORY)
+		if(type==HELMET||type==WEAPON||type==SHIELD||type==ARMOUR||type==BOOTS||type==ACCESSORY)
 		{
 			image = Resources.Load<Sprite>("Equipment/"+imageName);
 			SetEquipmentValues();
@@ -365,7 +365,7 @@ public class Item
 	
 	public bool isEquipment()
 	{
-		return type==WEAPON||type==ARMOUR||type==4||type==HELMET||type==BOOTS;
+		return type==WEAPON||type==ARMOUR||type==SHIELD||type==HELMET||type==BOOTS;
 	}
 	
 	
