@@ -1639,7 +1639,7 @@ public class PrimaryData : MonoBehaviour {
         } else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) {
             transform.Find("TimelineOverlay").transform.GetComponent<Image>().color = new Color(.25f, .75f, 25, .4f);
             foreach (var hero in Battle.livingHeroes()) {
-                hero.AddStatusEffect(new StatusEffect(2));
+                hero.AddStatusEffect(new StatusEffect(StatusEffect.POISON));
             }
         }
 

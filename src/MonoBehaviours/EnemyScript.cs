@@ -350,7 +350,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             float modifier = 0;
             if (isMajorBoss)
             {
-                if (statusEffects[i].effectNumber == 1 || statusEffects[i].effectNumber == 6)
+                if (statusEffects[i].effectNumber == StatusEffect.STUN || statusEffects[i].effectNumber == StatusEffect.CHARM)
                 {
                     modifier += 0.3f;
                 }
@@ -365,17 +365,17 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             }
             else
             {
-                if (statusEffects[i].effectNumber == 1)
+                if (statusEffects[i].effectNumber == StatusEffect.STUN)
                 {
                     StartCoroutine(Battle.NextTurnAfterTime(1.25f / PrimaryData.SpeedMultiplier));
                     TextScript.ShowExclamText("STUNNED!", Color.yellow, gameObject.transform, null, this);
                     turnMod = "skipped";
                 }
-                else if (statusEffects[i].effectNumber == 2)
+                else if (statusEffects[i].effectNumber == StatusEffect.POISON)
                 {
                     poisonDamage += 0.09f;
                 }
-                else if (statusEffects[i].effectNumber == 5)
+                else if (statusEffects[i].effectNumber == StatusEffect.BLEED)
                 {
                     IdleNumber idm = new IdleNumber(enemyLevel);
                     if (!idm.IsGreaterThanOrEqualTo(1))
@@ -515,44 +515,44 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
 
         if (name.Contains("Sea Drake"))
         {
-            if (h.heroData.StatusEffectResistRoll() < 0.5 && !h.heroData.ImmuneTo(2))
+            if (h.heroData.StatusEffectResistRoll() < 0.5 && !h.heroData.ImmuneTo(StatusEffect.POISON))
             {
-                h.AddStatusEffect(new StatusEffect(2));
+                h.AddStatusEffect(new StatusEffect(StatusEffect.POISON));
             }
-            if (h.heroData.StatusEffectResistRoll() < 0.5 && !h.heroData.ImmuneTo(1) && !h.hasStatusEffect(1))
+            if (h.heroData.StatusEffectResistRoll() < 0.5 && !h.heroData.ImmuneTo(StatusEffect.STUN) && !h.hasStatusEffect(StatusEffect.STUN))
             {
-                h.AddStatusEffect(new StatusEffect(1));
+                h.AddStatusEffect(new StatusEffect(StatusEffect.STUN));
             }
-            if (!h.heroData.ImmuneTo(12))
+            if (!h.heroData.ImmuneTo(StatusEffect.BLINDNESS))
             {
                 if (h.heroData.StatusEffectResistRoll() < 0.5 || PrimaryData.Rand.NextDouble() < 0.5)
                 {
-                    h.AddStatusEffect(new StatusEffect(12));
+                    h.AddStatusEffect(new StatusEffect(StatusEffect.BLINDNESS));
                 }
             }
         }
 
         if (StrongPoisoner || DW && DWStage == DW_STAGE_AILMENT)
         {
-            if (!h.heroData.ImmuneTo(2))
+            if (!h.heroData.ImmuneTo(StatusEffect.POISON))
             {
-                h.AddStatusEffect(new StatusEffect(2));
+                h.AddStatusEffect(new StatusEffect(StatusEffect.POISON));
             }
-            if (!h.heroData.ImmuneTo(1) && !h.hasStatusEffect(1))
+            if (!h.heroData.ImmuneTo(StatusEffect.STUN) && !h.hasStatusEffect(StatusEffect.STUN))
             {
-                h.AddStatusEffect(new StatusEffect(1));
+                h.AddStatusEffect(new StatusEffect(StatusEffect.STUN));
             }
-            h.AddStatusEffect(new StatusEffect(7));
+            h.AddStatusEffect(new StatusEffect(StatusEffect.STR_DOWN));
         }
-        if (SlowEffect && h.heroData.StatusEffectResistRoll() < 0.5 && !h.heroData.ImmuneTo(1) && !h.hasStatusEffect(1))
+        if (SlowEffect && h.heroData.StatusEffectResistRoll() < 0.5 && !h.heroData.ImmuneTo(StatusEffect.STUN) && !h.hasStatusEffect(StatusEffect.STUN))
         {
-            h.AddStatusEffect(new StatusEffect(1));
+            h.AddStatusEffect(new StatusEffect(StatusEffect.STUN));
         }
         if (Poisoner && h.heroData.StatusEffectResistRoll() < 0.25)
         {
-            if (!h.heroData.SkillB.skillname.Contains("Machine") && !h.heroData.GemSkillName().Contains("Machine") && !h.heroData.ImmuneTo(2))
+            if (!h.heroData.SkillB.skillname.Contains("Machine") && !h.heroData.GemSkillName().Contains("Machine") && !h.heroData.ImmuneTo(StatusEffect.POISON))
 			{
-                h.AddStatusEffect(new StatusEffect(2));
+                h.AddStatusEffect(new StatusEffect(StatusEffect.POISON));
 			} else {
 				TextScript.ShowExclamText("IMMUNE!", Color.green, h.transform, h);
 			}              
@@ -561,10 +561,10 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             if (h.heroData.StatusEffectResistRoll() < 0.3)
             {
-				if (h.heroData.ImmuneTo(12)) {
+				if (h.heroData.ImmuneTo(StatusEffect.BLINDNESS)) {
 					TextScript.ShowExclamText("IMMUNE!", Color.green, h.transform, h);
 				} else {
-					h.AddStatusEffect(new StatusEffect(12));
+					h.AddStatusEffect(new StatusEffect(StatusEffect.BLINDNESS));
 				}
                 yield break;
             }
@@ -574,10 +574,10 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             if (h.heroData.StatusEffectResistRoll() < 0.4)
             {
-				if (h.heroData.ImmuneTo(12)) {
+				if (h.heroData.ImmuneTo(StatusEffect.BLINDNESS)) {
 					TextScript.ShowExclamText("IMMUNE!", Color.green, h.transform, h);
 				} else {
-					h.AddStatusEffect(new StatusEffect(12));
+					h.AddStatusEffect(new StatusEffect(StatusEffect.BLINDNESS));
 				}
             }
 
@@ -608,9 +608,9 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
     IdleNumber Attack()
     {
         double range = maxAttack.toDouble() - minAttack.toDouble();
-        if (statusEffects.Where(x => x.effectNumber == 7).Count() > 0)
+        if (statusEffects.Where(x => x.effectNumber == StatusEffect.STR_DOWN).Count() > 0)
         {
-            range /= statusEffects.Where(x => x.effectNumber == 7).Count() * 2f;
+            range /= statusEffects.Where(x => x.effectNumber == StatusEffect.STR_DOWN).Count() * 2f;
         }
         if (DW && DWStage == DW_STAGE_CHARGE)
         {
@@ -643,7 +643,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             }
             else
             {
-                if (statusEffects.Where(x => x.effectNumber == 6).Count() > 0)
+                if (statusEffects.Where(x => x.effectNumber == StatusEffect.CHARM).Count() > 0)
                 {
                     //charmed, damage self
                     TextScript.ShowExclamText("CHARMED!", Color.red, gameObject.transform, null, this);
@@ -680,7 +680,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     int index = 0;
                     bool index_found = false;
                     for (int i = 0; i < livingHeroes.Count; i++) {
-                        if (livingHeroes[i].hasStatusEffect(14)) {
+                        if (livingHeroes[i].hasStatusEffect(StatusEffect.WALL)) {
                             index = i;
                             index_found = true;
                             break;
@@ -1388,7 +1388,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         double ourAgility = Math.Min(5, (Agility.toDouble()) / 3 / attackingAgility.toDouble());
 
         double modifiedAgility = (ourAgility / (attackingModifier));
-        if (HasStatusEffect(1))
+        if (HasStatusEffect(StatusEffect.STUN))
         {
             modifiedAgility /= 4;
         }
@@ -1702,7 +1702,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     foreach (HeroScript hs in Battle.livingHeroes())
                     {
                         IdleNumber total = new IdleNumber(Math.Max(1, xpReward * hs.heroData.XPMultiplier() * TempleTimeScript.StatueXPMultiplier(PrimaryData.StatueLevelXP) / 4));
-                        if (hs.hasStatusEffect(10))
+                        if (hs.hasStatusEffect(StatusEffect.XP_UP))
                         {
                             total.AddNumber(total.toDouble() * 0.4);
                         }

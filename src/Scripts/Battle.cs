@@ -109,16 +109,16 @@ public class Battle{
                if(it._prefix == "Jester's"){
                   switch (PrimaryData.Rand.Next(4)){
                      case 0:
-                           hero.AddStatusEffect(new StatusEffect(3));
+                           hero.AddStatusEffect(new StatusEffect(StatusEffect.STR_UP));
                            break;
                      case 1:
-                              hero.AddStatusEffect(new StatusEffect(4));
+                              hero.AddStatusEffect(new StatusEffect(StatusEffect.AGI_UP));
                               break;
                      case 2:
-                              hero.AddStatusEffect(new StatusEffect(7));
+                              hero.AddStatusEffect(new StatusEffect(StatusEffect.STR_DOWN));
                               break;
                      default:
-                           hero.AddStatusEffect(new StatusEffect(8));
+                           hero.AddStatusEffect(new StatusEffect(StatusEffect.RAGE));
                         break;
                   }
                   break;

@@ -1081,7 +1081,7 @@ public class Item
 		{
 			text+="\nGrants a strong chance to dodge attacks.";
 		}
-		else if(GrantsImmunity(2))
+		else if(GrantsImmunity(StatusEffect.POISON))
 			text+="\nGrants immunity to <POISON>";
 		
 		if(BonusDodge()>0)
@@ -1688,11 +1688,11 @@ public class Item
 		switch(_suffix)
 		{
 		case "Venom":
-			return new StatusEffect(2);
+			return new StatusEffect(StatusEffect.POISON);
 		case "Deception":
-			return new StatusEffect(6);
+			return new StatusEffect(StatusEffect.CHARM);
 		case "the Serpent":
-			return new StatusEffect(2);
+			return new StatusEffect(StatusEffect.POISON);
 		default:
 			return new StatusEffect(0);
 		}
@@ -3149,12 +3149,12 @@ public class Item
 			h.CooldownSkills(1f, 4);
 		else if(_name == "Eggnog")
 		{
-			h.heroData.statusEffects.Add(new StatusEffect(15));
+			h.heroData.statusEffects.Add(new StatusEffect(StatusEffect.HOLIDAY_CHEER));
 			h.heroData.CalculateStats();
 		}
 		else if(_name == "Antidotal Mushroom")
 		{
-			if(!h.hasStatusEffect(2))
+			if(!h.hasStatusEffect(StatusEffect.POISON))
 			{
 				TextScript.ShowTempLabel("Hero is not poisoned!",1.25f);
 			}
@@ -3166,7 +3166,7 @@ public class Item
 			{
 				for(int i=0;i<h.heroData.statusEffects.Count; i++)
 				{
-					if(h.heroData.statusEffects[i].effectNumber == 2)
+					if(h.heroData.statusEffects[i].effectNumber == StatusEffect.POISON)
 					{
 						h.heroData.statusEffects.RemoveAt(i);
 						i--;
@@ -3178,7 +3178,7 @@ public class Item
 		}
 		else if(_name == "Numb-Away")
 		{
-			if(!h.hasStatusEffect(1))
+			if(!h.hasStatusEffect(StatusEffect.STUN))
 			{
 				TextScript.ShowTempLabel("Hero is not stunned!",1.25f);
 			}
@@ -3186,7 +3186,7 @@ public class Item
 			{
 				for(int i=0;i<h.heroData.statusEffects.Count; i++)
 				{
-					if(h.heroData.statusEffects[i].effectNumber == 1)
+					if(h.heroData.statusEffects[i].effectNumber == StatusEffect.STUN)
 					{
 						h.heroData.statusEffects.RemoveAt(i);
 						i--;
@@ -3207,7 +3207,7 @@ public class Item
 		}
 		else if(_name == "Gold Potion")
 		{
-			if(!h.hasStatusEffect(11))
+			if(!h.hasStatusEffect(StatusEffect.GOLD_UP))
 			{
 				h.AddStatusEffect(new StatusEffect(StatusEffect.GOLD_UP));
 			}

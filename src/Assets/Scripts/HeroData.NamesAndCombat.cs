@@ -793,7 +793,7 @@ public partial class HeroData
             chiMultiplier*=1.5;
         }
 
-        if(statusEffects.Where(x => x.effectNumber == 8).Count()>0)
+        if(statusEffects.Where(x => x.effectNumber == StatusEffect.RAGE).Count()>0)
         {
             chiMultiplier+=0.5d;
         }
@@ -964,7 +964,7 @@ public partial class HeroData
             }
         }
 
-        if(statusEffects.Where(x => x.effectNumber == 8).Count()>0)
+        if(statusEffects.Where(x => x.effectNumber == StatusEffect.RAGE).Count()>0)
         {
             totDefense*=0.5d;
         }

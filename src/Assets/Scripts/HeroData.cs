@@ -502,7 +502,7 @@ public partial class HeroData {
 		}
 
 		var strModifier = 1f +
-			((float)statusEffects.Where(x => x.effectNumber == 3).Count()) / 3f + 
+			((float)statusEffects.Where(x => x.effectNumber == StatusEffect.STR_UP).Count()) / 3f + 
 			(float)(strEquip / 100);
 
 		if (statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() > 0) {
@@ -515,8 +515,8 @@ public partial class HeroData {
 
 		strModifier *= TPBonusMultiplier();
 
-		if (statusEffects.Where(x => x.effectNumber == 7).Count() > 0) {
-			strModifier /= (float)statusEffects.Where(x => x.effectNumber == 7).Count() * 2;
+		if (statusEffects.Where(x => x.effectNumber == StatusEffect.STR_DOWN).Count() > 0) {
+			strModifier /= (float)statusEffects.Where(x => x.effectNumber == StatusEffect.STR_DOWN).Count() * 2;
 		}
 			
 
@@ -658,7 +658,7 @@ public partial class HeroData {
 
 
 		var agiModifier = 1f + 
-			((float)statusEffects.Where(x => x.effectNumber == 4).Count()) / 3f + 
+			((float)statusEffects.Where(x => x.effectNumber == StatusEffect.AGI_UP).Count()) / 3f + 
 			(float)(agiEquip / 100);
 
 		if (statusEffects.Where(x => x.effectNumber == StatusEffect.HOLIDAY_CHEER).Count() > 0) {

@@ -205,13 +205,13 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
         yield return new WaitForSeconds(time);
         Battle.CurrentState = 2;
         ShowButtons();
-        if (PrimaryData.AUTO_ON || hasStatusEffect(6) || heroData.OneTimeHire || (heroData.Skill.skillname == "Lycanthropy" && heroData.spriteSheetName == "Werewolf") || hasStatusEffect(14)) {
+        if (PrimaryData.AUTO_ON || hasStatusEffect(StatusEffect.CHARM) || heroData.OneTimeHire || (heroData.Skill.skillname == "Lycanthropy" && heroData.spriteSheetName == "Werewolf") || hasStatusEffect(StatusEffect.WALL)) {
             AITurn();
         }
     }
 
     public void AITurn() {
-        if (hasStatusEffect(14)) { //fear
+        if (hasStatusEffect(StatusEffect.WALL)) { //fear
             ClickDefend();
             return;
         }
@@ -242,7 +242,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                                     }
                                 }
                             }
-                            if (h.hasStatusEffect(2)) { //poison
+                            if (h.hasStatusEffect(StatusEffect.POISON)) { //poison
                                 if (!(heroData.Skill.skillname.Contains("Advanced Medicine") || heroData.Skill.skillname.Contains("Horn's Enchantment")) || !heroData.Skill.SkillIsReady()) {
                                     if (InventoryScript.StatusEffectCuringItem(2) != null) {
                                         Item i = InventoryScript.StatusEffectCuringItem(2);
@@ -263,7 +263,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                                     }
                                 }
                             }
-                            if (h.hasStatusEffect(1)) { //stun
+                            if (h.hasStatusEffect(StatusEffect.STUN)) { //stun
                                 if (!(heroData.Skill.skillname.Contains("Advanced Medicine") || heroData.Skill.skillname.Contains("Horn's Enchantment")) || !heroData.Skill.SkillIsReady()) {
                                     if (InventoryScript.StatusEffectCuringItem(1) != null) {
                                         Item i = InventoryScript.StatusEffectCuringItem(1);
@@ -423,7 +423,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                     if (heroData.Skill.skillname.Contains("Advanced Medicine") || heroData.Skill.skillname.Contains("Horn's Enchantment")) {
                         go = false;
                         foreach (HeroScript h in Battle.livingHeroes()) {
-                            if (h.hasStatusEffect(1) || h.hasStatusEffect(2)) {
+                            if (h.hasStatusEffect(StatusEffect.STUN) || h.hasStatusEffect(StatusEffect.POISON)) {
                                 go = true;
                                 break;
                             }
@@ -437,7 +437,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                         go = false;
                     } else if (heroData.Skill.skillname.Contains("Deadly Stare") && hasDeadlyStare) {
                         go = false;
-                    } else if (heroData.Skill.skillname.Contains("Rage") && hasStatusEffect(8)) {
+                    } else if (heroData.Skill.skillname.Contains("Rage") && hasStatusEffect(StatusEffect.RAGE)) {
                         go = false;
                     } else if (heroData.Skill.skillname.Contains("Pickpocket")) {
                             go = false;
@@ -508,7 +508,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                     if (heroData.GemSkill.skillname.Contains("Advanced Medicine") || heroData.GemSkill.skillname.Contains("Horn's Enchantment")) {
                         go = false;
                         foreach (HeroScript h in Battle.livingHeroes()) {
-                            if (h.hasStatusEffect(1) || h.hasStatusEffect(2)) {
+                            if (h.hasStatusEffect(StatusEffect.STUN) || h.hasStatusEffect(StatusEffect.POISON)) {
                                 go = true;
                                 break;
                             }
@@ -519,7 +519,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                         go = false;
                     } else if (heroData.GemSkill.skillname.Contains("Deadly Stare") && hasDeadlyStare) {
                         go = false;
-                    } else if (heroData.GemSkill.skillname.Contains("Rage") && hasStatusEffect(8)) {
+                    } else if (heroData.GemSkill.skillname.Contains("Rage") && hasStatusEffect(StatusEffect.RAGE)) {
                         go = false;
                     } else if (heroData.GemSkill.skillname.Contains("Pickpocket")) {
                         go = false;
@@ -969,12 +969,12 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
             if (heroData.GemSkill != null) {
                 heroData.GemSkill.turnsToCooldown--;
             }
-            if (heroData.IsAlive() && !hasStatusEffect(1)) {
+            if (heroData.IsAlive() && !hasStatusEffect(StatusEffect.STUN)) {
                 if (!PrimaryData.dataMode) {
                     gameObject.transform.GetComponent<Animator>().SetTrigger("StartTurn");
                 }
                 StartCoroutine(ShowButtonsAfterX((0.5f + extraDelay) / PrimaryData.SpeedMultiplier));
-            } else if (Battle.CurrentState == Battle.ANIMATING_ATTACK && !hasStatusEffect(1)) {
+            } else if (Battle.CurrentState == Battle.ANIMATING_ATTACK && !hasStatusEffect(StatusEffect.STUN)) {
                 Battle.CurrentState = Battle.WAITINGFORNEXTTURN;
                 EndTurn();
             }
@@ -1112,8 +1112,8 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
         }
         for (int i = 0; i < heroData.statusEffects.Count; i++) {
             heroData.statusEffects[i].AddTurn();
-            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON) && heroData.statusEffects[i].effectNumber == 2) {
-                if (heroData.statusEffects.Where(x => x.effectNumber == 2).Count() > 1 && PrimaryData.Rand.NextDouble() < 0.2f) {
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON) && heroData.statusEffects[i].effectNumber == StatusEffect.POISON) {
+                if (heroData.statusEffects.Where(x => x.effectNumber == StatusEffect.POISON).Count() > 1 && PrimaryData.Rand.NextDouble() < 0.2f) {
                     heroData.statusEffects.RemoveAt(i);
                     i--;
                     continue;
@@ -1123,14 +1123,14 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                 heroData.statusEffects.RemoveAt(i);
                 heroData.CalculateStats();
                 i--;
-            } else if (heroData.statusEffects[i].effectNumber == 1) { //stun
+            } else if (heroData.statusEffects[i].effectNumber == StatusEffect.STUN) { //stun
                 if (!skipped) {
                     EndTurn();
                     StartCoroutine(Battle.NextTurnAfterTime(1.0f / PrimaryData.SpeedMultiplier));
                     TextScript.ShowExclamText("STUNNED!", UnityEngine.Color.yellow, gameObject.transform, this);
                 }
                 skipped = true;
-            } else if (heroData.statusEffects[i].effectNumber == 2) { //poison
+            } else if (heroData.statusEffects[i].effectNumber == StatusEffect.POISON) { //poison
                 IdleNumber poisonDamage = new IdleNumber(heroData.MaxHealth().GetDividedBy(15d));
                 if (!poisonDamage.IsGreaterThanOrEqualTo(1.0f)) {
                     poisonDamage = new IdleNumber(1f);
@@ -1150,11 +1150,11 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
         }
         Battle.CurrentState = Battle.ANIMATING_ATTACK;
         float lessAccuracy = 1f;
-        if (hasStatusEffect(12)) { //blind
+        if (hasStatusEffect(StatusEffect.BLINDNESS)) { //blind
             lessAccuracy = 0.05f;
         }
         if (!target.Dodged(heroData.Agility(), lessAccuracy)) {
-            if (!hasStatusEffect(12) || PrimaryData.Rand.NextDouble() < 0.5) {
+            if (!hasStatusEffect(StatusEffect.BLINDNESS) || PrimaryData.Rand.NextDouble() < 0.5) {
                 double armorBreak = 1;
                 if (heroData.HasPassive("Brain Hungry") && target.element.trait == 7 || target.element.trait == 1) {
                     armorBreak = 1.33;
@@ -1261,7 +1261,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                 }
             } else {
                 SoundEffectScript.PlayDodge();
-                if (!target.HasStatusEffect(1)) {
+                if (!target.HasStatusEffect(StatusEffect.STUN)) {
                     TextScript.ShowExclamText("Dodged!", Color.white, target.transform, null, target);
                 } else {
                     TextScript.ShowExclamText("Miss!", Color.white, target.transform, null, target);
@@ -1271,7 +1271,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
             }
         } else {
             SoundEffectScript.PlayDodge();
-            if (!target.HasStatusEffect(1)) {
+            if (!target.HasStatusEffect(StatusEffect.STUN)) {
                 TextScript.ShowExclamText("Dodged!", Color.white, target.transform, null,  target);
             } else {
                 TextScript.ShowExclamText("Miss!", Color.white, target.transform, null, target);
@@ -1282,7 +1282,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
     }
     public bool Attack(EnemyScript target, float multiplier, float chanceMultiplier) {
         float newChance = chanceMultiplier;
-        if (hasStatusEffect(12)) {
+        if (hasStatusEffect(StatusEffect.BLINDNESS)) {
             newChance = chanceMultiplier * .2f;
         }
         if (!target.Dodged(heroData.Agility(), newChance)) {
@@ -1327,7 +1327,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
             }
             gameObject.transform.GetComponent<Animator>().SetTrigger(trigger);
         }
-        if (!target.HasStatusEffect(1)) {
+        if (!target.HasStatusEffect(StatusEffect.STUN)) {
             TextScript.ShowExclamText("Dodged!", Color.white, target.transform, null, target);
         } else {
             TextScript.ShowExclamText("Miss!", Color.white, target.transform, null, target);
@@ -1360,7 +1360,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                 magnitude.MultiplyBy(2f);
                 TextScript.ShowExclamText("CRITICAL HIT!", Color.yellow, enemy.transform, null, enemy);
             }
-            if (enemy.HasStatusEffect(9)) {
+            if (enemy.HasStatusEffect(StatusEffect.MARKED)) {
                 magnitude.MultiplyBy(1.5f);
             }
             enemy.DamageEnemy(magnitude, e, this);

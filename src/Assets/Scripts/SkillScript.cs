@@ -2370,7 +2370,7 @@ public class SkillScript
                     HeroScript target = Battle.livingHeroes()[0];
                     foreach (HeroScript h in Battle.livingHeroes())
                     {
-                        if (h.hasStatusEffect(2) || h.hasStatusEffect(1))
+                        if (h.hasStatusEffect(StatusEffect.POISON) || h.hasStatusEffect(StatusEffect.STUN))
                         {
                             target = h;
                         }
@@ -2698,8 +2698,8 @@ public class SkillScript
             {
                 if (h.IsAlive())
                 {
-                    h.statusEffects.Add(new StatusEffect(3));
-                    h.statusEffects.Add(new StatusEffect(4));
+                    h.statusEffects.Add(new StatusEffect(StatusEffect.STR_UP));
+                    h.statusEffects.Add(new StatusEffect(StatusEffect.AGI_UP));
                     h.CalculateStats();
                 }
             }
@@ -2723,7 +2723,7 @@ public class SkillScript
             {
                 if (h.IsAlive())
                 {
-                    h.statusEffects.Add(new StatusEffect(16));
+                    h.statusEffects.Add(new StatusEffect(StatusEffect.SONG_OF_HEROES));
                     h.CalculateStats();
                 }
             }
@@ -2747,7 +2747,7 @@ public class SkillScript
             {
                 if (h.IsAlive())
                 {
-                    h.statusEffects.Add(new StatusEffect(15));
+                    h.statusEffects.Add(new StatusEffect(StatusEffect.HOLIDAY_CHEER));
                     h.CalculateStats();
                 }
             }
@@ -2788,7 +2788,7 @@ public class SkillScript
             {
                 if (h.IsAlive())
                 {
-                    h.statusEffects.Add(new StatusEffect(17));
+                    h.statusEffects.Add(new StatusEffect(StatusEffect.PHANTOM_IMAGE));
                 }
             }
         }
@@ -2811,7 +2811,7 @@ public class SkillScript
             {
                 for (int i = 0; i < h.heroData.statusEffects.Count; i++)
                 {
-                    if ((h.heroData.statusEffects[i].effectNumber == 2 && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) || h.heroData.statusEffects[i].effectNumber == 1)
+                    if ((h.heroData.statusEffects[i].effectNumber == StatusEffect.POISON && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) || h.heroData.statusEffects[i].effectNumber == StatusEffect.STUN)
                     {
                         h.heroData.statusEffects.RemoveAt(i);
                         i--;
@@ -2933,10 +2933,10 @@ public class SkillScript
             }
             SoundEffectScript.PlayCastSpell();
 
-            skillowner.statusEffects.Add(new StatusEffect(3));
-            skillowner.statusEffects.Add(new StatusEffect(4));
-            skillowner.statusEffects.Add(new StatusEffect(3));
-            skillowner.statusEffects.Add(new StatusEffect(4));
+            skillowner.statusEffects.Add(new StatusEffect(StatusEffect.STR_UP));
+            skillowner.statusEffects.Add(new StatusEffect(StatusEffect.AGI_UP));
+            skillowner.statusEffects.Add(new StatusEffect(StatusEffect.STR_UP));
+            skillowner.statusEffects.Add(new StatusEffect(StatusEffect.AGI_UP));
         }
 
         /*******************
@@ -2968,7 +2968,7 @@ public class SkillScript
                 heroobject.transform.GetComponent<Animator>().SetTrigger("Spell1");
             }
             SoundEffectScript.PlayCastSpell();
-            skillowner.statusEffects.Add(new StatusEffect(8));
+            skillowner.statusEffects.Add(new StatusEffect(StatusEffect.RAGE));
         }
 
         /*******************
@@ -3139,7 +3139,7 @@ public class SkillScript
                 {
                     if (h.element.trait == 6 || h.element.trait == 2)
                     {
-                        h.statusEffects.Add(new StatusEffect(4));
+                        h.statusEffects.Add(new StatusEffect(StatusEffect.AGI_UP));
                     }
                 }
             }
@@ -3183,7 +3183,7 @@ public class SkillScript
                 {
                     if (h.element.trait == 6 || h.element.trait == 2)
                     {
-                        h.statusEffects.Add(new StatusEffect(4));
+                        h.statusEffects.Add(new StatusEffect(StatusEffect.AGI_UP));
                     }
                 }
             }
@@ -3724,7 +3724,7 @@ public class SkillScript
 
             SoundEffectScript.PlayCastSpell();
 
-            heroobject.AddStatusEffect(new StatusEffect(13));
+            heroobject.AddStatusEffect(new StatusEffect(StatusEffect.DEF_UP));
             heroobject.HealHero(new IdleNumber(heroobject.heroData.MaxHealth().toDouble()/10f), true);
             Battle.SetHeroHealthText();
         }
@@ -3743,7 +3743,7 @@ public class SkillScript
             }
 
             SoundEffectScript.PlayCastSpell();
-            heroobject.AddStatusEffect(new StatusEffect(14));
+            heroobject.AddStatusEffect(new StatusEffect(StatusEffect.WALL));
             Battle.SetHeroHealthText();
         }
 
@@ -3852,7 +3852,7 @@ public class SkillScript
         else if (skillname == "Venemous Bite")
         {
             float damage = 1;
-            if (target.HasStatusEffect(2))
+            if (target.HasStatusEffect(StatusEffect.POISON))
             {
                 damage *= 3;
             }
@@ -4593,7 +4593,7 @@ public class SkillScript
         {
             for (int i = 0; i < target.heroData.statusEffects.Count; i++)
             {
-                if ((target.heroData.statusEffects[i].effectNumber == 2 && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) || target.heroData.statusEffects[i].effectNumber == 1)
+                if ((target.heroData.statusEffects[i].effectNumber == StatusEffect.POISON && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON)) || target.heroData.statusEffects[i].effectNumber == StatusEffect.STUN)
                 {
                     target.heroData.statusEffects.RemoveAt(i);
                     i--;

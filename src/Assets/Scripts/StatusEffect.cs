@@ -136,12 +136,12 @@ public class StatusEffect
         }
 
 
-        if (effectNumber == 2 && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON))
+        if (effectNumber == POISON && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON))
         {
             return 0;
         }
 
-        if (effectNumber == 10 || effectNumber == 11)
+        if (effectNumber == XP_UP || effectNumber == GOLD_UP)
         {
             return 0;
         }
@@ -265,42 +265,42 @@ public class StatusEffect
 
     public Color color()
     {
-        if (effectNumber == 1)
+        if (effectNumber == STUN)
         {
             return Color.yellow;
         }
 
-        if (effectNumber == 2)
+        if (effectNumber == POISON)
         {
             return Color.green;
         }
 
-        if (effectNumber == 3)
+        if (effectNumber == STR_UP)
         {
             return Color.green;
         }
 
-        if (effectNumber == 4)
+        if (effectNumber == AGI_UP)
         {
             return Color.yellow;
         }
 
-        if (effectNumber == 5)
+        if (effectNumber == BLEED)
         {
             return Color.red;
         }
 
-        if (effectNumber == 6)
+        if (effectNumber == CHARM)
         {
             return Color.red;
         }
 
-        if (effectNumber == 7)
+        if (effectNumber == STR_DOWN)
         {
             return Color.green;
         }
 
-        if (effectNumber == 8)
+        if (effectNumber == RAGE)
         {
             return Color.red;
         }
@@ -317,11 +317,11 @@ public class StatusEffect
         {
             return new Color(0.5f, 1f, 0.5f);
         }
-        if (effectNumber == 15)
+        if (effectNumber == HOLIDAY_CHEER)
         {
             return new Color(0.5f, 1f, 0.5f);
         }
-        if (effectNumber == 16)
+        if (effectNumber == SONG_OF_HEROES)
         {
             return Color.cyan;
         }
