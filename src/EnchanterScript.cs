@@ -87,7 +87,7 @@ public class EnchanterScript : MonoBehaviour
 
 		string suffix = i._suffix;
 		string prefix = i._prefix;
-		if (i.type == 1)
+		if (i.type == Item.WEAPON)
         {
 			if (PrimaryData.Rand.NextDouble() < .5)
 			{
@@ -204,13 +204,13 @@ public class EnchanterScript : MonoBehaviour
 		int row = -1;
 		foreach (Item i in InventoryScript.inventory)
         {
-			if (i.type != 600 && i.type != 601 && i.type != 1000 && i.type != 500 &&
-				i.type != 8 && i.bonusLevel <= MaxUpgradeLevel() && !i.baseIsLegendaryOrEpic() && !i.MarkedToKeep && i.type != 1001)
+			if (i.type != Item.CONSUMABLE && i.type != Item.TABLET && i.type != Item.SKILL_GEM && i.type != Item.ACCESSORY &&
+				i.type != Item.MISC && i.bonusLevel <= MaxUpgradeLevel() && !i.baseIsLegendaryOrEpic() && !i.MarkedToKeep && i.type != Item.GEMSTONE)
 			{
 				// don't add if picker on and incorrect item type!
 				if (gemPickerOn)
-					if ((i.type == 1 && (Item.ModIsArmorOnly(PickerOne) || Item.ModIsArmorOnly(PickerTwo)))
-						|| (i.type != 1 && (Item.ModIsWeaponOnly(PickerOne) || Item.ModIsWeaponOnly(PickerTwo))))
+					if ((i.type == Item.WEAPON && (Item.ModIsArmorOnly(PickerOne) || Item.ModIsArmorOnly(PickerTwo)))
+						|| (i.type != Item.WEAPON && (Item.ModIsWeaponOnly(PickerOne) || Item.ModIsWeaponOnly(PickerTwo))))
 						continue;
 
 				row += 1;

@@ -1253,8 +1253,8 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     }
                 }
                 if (isMajorBoss) {
-                    int gems = StorageScript.inventory.Where(i => i.type == 1001).Count() 
-                        + InventoryScript.inventory.Where(i => i.type == 1001).Count();
+                    int gems = StorageScript.inventory.Where(i => i.type == Item.GEMSTONE).Count() 
+                        + InventoryScript.inventory.Where(i => i.type == Item.GEMSTONE).Count();
                     if (gems < 1) {
                         lootItem = Item.RandomGem(1);
                         return;

@@ -53,7 +53,7 @@ public class BlacksmithScript : MonoBehaviour {
       Transform listGrid2 = transform.Find("Frame").transform.Find("InventoryPanel").transform.Find("Scroll View2").transform.Find("Grid").transform;
       int numLoops = -1;
       foreach(Item item in InventoryScript.inventory) {
-         if(item.type != 600 && item.type != 1001 && item.type != 500 && item.type != 601 && item.type != 1000 && item.type != 8) {
+         if(item.type != Item.CONSUMABLE && item.type != Item.GEMSTONE && item.type != Item.ACCESSORY && item.type != Item.TABLET && item.type != Item.SKILL_GEM && item.type != Item.MISC) {
             if(item.bonusLevel + interval <= MaxUpgradeLevel()) {
                if(interval != 0 || item.bonusLevel != MaxUpgradeLevel()) {
                   hasItems = true;
@@ -69,7 +69,7 @@ public class BlacksmithScript : MonoBehaviour {
       }
       foreach(HeroData hero in PrimaryData.AllHeroesList()) {
          foreach(Item item in hero.AllEquipment()){
-            if(item.type != 600 && item.type != 601 && item.type != 1000 && item.type != 500 && item.type != 8) {
+            if(item.type != Item.CONSUMABLE && item.type != Item.TABLET && item.type != Item.SKILL_GEM && item.type != Item.ACCESSORY && item.type != Item.MISC) {
                if(item.bonusLevel + interval <= MaxUpgradeLevel()) {
                   if(interval != 0 || item.bonusLevel != MaxUpgradeLevel()) {
                      hasItems = true;

@@ -182,7 +182,7 @@ public class CompleteRunScript : MonoBehaviour
                 List<Item> items = new List<Item>();
                 foreach (Item item in PrimaryData.currentRunCommon)
                 {
-                    if (!Settings.AutoSell || (item.bonusLevel >= Settings.AutoSellNumber && Settings.AutoSellNumber >= 1) || item.type == 600 || item.type == 601 || Settings.ItemMatchesLootKeyword(item))
+                    if (!Settings.AutoSell || (item.bonusLevel >= Settings.AutoSellNumber && Settings.AutoSellNumber >= 1) || item.type == Item.CONSUMABLE || item.type == Item.TABLET || Settings.ItemMatchesLootKeyword(item))
                         items.Add(item);
                 }
                 itemList.SetInventory(items, 0, null);
@@ -196,7 +196,7 @@ public class CompleteRunScript : MonoBehaviour
                 List<Item> items = new List<Item>();
                 foreach (Item item in PrimaryData.currentRunRare)
                 {
-                    if (!Settings.AutoSellRare || (item.bonusLevel >= Settings.AutoSellRareNumber && Settings.AutoSellRareNumber >= 1) || item.type == 601 || item.type == 600 || Settings.ItemMatchesLootKeyword(item))
+                    if (!Settings.AutoSellRare || (item.bonusLevel >= Settings.AutoSellRareNumber && Settings.AutoSellRareNumber >= 1) || item.type == Item.TABLET || item.type == Item.CONSUMABLE || Settings.ItemMatchesLootKeyword(item))
                         items.Add(item);
                 }
                 itemList.SetInventory(items, 0, null);
@@ -210,7 +210,7 @@ public class CompleteRunScript : MonoBehaviour
                 List<Item> items = new List<Item>();
                 foreach (Item item in PrimaryData.CurrentRunLegendary)
                 {
-                    if (!Settings.AutoSellLegendary || (item.bonusLevel >= Settings.AutoSellLegendaryNumber && Settings.AutoSellLegendaryNumber >= 1) || item.type == 601 || item.type == 600 || Settings.ItemMatchesLootKeyword(item))
+                    if (!Settings.AutoSellLegendary || (item.bonusLevel >= Settings.AutoSellLegendaryNumber && Settings.AutoSellLegendaryNumber >= 1) || item.type == Item.TABLET || item.type == Item.CONSUMABLE || Settings.ItemMatchesLootKeyword(item))
                         items.Add(item);
                 }
                 itemList.SetInventory(items, 0, null);
@@ -224,7 +224,7 @@ public class CompleteRunScript : MonoBehaviour
                 List<Item> items = new List<Item>();
                 foreach (Item item in PrimaryData.CurrentRunEpic)
                 {
-                    if (!Settings.AutoSellLegendary || (item.bonusLevel >= Settings.AutoSellLegendaryNumber && Settings.AutoSellNumber >= 1) || item.type == 601 || item.type == 600 || item.type == 1001 || Settings.ItemMatchesLootKeyword(item))
+                    if (!Settings.AutoSellLegendary || (item.bonusLevel >= Settings.AutoSellLegendaryNumber && Settings.AutoSellNumber >= 1) || item.type == Item.TABLET || item.type == Item.CONSUMABLE || item.type == Item.GEMSTONE || Settings.ItemMatchesLootKeyword(item))
                         items.Add(item);
                 }
                 itemList.SetInventory(items, 0, null);
@@ -833,7 +833,7 @@ public class CompleteRunScript : MonoBehaviour
             for (int i = 0; i < PrimaryData.currentRunCommon.Count; i++)
             {
                 Item item = PrimaryData.currentRunCommon[i];
-                if (item.numSockets < 1 && item.type != 600 && item.type != 601)
+                if (item.numSockets < 1 && item.type != Item.CONSUMABLE && item.type != Item.TABLET)
                 {
                     if (item.bonusLevel < Settings.AutoSellNumber || Settings.AutoSellNumber < 1)
                     {
@@ -854,7 +854,7 @@ public class CompleteRunScript : MonoBehaviour
             for (int i = 0; i < PrimaryData.currentRunRare.Count; i++)
             {
                 Item item = PrimaryData.currentRunRare[i];
-                if (item.numSockets < 1 && item.type != 600 && item.type != 601)
+                if (item.numSockets < 1 && item.type != Item.CONSUMABLE && item.type != Item.TABLET)
                 {
                     if (item.bonusLevel < Settings.AutoSellRareNumber || Settings.AutoSellRareNumber < 1)
                     {
@@ -875,7 +875,7 @@ public class CompleteRunScript : MonoBehaviour
             for (int i = 0; i < PrimaryData.CurrentRunLegendary.Count; i++)
             {
                 Item item = PrimaryData.CurrentRunLegendary[i];
-                if (item.numSockets < 1 && item.type != 600 && item.type != 601 && item.type != 1001)
+                if (item.numSockets < 1 && item.type != Item.CONSUMABLE && item.type != Item.TABLET && item.type != Item.GEMSTONE)
                 {
                     if (item.bonusLevel < Settings.AutoSellLegendaryNumber || Settings.AutoSellLegendaryNumber < 1)
                     {

@@ -235,7 +235,7 @@ public class DimensionalGateScript : MonoBehaviour {
         bool toggle = false;
         foreach (Item item in InventoryScript.inventory)
         {
-            if (item.Imbued == false && item.type != 1000 && item.type != 600 && item.type != 601 && item.type != 1001)
+            if (item.Imbued == false && item.type != Item.SKILL_GEM && item.type != Item.CONSUMABLE && item.type != Item.TABLET && item.type != Item.GEMSTONE)
             {
                 toggle = !toggle;
                 Transform newTrans = newContent;
@@ -352,7 +352,7 @@ public class DimensionalGateScript : MonoBehaviour {
                 newStorage.Add(skillGem);
                 InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
             }
-            else if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != 1001)
+            else if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != Item.GEMSTONE)
             {
                 Item gemStone = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family,
                     InventoryScript.inventory[i].gemstone.Quality);
@@ -366,7 +366,7 @@ public class DimensionalGateScript : MonoBehaviour {
                 newStorage.Add(skillGem);
                 StorageScript.inventory[i].AttachedSkillGem = string.Empty;
             }
-            else if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != 1001)
+            else if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != Item.GEMSTONE)
             {
                 Item gemStone = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family,
                     StorageScript.inventory[i].gemstone.Quality);
@@ -413,7 +413,7 @@ public class DimensionalGateScript : MonoBehaviour {
         InventoryScript.inventory = new List<Item>();
         for (int i = 0; i < StorageScript.inventory.Count; i++)
         {
-            if (StorageScript.inventory[i].type == 601)
+            if (StorageScript.inventory[i].type == Item.TABLET)
             {
                 InventoryScript.AddItem(StorageScript.inventory[i], false);
                 StorageScript.inventory.RemoveAt(i);

@@ -94,31 +94,31 @@ public class EquipPopupScript : MonoBehaviour {
 
 					Item itemSwap = null;
 
-					if (itm.type == 1) {
+					if (itm.type == Item.WEAPON) {
 						itemSwap = hero.weapon;
 						hero.weapon = item;
 					}
-					if (itm.type == 4) {
+					if (itm.type == Item.SHIELD) {
 						itemSwap = hero.shield;
 						hero.shield = item;
 					}
-					if (itm.type == 2) {
+					if (itm.type == Item.ARMOUR) {
 						itemSwap = hero.armor;
 						hero.armor = item;
 					}
-					if (itm.type == 3) {
+					if (itm.type == Item.HELMET) {
 						itemSwap = hero.helmet;
 						hero.helmet = item;
 					}
-					if (itm.type == 9) {
+					if (itm.type == Item.BOOTS) {
 						itemSwap = hero.boots;
 						hero.boots = item;
 					}
-					if (itm.type == 500) {
+					if (itm.type == Item.ACCESSORY) {
 						itemSwap = hero.accessory;
 						hero.accessory = item;
 					}
-					if (itm.type == 1000) {
+					if (itm.type == Item.SKILL_GEM) {
 						itemSwap = null;
 					}
 
@@ -136,22 +136,22 @@ public class EquipPopupScript : MonoBehaviour {
 					if (itemSwap != null) {
 						itemSwap.Equip (hero);
 					} else {
-						if (itm.type == 1) {
+						if (itm.type == Item.WEAPON) {
 							hero.weapon = null;
 						}
-						if (itm.type == 4) {
+						if (itm.type == Item.SHIELD) {
 							hero.shield = null;
 						}
-						if (itm.type == 2) {
+						if (itm.type == Item.ARMOUR) {
 							hero.armor = null;
 						}
-						if (itm.type == 3) {
+						if (itm.type == Item.HELMET) {
 							hero.helmet = null;
 						}
-						if (itm.type == 9) {
+						if (itm.type == Item.BOOTS) {
 							hero.boots = null;
 						}
-						if (itm.type == 500) {
+						if (itm.type == Item.ACCESSORY) {
 							hero.accessory = null;
 						}
 					}

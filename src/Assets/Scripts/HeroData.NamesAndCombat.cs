@@ -850,7 +850,7 @@ public partial class HeroData
         {
             gemstoneBonusAttack+=baseAttack/100d*eachEquip.PrefixBonusDamage().toDouble();
             gemstoneBonusAttack+=baseAttack/100d*eachEquip.SuffixBonusDamage().toDouble();
-            if(eachEquip.gemstone!=null && eachEquip.type==1)
+            if(eachEquip.gemstone!=null && eachEquip.type==Item.WEAPON)
             {
                 gemstoneBonusAttack+=baseAttack/100d*eachEquip.gemstone.DamagePercent();
             }

@@ -514,7 +514,7 @@ public class HeroPanelScript : MonoBehaviour  {
         List<Item> eList = EquipList();
         //weapons
         Item best = null;
-        foreach (Item i in eList.Where(x => x.type == 1))
+        foreach (Item i in eList.Where(x => x.type == Item.WEAPON))
         {
             if (best == null)
             {
@@ -548,7 +548,7 @@ public class HeroPanelScript : MonoBehaviour  {
         //shields
         eList = EquipList();
         best = null;
-        foreach (Item i in eList.Where(x => x.type == 4))
+        foreach (Item i in eList.Where(x => x.type == Item.SHIELD))
         {
             if (best == null)
             {
@@ -582,7 +582,7 @@ public class HeroPanelScript : MonoBehaviour  {
         //armor
         eList = EquipList();
         best = null;
-        foreach (Item i in eList.Where(x => x.type == 2))
+        foreach (Item i in eList.Where(x => x.type == Item.ARMOUR))
         {
             if (best == null)
             {
@@ -616,7 +616,7 @@ public class HeroPanelScript : MonoBehaviour  {
         //helmets
         eList = EquipList();
         best = null;
-        foreach (Item i in eList.Where(x => x.type == 3))
+        foreach (Item i in eList.Where(x => x.type == Item.HELMET))
         {
             if (best == null)
             {
@@ -650,7 +650,7 @@ public class HeroPanelScript : MonoBehaviour  {
         //boots
         eList = EquipList();
         best = null;
-        foreach (Item i in eList.Where(x => x.type == 9))
+        foreach (Item i in eList.Where(x => x.type == Item.BOOTS))
         {
             if (best == null)
             {
@@ -684,7 +684,7 @@ public class HeroPanelScript : MonoBehaviour  {
         //accessories
         eList = EquipList();
         best = null;
-        foreach (Item i in eList.Where(x => x.type == 500))
+        foreach (Item i in eList.Where(x => x.type == Item.ACCESSORY))
         {
             if (best == null)
             {
@@ -729,7 +729,7 @@ public class HeroPanelScript : MonoBehaviour  {
         List<Item> eList = new List<Item>();
         foreach (Item i in InventoryScript.inventory)
         {
-            if (i.type != 600 && i.type != 601 && i.type != 1000 && i.HeroCanEquip(h))
+            if (i.type != Item.CONSUMABLE && i.type != Item.TABLET && i.type != Item.SKILL_GEM && i.HeroCanEquip(h))
             {
                 eList.Add(i);
             }
@@ -739,7 +739,7 @@ public class HeroPanelScript : MonoBehaviour  {
         {
             foreach (Item st in StorageScript.inventory)
             {
-                if (st.type != 600 && st.type != 1000 && st.type != 601 && st.HeroCanEquip(h))
+                if (st.type != Item.CONSUMABLE && st.type != Item.SKILL_GEM && st.type != Item.TABLET && st.HeroCanEquip(h))
                 {
 
                     eList.Add(st);
@@ -757,7 +757,7 @@ public class HeroPanelScript : MonoBehaviour  {
         List<Item> eList = new List<Item>();
         foreach (Item i in InventoryScript.inventory)
         {
-            if (i.type != 600 && i.type != 601 && i.HeroCanEquip(h) && i.type == _type)
+            if (i.type != Item.CONSUMABLE && i.type != Item.TABLET && i.HeroCanEquip(h) && i.type == _type)
             {
                 eList.Add(i);
             }
@@ -766,7 +766,7 @@ public class HeroPanelScript : MonoBehaviour  {
         if (!inBattle) { 
             foreach (Item st in StorageScript.inventory)
             {
-                if (st.type != 600 && st.type == _type && st.type != 601 && st.HeroCanEquip(h))
+                if (st.type != Item.CONSUMABLE && st.type == _type && st.type != Item.TABLET && st.HeroCanEquip(h))
                 {
 
                     eList.Add(st);

@@ -159,7 +159,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
             }
         }
         foreach (Item i in InventoryScript.inventory) {
-            if (i.type == 600 && !i.consumableNotUseable) {
+            if (i.type == Item.CONSUMABLE && !i.consumableNotUseable) {
                 GameObject adder = (GameObject)Instantiate(Resources.Load("ConsumablePrefab"));
                 adder.transform.SetParent(PrimaryData.instance.ItemFrame.transform.Find("ItemList").transform.Find("Grid").transform, false);
                 adder.transform.GetComponent<ConsumableItemScript>().SetItem(i, this);

@@ -152,7 +152,7 @@ public class InventoryScript : MonoBehaviour
     List<Item> returnList = new List<Item>();
     foreach (Item i in inventory)
     {
-      if (i.type == 600)
+      if (i.type == Item.CONSUMABLE)
       {
         if (i.Name().Contains("Health Potion") || i.Name().Contains("Health Tonic"))
         {
@@ -168,7 +168,7 @@ public class InventoryScript : MonoBehaviour
     List<Item> returnList = new List<Item>();
     foreach (Item i in inventory)
     {
-      if (i.type == 600)
+      if (i.type == Item.CONSUMABLE)
       {
         if (i.Name().Contains("Mana Potion") || i.Name().Contains("Mana Tonic"))
         {
@@ -277,7 +277,7 @@ public class InventoryScript : MonoBehaviour
         foreach (Item i in multiSellItems)
         {
           totalValue.AddNumber(i.Value().GetDividedBy(2d));
-          if (i.Imbued || i.type == 1000)
+          if (i.Imbued || i.type == Item.SKILL_GEM)
           {
             totalAPs += 0.5;
           }
@@ -330,7 +330,7 @@ public class InventoryScript : MonoBehaviour
 
     for (int i = 0; i < inventory.Count; i++)
     {
-      if (inventory[i].type == 600 || inventory[i].type == 601)
+      if (inventory[i].type == Item.CONSUMABLE || inventory[i].type == Item.TABLET)
       {
         AddConsumable(inventory[i]);
       }
@@ -343,12 +343,12 @@ public class InventoryScript : MonoBehaviour
         item.transform.GetComponent<ListItemScript>().SetItem(inventory[i], 1);
 
         string scrollViewName = "Scroll View";
-        if (inventory[i].type == 2 || inventory[i].type == 3 || inventory[i].type == 9 ||
-            inventory[i].type == 500 || inventory[i].type == 1000 || inventory[i].type == 4)
+        if (inventory[i].type == Item.ARMOUR || inventory[i].type == Item.HELMET || inventory[i].type == Item.BOOTS ||
+            inventory[i].type == Item.ACCESSORY || inventory[i].type == Item.SKILL_GEM || inventory[i].type == Item.SHIELD)
         {
           scrollViewName = "Scroll View2";
         }
-        if (inventory[i].type == 600 || inventory[i].type == 601 || inventory[i].type == 1001)
+        if (inventory[i].type == Item.CONSUMABLE || inventory[i].type == Item.TABLET || inventory[i].type == Item.GEMSTONE)
         {
           scrollViewName = "Scroll View3";
         }

@@ -57,7 +57,7 @@ public class ItemListScript : MonoBehaviour {
         }
         if (inventory.Count>0)
         {
-            if((Location == 5 && (inventory[0].type == 600 || inventory[0].type == 601 || inventory[0].type == 1001)) || Location == 11)
+            if((Location == 5 && (inventory[0].type == Item.CONSUMABLE || inventory[0].type == Item.TABLET || inventory[0].type == Item.GEMSTONE)) || Location == 11)
             {
                 inventory.OrderBy(x => x.Name());
                 List<Item> itemList = new List<Item>();
@@ -69,7 +69,7 @@ public class ItemListScript : MonoBehaviour {
                     {
                         if(itemList[j].Name() == inventory[i].Name())
                         {
-                            if(inventory[i].type == 600 || inventory[i].type == 601 || inventory[i].type ==1001)
+                            if(inventory[i].type == Item.CONSUMABLE || inventory[i].type == Item.TABLET || inventory[i].type ==Item.GEMSTONE)
                             {
                                 itemQuantityList[j]++;
                                 foundMatch = true;

@@ -121,7 +121,7 @@ public class JewelerScript : MonoBehaviour {
         int l = -1;
         foreach (var item in InventoryScript.inventory)
         {
-            if (item.type == 500 && item.bonusLevel + 1 <= MaxUpgradeLevel())
+            if (item.type == Item.ACCESSORY && item.bonusLevel + 1 <= MaxUpgradeLevel())
             {
                 if(interval==0 && item.bonusLevel == MaxUpgradeLevel())
                 {
@@ -152,7 +152,7 @@ public class JewelerScript : MonoBehaviour {
         {
             foreach (var eq in hero.AllEquipment())
             {
-                if (eq.type == 500 && eq.bonusLevel + 1 <= MaxUpgradeLevel())
+                if (eq.type == Item.ACCESSORY && eq.bonusLevel + 1 <= MaxUpgradeLevel())
                 {
                     if (eq.bonusLevel + interval > MaxUpgradeLevel())
                     {

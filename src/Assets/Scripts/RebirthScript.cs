@@ -89,7 +89,7 @@ public class RebirthScript : MonoBehaviour {
 				itemKeepers.Add(itemSkillGem);
 				InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
-			else if(InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != 1001)
+			else if(InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != Item.GEMSTONE)
 			{
 				Item itemGem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
 				itemKeepers.Add(itemGem);
@@ -105,7 +105,7 @@ public class RebirthScript : MonoBehaviour {
 				itemKeepers.Add(itemSkillGem);
 				StorageScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
-			else if(StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != 1001)
+			else if(StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != Item.GEMSTONE)
 			{
 				Item itemGem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
 				itemKeepers.Add(itemGem);
@@ -158,7 +158,7 @@ public class RebirthScript : MonoBehaviour {
 		InventoryScript.inventory = new List<Item> ();
 		for(int i = 0; i < StorageScript.inventory.Count; i++)
 		{
-			if(StorageScript.inventory[i].type == 601)
+			if(StorageScript.inventory[i].type == Item.TABLET)
 			{
 				InventoryScript.AddItem(StorageScript.inventory[i], false);
 				StorageScript.inventory.RemoveAt(i);

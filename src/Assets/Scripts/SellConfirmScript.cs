@@ -32,7 +32,7 @@ public class SellConfirmScript : MonoBehaviour
 					for(int i = 0; i < multiItems.Count; i++)
 					{
 						PrimaryData._gold.AddNumber(multiItems[i].Value().GetDividedBy(2.0));
-						if(multiItems[i].Imbued || multiItems[i].type == 1000)
+						if(multiItems[i].Imbued || multiItems[i].type == Item.SKILL_GEM)
 							PrimaryData._ascensionTokens += 0.5;
 						else if(multiItems[i].isEternal())
 							PrimaryData._timeManaWaiting.AddNumber(multiItems[i].TimeManaOnSell());
@@ -47,7 +47,7 @@ public class SellConfirmScript : MonoBehaviour
 				{
 					PrimaryData._gold.AddNumber(item.Value().GetDividedBy(2.0));
 					InventoryScript.inventory.Remove(item);
-					if(item.Imbued || item.type == 1000)
+					if(item.Imbued || item.type == Item.SKILL_GEM)
 						PrimaryData._ascensionTokens += 0.5;
 					else if(item.isEternal())
 						PrimaryData._timeManaWaiting.AddNumber(item.TimeManaOnSell());
@@ -66,7 +66,7 @@ public class SellConfirmScript : MonoBehaviour
 					for(int i = 0; i < multiItems.Count; i++)
 					{
 						PrimaryData._gold.AddNumber(multiItems[i].Value().GetDividedBy(2.0));
-						if(multiItems[i].Imbued || multiItems[i].type == 1000)
+						if(multiItems[i].Imbued || multiItems[i].type == Item.SKILL_GEM)
 							PrimaryData._ascensionTokens += 0.5;
 						else if(multiItems[i].isEternal())
 							PrimaryData._timeManaWaiting.AddNumber(multiItems[i].TimeManaOnSell());
@@ -81,7 +81,7 @@ public class SellConfirmScript : MonoBehaviour
 				{
 					GameObject.Find("StoragePrefab(Clone)").transform.GetComponent<StorageScript>().ForceClose();
 					PrimaryData._gold.AddNumber(item.Value().GetDividedBy(2.0));
-					if(item.Imbued || item.type == 1000)
+					if(item.Imbued || item.type == Item.SKILL_GEM)
 						PrimaryData._ascensionTokens += 0.5;
 					else if(item.isEternal())
 						PrimaryData._timeManaWaiting.AddNumber(item.TimeManaOnSell());

@@ -235,9 +235,9 @@ public class StorageScript : MonoBehaviour
                 if (i.rarity == rarity)
                 {
                     
-                    if (i.type != 600 || includePotions == true)
+                    if (i.type != Item.CONSUMABLE || includePotions == true)
                     {
-                        if (!i.isEternal() && i.type != 601 && !i.NoMultiSell())
+                        if (!i.isEternal() && i.type != Item.TABLET && !i.NoMultiSell())
                         {
                             multiSellItems.Add(i);
                         }
@@ -451,13 +451,13 @@ public class StorageScript : MonoBehaviour
             itemToShowInv = inventory.OrderBy(x => x.Value().toDouble()).ToList();
         }
 
-        itemList1.SetInventory(itemToShowInv.Where(x => x.type == 1).ToList(), 5, null);
-        itemList2.SetInventory(itemToShowInv.Where(x => x.type == 2).ToList(), 5, null);
-        itemList3.SetInventory(itemToShowInv.Where(x => x.type == 4).ToList(), 5, null);
-        itemList4.SetInventory(itemToShowInv.Where(x => x.type == 3).ToList(), 5, null);
-        itemList5.SetInventory(itemToShowInv.Where(x => x.type == 9).ToList(), 5, null);
-        itemList6.SetInventory(itemToShowInv.Where(x => x.type == 500 || x.type == 1000).ToList(), 5, null);
-        itemList7.SetInventory(itemToShowInv.Where(x => x.type == 600 || x.type == 601 || x.type == 1001).ToList(), 5, null);
+        itemList1.SetInventory(itemToShowInv.Where(x => x.type == Item.WEAPON).ToList(), 5, null);
+        itemList2.SetInventory(itemToShowInv.Where(x => x.type == Item.ARMOUR).ToList(), 5, null);
+        itemList3.SetInventory(itemToShowInv.Where(x => x.type == Item.SHIELD).ToList(), 5, null);
+        itemList4.SetInventory(itemToShowInv.Where(x => x.type == Item.HELMET).ToList(), 5, null);
+        itemList5.SetInventory(itemToShowInv.Where(x => x.type == Item.BOOTS).ToList(), 5, null);
+        itemList6.SetInventory(itemToShowInv.Where(x => x.type == Item.ACCESSORY || x.type == Item.SKILL_GEM).ToList(), 5, null);
+        itemList7.SetInventory(itemToShowInv.Where(x => x.type == Item.CONSUMABLE || x.type == Item.TABLET || x.type == Item.GEMSTONE).ToList(), 5, null);
 
         SetPotionImage();
 
