@@ -1490,11 +1490,11 @@ public class PrimaryData : MonoBehaviour {
         }
         currentLevel = MapScript.targetLevel;
         currentSublevel = 1 + TempleTimeScript.StageSkipNumber();
-        if (Level.level == 18) {
+        if (Level.level == Level.LAKE) {
             currentSublevel = 1;
         } // Skip Doesn't Apply to Lake
 
-        if (Level.level == 17 && !loadedInBattle) // Endless
+        if (Level.level == Level.ENDLESSDUNGEON && !loadedInBattle) // Endless
             EndlessDungeonScript.TimeLastAttemptStarted = dateTimeAtSceneLoad;
 
         SetWizardPower();
@@ -1622,7 +1622,7 @@ public class PrimaryData : MonoBehaviour {
 
         GraphicFunctions.FadeIn();
         AUTO_ON = false;
-        if (Settings.AutoBattle && battleTutorialShown && Level.level != 23) {
+        if (Settings.AutoBattle && battleTutorialShown && Level.level != Level.DW_BOSS) {
             AutoButtonClick();
         }
 
@@ -1643,7 +1643,7 @@ public class PrimaryData : MonoBehaviour {
             }
         }
 
-        if (Level.level == 7) {
+        if (Level.level == Level.FACTORY) {
             SoundEffectScript.PlayMusic("Factory");
         }
 
@@ -1698,7 +1698,7 @@ public class PrimaryData : MonoBehaviour {
     void Update() {
         AdScript.UpdateAdTimer(Time.deltaTime);
         secondsSinceStarted += Time.deltaTime;
-        if (Level.level == 17 && currentLevel % 10 == 0) {
+        if (Level.level == Level.ENDLESSDUNGEON && currentLevel % 10 == 0) {
             if (backgroundImage == null) {
                 backgroundImage = transform.Find("ImageBackground").transform;
             }
@@ -1762,7 +1762,7 @@ public class PrimaryData : MonoBehaviour {
                     SetLevelText();
                 }
             }
-            if (secondsSinceArrow < 8 && Level.level != 18) {
+            if (secondsSinceArrow < 8 && Level.level != Level.LAKE) {
                 secondsSinceArrow += Time.deltaTime;
                 if (secondsSinceArrow >= 8) {
                     leftButton.SetActive(true);
@@ -1851,7 +1851,7 @@ public class PrimaryData : MonoBehaviour {
             }
             currentLevel -= 1;
             currentSublevel = 1 + TempleTimeScript.StageSkipNumber();
-            if (Level.level == 18) { // Lake Skip
+            if (Level.level == Level.LAKE) { // Lake Skip
                 currentSublevel = 1;
             }
             secondsToSetNew = 0;
@@ -1880,7 +1880,7 @@ public class PrimaryData : MonoBehaviour {
             }
             currentLevel += 1;
             currentSublevel = 1 + TempleTimeScript.StageSkipNumber();
-            if (Level.level == 18) { // Lake Skip
+            if (Level.level == Level.LAKE) { // Lake Skip
                 currentSublevel = 1;
             }
             secondsToSetNew = 0;
@@ -2049,10 +2049,10 @@ public class PrimaryData : MonoBehaviour {
         currentSublevel += 1;
 
         foreach (var hero in Battle.livingHeroes()) {
-            if (hero.heroData.HasPassive("Galloping") && Rand.NextDouble() < 0.1 && currentSublevel < 10 && Level.level != 18) {
+            if (hero.heroData.HasPassive("Galloping") && Rand.NextDouble() < 0.1 && currentSublevel < 10 && Level.level != Level.LAKE) {
                 currentSublevel += 1;
                 TextScript.ShowTempLabel("Galloping!", 1.25f);
-            } else if (hero.heroData.HasPassive("Galloping II") && Rand.NextDouble() < 0.15 && currentSublevel < 10 && Level.level != 18) {
+            } else if (hero.heroData.HasPassive("Galloping II") && Rand.NextDouble() < 0.15 && currentSublevel < 10 && Level.level != Level.LAKE) {
                 currentSublevel += 1;
                 TextScript.ShowTempLabel("Galloping!", 1.25f);
             }
@@ -2066,23 +2066,23 @@ public class PrimaryData : MonoBehaviour {
         if (currentSublevel > Level.sublevelsPerLevel) {
             currentSublevel = 1 + TempleTimeScript.StageSkipNumber();
             currentLevel += 1;
-            if (Level.level == 1 && currentLevel > highestForestLevel) { //Forest
+            if (Level.level == Level.FOREST2 && currentLevel > highestForestLevel) { //Forest
                 highestForestLevel = currentLevel;
-            } else if (Level.level == 4 && currentLevel > highestGraveyardLevel) {
+            } else if (Level.level == Level.GRAVEYARD && currentLevel > highestGraveyardLevel) {
                 highestGraveyardLevel = currentLevel;
-            } else if (Level.level == 7 && currentLevel > highestFactoryLevel) {
+            } else if (Level.level == Level.FACTORY && currentLevel > highestFactoryLevel) {
                 highestFactoryLevel = currentLevel;
-            } else if (Level.level == 10 && currentLevel > highestMushroomLevel) {
+            } else if (Level.level == Level.MUSHROOM && currentLevel > highestMushroomLevel) {
                 highestMushroomLevel = currentLevel;
-            } else if (Level.level == 13 && currentLevel > highestVolcanoLevel) {
+            } else if (Level.level == Level.VOLCANO && currentLevel > highestVolcanoLevel) {
                 highestVolcanoLevel = currentLevel;
-            } else if (Level.level == 16 && currentLevel > highestDragonLevel) {
+            } else if (Level.level == Level.DRAGON && currentLevel > highestDragonLevel) {
                 highestDragonLevel = currentLevel;
-            } else if (Level.level == 18 && currentLevel > highestLakeLevel) {
+            } else if (Level.level == Level.LAKE && currentLevel > highestLakeLevel) {
                 highestLakeLevel = currentLevel;
-            } else if (Level.level == 19 && currentLevel > highestSpaceLevel) {
+            } else if (Level.level == Level.SPACE && currentLevel > highestSpaceLevel) {
                 highestSpaceLevel = currentLevel;
-            } else if (Level.level == 20 && currentLevel > highestCastleLevel) {
+            } else if (Level.level == Level.CASTLE && currentLevel > highestCastleLevel) {
                 highestCastleLevel = currentLevel;
             }
             if (currentLevel > Level.currentHighest) {

@@ -988,7 +988,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
 
     public void setLoot(bool currentlyStealing)
     {
-        if (Level.level == 19 && name == "Star Serpent")
+        if (Level.level == Level.SPACE && name == "Star Serpent")
         {
             if (isMajorBoss) {
                 if (!PrimaryData.SpaceSerpentsBeaten.Contains(PrimaryData.Dimension()))
@@ -1569,7 +1569,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     SoundEffectScript.PlayBossKilled();
                     if (isMajorBoss) {
                         GameObject.Find("ImageLevelPanel").transform.Find("ButtonLeft").gameObject.SetActive(false);
-                        if (Level.level == 20)
+                        if (Level.level == Level.CASTLE)
                         {
                             if (PrimaryData.timesDimensionWarped >= PrimaryData.highestDimension - 1) {
                                 PrimaryData.highestDimension++;

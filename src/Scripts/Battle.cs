@@ -248,13 +248,13 @@ public class Battle{
                   if(e.isMajorBoss){
                      PrimaryData.ShowRunEnd(false);
                      CurrentState = RUN_COMPLETE;
-                     if (Level.level == 2){
+                     if (Level.level == Level.FOREST_SUBBOSS){
                         PrimaryData.forestSubBossBeaten = true;
                      }
-                     if (Level.level == 3){
+                     if (Level.level == Level.FOREST_SUBBOSS_2){
                         PrimaryData.forestSubBossBeaten2 = true;
                      }
-                     if (Level.level == 1){
+                     if (Level.level == Level.FOREST2){
                         if (!RecruitmentBuildingScript.ForestUnlocked) {
                            TextScript.ShowTempLabel("Forest Recruits Now Unlocked!!", 3);
                            RecruitmentBuildingScript.ForestUnlocked = true;
@@ -264,13 +264,13 @@ public class Battle{
                            PrimaryData.highestForestLevel = 11 + (int) (3 * PrimaryData.timesDimensionWarped);
                         }
                      }
-                     if(Level.level == 5){
+                     if(Level.level == Level.GRAVEYARD_SUBBOSS){
                         PrimaryData.graveyardSubBossBeaten = true;
                      }
-                     if(Level.level == 6){
+                     if(Level.level == Level.GRAVEYARD_SUBBOSS_2){
                         PrimaryData.graveyardSubBossBeaten2 = true;
                      }
-                     if(Level.level == 4){
+                     if(Level.level == Level.GRAVEYARD){
                         TextScript.ShowTempLabel("Graveyard Recruits Now Unlocked!!", 3);
                         RecruitmentBuildingScript.GraveyardUnlocked = true;
                         TownScript.BossNumBeaten = 2;
@@ -278,13 +278,13 @@ public class Battle{
                            PrimaryData.highestGraveyardLevel = 11 + (int)(3 * PrimaryData.timesDimensionWarped);
                         }
                      }
-                     if (Level.level == 8){
+                     if (Level.level == Level.FACTORY_SUBBOSS){
                         PrimaryData.factorySubBossBeaten = true;
                      }
-                     if (Level.level == 9){
+                     if (Level.level == Level.FACTORY_SUBBOSS_2){
                         PrimaryData.factorySubBossBeaten2 = true;
                      }
-                     if(Level.level == 7){
+                     if(Level.level == Level.FACTORY){
                         TextScript.ShowTempLabel("Factory Recruits Now Unlocked!!", 3);
                         RecruitmentBuildingScript.FactoryUnlocked = true;
                         TownScript.BossNumBeaten = 3;
@@ -292,53 +292,53 @@ public class Battle{
                            PrimaryData.highestFactoryLevel = 16 + (int) (3 * PrimaryData.timesDimensionWarped);
                         }
                      }
-                     if (Level.level == 11){
+                     if (Level.level == Level.MUSHROOM_SUBBOSS){
                         PrimaryData.mushroomSubBossBeaten = true;
-                     }else if (Level.level == 12){
+                     }else if (Level.level == Level.MUSHROOM_SUBBOSS_2){
                         PrimaryData.mushroomSubBossBeaten2 = true;
-                     }else if (Level.level == 10){
+                     }else if (Level.level == Level.MUSHROOM){
                         RecruitmentBuildingScript.MagicUnlocked = true;
                         TownScript.BossNumBeaten = 4;
                         if (PrimaryData.highestMushroomLevel < 21 + 3 * (PrimaryData.timesDimensionWarped)) {
                            PrimaryData.highestMushroomLevel = 21 + (int) (3 * PrimaryData.timesDimensionWarped);
                         }
                      }
-                     if (Level.level == 14) {
+                     if (Level.level == Level.VOLCANO_SUBBOSS) {
                         PrimaryData.volcanoSubBossBeaten = true;
-                     } else if (Level.level == 15) {
+                     } else if (Level.level == Level.VOLCANO_SUBBOSS_2) {
                         PrimaryData.volcanoSubBossBeaten2 = true;
-                     } else if (Level.level == 13) {
+                     } else if (Level.level == Level.VOLCANO) {
                         TownScript.BossNumBeaten = 5;
                         if (PrimaryData.highestVolcanoLevel < Level.totalLevels + 1) {
                            PrimaryData.highestVolcanoLevel = Level.totalLevels + 1;
                         }
                      }
-                     if (Level.level == 21) {
+                     if (Level.level == Level.LAKE_SUBBOSS) {
                         PrimaryData.lakeSubBossBeaten = true;
-                     } else if (Level.level == 22) {
+                     } else if (Level.level == Level.LAKE_SUBBOSS_2) {
                         PrimaryData.lakeSubBossBeaten2 = true;
-                     } else if (Level.level == 18) {
+                     } else if (Level.level == Level.LAKE) {
                         TownScript.BossNumBeaten = 6;
                         if (PrimaryData.highestLakeLevel < Level.totalLevels + 1) {
                            PrimaryData.highestLakeLevel = Level.totalLevels + 1;
                         }
-                     } else if (Level.level == 23) {
+                     } else if (Level.level == Level.DW_BOSS) {
                         PrimaryData.dwBossBeaten = true;
                      }
-                     if(Level.level == 19) {
+                     if(Level.level == Level.SPACE) {
                         PrimaryData.spaceBossBeaten = true;
                         if (PrimaryData.highestSpaceLevel < Level.totalLevels + 1) {
                            PrimaryData.highestSpaceLevel = Level.totalLevels + 1;
                         }
                      }
-                     if (Level.level == 20) {
+                     if (Level.level == Level.CASTLE) {
                         PrimaryData.castleBossBeaten = true;
                         TownScript.BossNumBeaten = 7;
                         if (PrimaryData.highestCastleLevel < Level.totalLevels + 1) {
                            PrimaryData.highestCastleLevel = Level.totalLevels + 1;
                         }
                      }
-                     if (Level.level == 16){
+                     if (Level.level == Level.DRAGON){
                         PrimaryData.dragonsBeaten += 1;
                         if (PrimaryData.highestDragonLevel < 3 * (PrimaryData.timesDimensionWarped + 17)) {
                            PrimaryData.highestDragonLevel = 51 + (int) (3 * PrimaryData.timesDimensionWarped);

@@ -2036,7 +2036,7 @@ public class Item
 			return "Momentous";
 		}
 		
-		if(Level.level == 17 && PrimaryData.inBattle)
+		if(Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle)
 		{
 			if(MaxLevel >= 500 && PrimaryData.Rand.NextDouble()<0.003)
 			{
@@ -2217,7 +2217,7 @@ public class Item
 		string temp="Sturdy";
 		
 	
-		if(Level.level == 17 && PrimaryData.inBattle) //dimension 17
+		if(Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle) //dimension 17
 		{
 			if(MaxLevel >= 100 && PrimaryData.Rand.NextDouble()<0.003) 
 			{
@@ -2406,7 +2406,7 @@ public class Item
 		int ML=1; //minimum level
 		string temp="Sturdy";
 		
-		if(Level.level == 17 && PrimaryData.inBattle) //dimension 17
+		if(Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle) //dimension 17
 		{
 			if(MaxLevel >= 100 && PrimaryData.Rand.NextDouble()<0.003) 
 			{
@@ -3525,7 +3525,7 @@ public class Item
 		{
 			return new Item ("Tablet of the Magi","","", Color.white,TABLET,0, 1d);
 		}
-		if(Level.level == 17 && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.025*(1+TempleTimeScript.TreasureFind()))
+		if(Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.025*(1+TempleTimeScript.TreasureFind()))
 		{
 			return new Item("Ascension Ore", "", "", Color.white, CONSUMABLE, 0, 1d);
 		}

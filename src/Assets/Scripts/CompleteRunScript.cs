@@ -628,7 +628,7 @@ public class CompleteRunScript : MonoBehaviour
         PrimaryData.XPPotion = false;
 
         PrimaryData.inBattle = false;
-        if (Level.level == 17)
+        if (Level.level == Level.ENDLESSDUNGEON)
             EndlessDungeonScript.SetLastAttemptData();
 
         foreach (HeroScript script in Battle.heroes)

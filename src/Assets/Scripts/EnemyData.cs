@@ -472,7 +472,7 @@ public class EnemyData
     {
         //THE EVENT.
 
-        if (Level.level != 20)
+        if (Level.level != Level.CASTLE)
         {
             if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
             {
@@ -1725,7 +1725,7 @@ public class EnemyData
 
     static void MakeEnemyGroup(int count, string name, int level, int subLevel)
     {
-        if (Level.level == 17 && PrimaryData.Rand.NextDouble() < 0.2)
+        if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.Rand.NextDouble() < 0.2)
         {
             switch (PrimaryData.Rand.Next(5))
             {
@@ -1866,21 +1866,21 @@ public class EnemyData
 
                 double tmrand = PrimaryData.timesDimensionWarped;
 
-                if (Level.level == 4)
+                if (Level.level == Level.GRAVEYARD)
                     tmrand *= 1.2;
-                else if (Level.level == 7)
+                else if (Level.level == Level.FACTORY)
                     tmrand *= 1.33;
-                else if (Level.level == 10)
+                else if (Level.level == Level.MUSHROOM)
                     tmrand *= 1.5;
-                else if (Level.level == 18)
+                else if (Level.level == Level.LAKE)
                     tmrand *= 1.66;
-                else if (Level.level == 13)
+                else if (Level.level == Level.VOLCANO)
                     tmrand *= 1.66;
-                else if (Level.level == 20)
+                else if (Level.level == Level.CASTLE)
                     tmrand *= 1.75;
-                else if (Level.level == 19)
+                else if (Level.level == Level.SPACE)
                     tmrand *= 1.85;
-                else if (Level.level == 16)
+                else if (Level.level == Level.DRAGON)
                     tmrand *= 1.85;
 
                 e.timeMana = new IdleNumber(tmrand);
@@ -1888,7 +1888,7 @@ public class EnemyData
             }
         }
 
-        if (Level.level == 16) e.gold = new IdleNumber(e.gold.toDouble() * 1.33);
+        if (Level.level == Level.DRAGON) e.gold = new IdleNumber(e.gold.toDouble() * 1.33);
     }
     static void ApplyRankData(EnemyScript e)
     {
@@ -1903,21 +1903,21 @@ public class EnemyData
         {
             double tmrand = PrimaryData.timesDimensionWarped;
 
-            if (Level.level == 4)
+            if (Level.level == Level.GRAVEYARD)
                 tmrand *= 1.2;
-            else if (Level.level == 7)
+            else if (Level.level == Level.FACTORY)
                 tmrand *= 1.33;
-            else if (Level.level == 10)
+            else if (Level.level == Level.MUSHROOM)
                 tmrand *= 1.5;
-            else if (Level.level == 18)
+            else if (Level.level == Level.LAKE)
                 tmrand *= 1.66;
-            else if (Level.level == 13)
+            else if (Level.level == Level.VOLCANO)
                 tmrand *= 1.66;
-            else if (Level.level == 20)
+            else if (Level.level == Level.CASTLE)
                 tmrand *= 1.75;
-            else if (Level.level == 19)
+            else if (Level.level == Level.SPACE)
                 tmrand *= 1.85;
-            else if (Level.level == 16)
+            else if (Level.level == Level.DRAGON)
                 tmrand *= 1.85;
 
             tmrand = Math.Max(tmrand / 2, 1);
@@ -1929,7 +1929,7 @@ public class EnemyData
     }
     static void ApplyDimensionModifiers(EnemyScript e)
     {
-        if (PrimaryData.Dimension() > 1 && Level.level != 17)
+        if (PrimaryData.Dimension() > 1 && Level.level != Level.ENDLESSDUNGEON)
         {
             double applier = PrimaryData.timesDimensionWarped * Math.Pow(2, (0.5 + ((PrimaryData.timesDimensionWarped * 1.5) - 1)));
 
@@ -1942,7 +1942,7 @@ public class EnemyData
     }
     static void ApplyEndlessDungeonModifiers(EnemyScript e)
     {
-        if (Level.level == 17)
+        if (Level.level == Level.ENDLESSDUNGEON)
         {
             double applier = Math.Pow(2, (0.5 + ((e.enemyLevel / 100d * 1.33) - 1)));
 
@@ -2361,7 +2361,7 @@ public class EnemyData
         ApplyRankData(e);
 
         //ALTERNATE TIMELINE MODIFIERS
-        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS) && Level.level != 17)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS) && Level.level != Level.ENDLESSDUNGEON)
         {
             e.gameObject.transform.GetComponent<RectTransform>().sizeDelta *= 1.55f;
             e.minAttack = new IdleNumber(e.minAttack.toDouble() + e.minAttack.toDouble() * 0.5);
@@ -2463,7 +2463,7 @@ public class EnemyData
 
                 e.timeMana = new IdleNumber(multi * ((level - Level.LevelAddition()) / 100));
             } //ASCENSION TOKEN DATA!
-            else if (Level.level == 20 && (level - Level.LevelAddition()) % Level.totalLevels == 0)
+            else if (Level.level == Level.CASTLE && (level - Level.LevelAddition()) % Level.totalLevels == 0)
             {
                 if (PrimaryData.timesDimensionWarped >= PrimaryData.highestDimension - 1 && !StoryScript.Boss7StoryShown)
                     e.ascensionTokens.AddNumber(3);

@@ -1060,7 +1060,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
                 }
             }
             if (h.heroData.HasPassive("Natural Growth")) {
-                if (Level.level == 0 || Level.level == 1 || Level.level == 2 || Level.level == 3 || Level.level == 10 || Level.level == 11 || Level.level == 12) {
+                if (Level.level == 0 || Level.level == Level.FOREST2 || Level.level == Level.FOREST_SUBBOSS || Level.level == Level.FOREST_SUBBOSS_2 || Level.level == Level.MUSHROOM || Level.level == Level.MUSHROOM_SUBBOSS || Level.level == Level.MUSHROOM_SUBBOSS_2) {
                     hpRegen.AddNumber(Math.Max(1d, ((heroData.Level * heroData.Level) / 2d)));
                 }
             }

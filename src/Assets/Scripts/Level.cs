@@ -265,7 +265,7 @@ public class Level : MonoBehaviour {
     //sets level data based on level
 	public static void SetLevelData(int lvl)
 	{
-		if (level == 1)
+		if (level == FOREST2)
 		{
 			//forest
 			totalLevels = 10 + DimensionLevelCountAddition();
@@ -275,19 +275,19 @@ public class Level : MonoBehaviour {
                 totalLevels = 10000;
             }
 		}
-		else if (level == 2)
+		else if (level == FOREST_SUBBOSS)
 		{
 			//forest
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 3)
+		else if (level == FOREST_SUBBOSS_2)
 		{
 			//forest
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 4)
+		else if (level == GRAVEYARD)
 		{
 			//graveyard
 			totalLevels = 10 + DimensionLevelCountAddition();
@@ -297,19 +297,19 @@ public class Level : MonoBehaviour {
                 totalLevels = 10000;
             }
 		}
-		else if (level == 5)
+		else if (level == GRAVEYARD_SUBBOSS)
 		{
 			//graveyard
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 6)
+		else if (level == GRAVEYARD_SUBBOSS_2)
 		{
 			//graveyard
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 7)
+		else if (level == FACTORY)
 		{
 			//factory
 			totalLevels = 15 + DimensionLevelCountAddition();
@@ -319,19 +319,19 @@ public class Level : MonoBehaviour {
                 totalLevels = 10000;
             }
 		}
-		else if (level == 8)
+		else if (level == FACTORY_SUBBOSS)
 		{
 			//factory
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 9)
+		else if (level == FACTORY_SUBBOSS_2)
 		{
 			//factory
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 10)
+		else if (level == MUSHROOM)
 		{
 			//mushroom
 			totalLevels = 20 + DimensionLevelCountAddition();
@@ -341,20 +341,20 @@ public class Level : MonoBehaviour {
                 totalLevels = 10000;
             }
 		}
-		else if (level == 11)
+		else if (level == MUSHROOM_SUBBOSS)
 		{
 			//mushroom
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 12)
+		else if (level == MUSHROOM_SUBBOSS_2)
 		{
 			//mushroom
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 
 		}
-		else if (level == 13)
+		else if (level == VOLCANO)
 		{
 			//volcano
 			totalLevels = 25 + DimensionLevelCountAddition();
@@ -365,13 +365,13 @@ public class Level : MonoBehaviour {
             }
 
 		}
-		else if (level == 14)
+		else if (level == VOLCANO_SUBBOSS)
 		{
 			//volcano
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}
-		else if (level == 15)
+		else if (level == VOLCANO_SUBBOSS_2)
 		{
 			//volcano
 			totalLevels = 1;
@@ -474,63 +474,63 @@ public class Level : MonoBehaviour {
 	{
 		currentHighest = 1;
 		
-		if (level == 1)
+		if (level == FOREST2)
 		{
             gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Forest2");
         }
-		else if (level == 2)
+		else if (level == FOREST_SUBBOSS)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Forest2");
 		}
-		else if (level == 3)
+		else if (level == FOREST_SUBBOSS_2)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Forest2");
 		}
-		else if (level == 4)
+		else if (level == GRAVEYARD)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Graveyard");
 		}
-		else if (level == 5)
+		else if (level == GRAVEYARD_SUBBOSS)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Graveyard");
 		}
-		else if (level == 6)
+		else if (level == GRAVEYARD_SUBBOSS_2)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Graveyard");
 		}
-		else if (level == 7)
+		else if (level == FACTORY)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Cave2");
 		}
-		else if (level == 8)
+		else if (level == FACTORY_SUBBOSS)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Cave2");
 		}
-		else if (level == 9)
+		else if (level == FACTORY_SUBBOSS_2)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/Cave2");
 		}
-		else if (level == 10)
+		else if (level == MUSHROOM)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/MushroomBG");
 		}
-		else if (level == 11)
+		else if (level == MUSHROOM_SUBBOSS)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/MushroomBG");
 		}
-		else if (level == 12)
+		else if (level == MUSHROOM_SUBBOSS_2)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/MushroomBG");
 		}
-		else if (level == 13)
+		else if (level == VOLCANO)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/volcano");
 		}
-		else if (level == 14)
+		else if (level == VOLCANO_SUBBOSS)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/volcano");
 		}
-		else if (level == 15)
+		else if (level == VOLCANO_SUBBOSS_2)
 		{
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<UnityEngine.Sprite>("LevelBackgrounds/volcano");
 		}

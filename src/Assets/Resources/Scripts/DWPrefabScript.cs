@@ -29,10 +29,10 @@ public class DWPrefabScript : MonoBehaviour
                 break;
             case TM: //tm
                 double tmAmt1 = 3 + (PrimaryData.timesDimensionWarped * 3 * TempleTimeScript.TMMultiplier(PrimaryData.StatueLevelGPM)) + PrimaryData._currentRunTimeMana.toDouble() / 16.0f;
-                if (Level.level == 4) tmAmt1 *= 1.2;
-                else if (Level.level == 7) tmAmt1 *= 1.33;
-                else if (Level.level == 10) tmAmt1 *= 1.5;
-                else if (Level.level == 13) tmAmt1 *= 1.66;
+                if (Level.level == Level.GRAVEYARD) tmAmt1 *= 1.2;
+                else if (Level.level == Level.FACTORY) tmAmt1 *= 1.33;
+                else if (Level.level == Level.MUSHROOM) tmAmt1 *= 1.5;
+                else if (Level.level == Level.VOLCANO) tmAmt1 *= 1.66;
                 IdleNumber temp2 = new IdleNumber(tmAmt1);
                 PrimaryData._currentRunTimeMana.AddNumber(temp2);
                 PrimaryData.SetResourceText();
