@@ -3,6 +3,9 @@ using Xunit;
 
 public class BattleTests
 {
+    // a draw always in the middle: no dodge, no critical hit, damage exactly as rolled for
+    class Midway : System.Random { public override double NextDouble() => 0.5; }
+
     static void HeroTurn()
     {
         for (int i = 0; i < 100 && Battle.CurrentState != Battle.WAITING_FOR_CHOICE; i++) Game.Do("wait 0.1");
@@ -22,8 +25,13 @@ public class BattleTests
             EnemyScript target = Engine.At("EnemyPanel/EnemyPrefabBasic(Clone)").GetComponent<EnemyScript>();
             Game.Do("send Canvas ClickAttack");
             Assert.Equal(Battle.WAITING_FOR_ATTACK_TARGET, Battle.CurrentState);
+            // a plain attack on a normal enemy hits as hard as the hero's attack: the third more is Brain Hungry's alone
+            PrimaryData.Rand = new Midway();
+            target.SetElement(ElementalTrait.NORMAL);
             Game.Do("tap EnemyPanel/EnemyPrefabBasic(Clone)", "wait 1");
+            PrimaryData.Rand = new System.Random();
             Assert.True(target.currentHealth.toDouble() < target.maxHealth.toDouble());
+            Assert.Equal(PrimaryData.hero1.CurrentBaseAttack().toDouble() * PrimaryData.hero1.element.AttackModifierAgainst(target.element), Stats.highDamageNumber, 6);
             Assert.True(PrimaryData._currentRunGold.toDouble() > 0);
             Assert.True(PrimaryData.hero1.currentRunXP.toDouble() > 0);
 

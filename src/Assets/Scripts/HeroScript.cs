@@ -1156,7 +1156,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler {
         if (!target.Dodged(heroData.Agility(), lessAccuracy)) {
             if (!hasStatusEffect(StatusEffect.BLINDNESS) || PrimaryData.Rand.NextDouble() < 0.5) {
                 double armorBreak = 1;
-                if (heroData.HasPassive("Brain Hungry") && target.element.trait == 7 || target.element.trait == 1) {
+                if (heroData.HasPassive("Brain Hungry") && (target.element.trait == 7 || target.element.trait == 1)) {
                     armorBreak = 1.33;
                 }
                 StartCoroutine(DamageEnemyAfterDelay(new IdleNumber(heroData.CurrentBaseAttack().toDouble() * armorBreak), target, heroData.element, 0.5f / PrimaryData.SpeedMultiplier, PrimaryData.Rand.NextDouble() < heroData.CriticalHitChance()));
